@@ -1,0 +1,11 @@
+using System;
+
+namespace Ralvorix.Echo.Server.Domain.Dto
+{
+    public class RelayAccessOverrideRequestDto
+    {
+        public string LicenseKey { get; set; }
+
+        public Guid InstallState { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Ralvorix.Echo.Server.Domain.Enum
+{
+    public enum OperatingSystemFamily
+    {
+        Windows = 1,
+        Mac = 2,
+        Linux = 3
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Ralvorix.Echo.Server.Domain.Enum
+{
+    public enum SerialsType
+    {
+        Microsoft = 1,
+        Adobe,
+        Text
+    }
+}

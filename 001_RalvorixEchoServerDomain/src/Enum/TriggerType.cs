@@ -1,0 +1,11 @@
+using System;
+
+namespace Ralvorix.Echo.Server.Domain.Enum
+{
+    public enum TriggerType
+    {
+        FullScan = 0,
+        PartialScan = 1,
+        Event = 2
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Ralvorix.Echo.Server.Domain.Enum
+{
+    public enum UpdateItem
+    {
+        Enabled = 1,
+        Deleted = 2,
+        Group = 3
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Ralvorix.Echo.Server.Domain.Enum
+{
+    public enum WindowsOsType
+    {
+        Client = 0,
+        Server = 1,
+        Other = 2
+    }
+}

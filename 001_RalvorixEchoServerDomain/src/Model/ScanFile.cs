@@ -1,0 +1,7 @@
+namespace Ralvorix.Echo.Server.Domain.Model
+{
+    public class ScanFile
+    {
+        public string FileName { get; set; }
+    }
+}

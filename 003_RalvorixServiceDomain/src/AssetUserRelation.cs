@@ -1,0 +1,26 @@
+using System;
+
+namespace Ralvorix.Service.Domain;
+
+/// <summary>
+/// Links a user, either local or directory, to an asset; a null StartDate or EndDate leaves that
+/// end of the period open.
+/// </summary>
+public class AssetUserRelation
+{
+    public int Id { get; set; }
+    public string Username { get; set; }
+    public string Userdomain { get; set; }
+    public int? AssetId { get; set; }
+    public int? Type { get; set; }
+    public string Comments { get; set; }
+    public DateTime Lastchanged { get; set; }
+    public DateTime? StartDate { get; set; }
+    public DateTime? EndDate { get; set; }
+    public string? Ou { get; set; }
+    public int? AdObjectId { get; set; }
+    public bool IsLocalUser { get; set; }
+    public string? CloudId { get; set; }
+
+    public Asset Asset { get; set; }
+}

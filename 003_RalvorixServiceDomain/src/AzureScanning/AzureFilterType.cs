@@ -1,0 +1,9 @@
+namespace Ralvorix.Service.Domain.AzureScanning
+{
+    public enum AzureFilterType
+    {
+        None,
+        Subscription,
+        ResourceGroupName
+    }
+}

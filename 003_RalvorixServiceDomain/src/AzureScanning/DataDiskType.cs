@@ -1,0 +1,10 @@
+namespace Ralvorix.Service.Domain.AzureScanning
+{
+    public enum DataDiskType
+    {
+        None,
+        Os,
+        Managed,
+        Unmanaged
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ralvorix.Service.Domain.AzureScanning
+{
+    public interface IHasResourceGroup
+    {
+        int ResourceGroupId { get; set; }
+    }
+}

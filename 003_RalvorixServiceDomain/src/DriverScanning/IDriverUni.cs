@@ -1,0 +1,8 @@
+namespace Ralvorix.Service.Domain.DriverScanning
+{
+    public interface IDriverUni
+    {
+        string ToUniqueString();
+        int GetKey();
+    }
+}

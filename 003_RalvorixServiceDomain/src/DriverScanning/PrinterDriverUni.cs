@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+
+namespace Ralvorix.Service.Domain.DriverScanning
+{
+  /// <summary>
+  /// Shared printer driver description reused across assets.
+  /// </summary>
+  public class PrinterDriverUni : IDriverUni
+  {
+    public PrinterDriverUni()
+    {
+    }
+
+    public int Id { get; set; }
+    public string Name { get; set; }
+    public string Manufacturer { get; set; }
+    public string Provider { get; set; }
+    public string SupportedPlatform { get; set; }
+    public DateTime CreationDate { get; set; }
+    public virtual List<PrinterDriver> PrinterDrivers { get; set; } = new List<PrinterDriver>();
+
+    public string ToUniqueString()
+    {
+      // Only name and platform form the identity; two records that differ only in manufacturer or
+      // provider produce the same string.
+      return $"{Name}||{SupportedPlatform}";
+    }
+
+    public int GetKey()
+    {
+      // Returns the database Id, which drivers linked to this record report as their key.
+      return Id;
+    }
+  }
+}

@@ -1,0 +1,8 @@
+namespace Ralvorix.Service.Domain.Enums
+{
+    public enum AwsContainerType
+    {
+        Vpc = 1,
+        Ec2Classic
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ralvorix.Service.Domain.Enums
+{
+    public enum ChromeOsFilterType
+    {
+        None,Ou,Device
+    }
+}

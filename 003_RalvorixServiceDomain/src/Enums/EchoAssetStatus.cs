@@ -1,0 +1,9 @@
+namespace Ralvorix.Service.Domain.Enums
+{
+    public enum EchoAssetStatus
+    {
+        Disabled = 0,
+        Enabled = 1,
+        Deleted = 2
+    }
+}

@@ -1,0 +1,9 @@
+namespace Ralvorix.Service.Domain.Enums
+{
+    public enum FetchType
+    {
+        NoChildren,
+        Assets,
+        Full
+    }
+}

@@ -1,0 +1,10 @@
+namespace Ralvorix.Service.Domain.Enums
+{
+    public enum LogAction
+    {
+        None,
+        Create,
+        Move,
+        Delete
+    }
+}

@@ -1,0 +1,8 @@
+namespace Ralvorix.Service.Domain.Enums
+{
+    public enum NegotiatedTerms
+    {
+        DefaultToU = 0,
+        General = 1
+    }
+}

@@ -1,0 +1,9 @@
+namespace Ralvorix.Service.Domain.Enums
+{
+    public enum PhoneHomeAction
+    {
+        Install = 1,
+        Update,
+        Uninstall
+    }
+}

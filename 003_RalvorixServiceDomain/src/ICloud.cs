@@ -1,0 +1,7 @@
+namespace Ralvorix.Service.Domain
+{
+    public interface ICloud
+    {
+        string CloudId { get; set; }
+    }
+}

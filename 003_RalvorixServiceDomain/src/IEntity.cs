@@ -1,0 +1,7 @@
+namespace Ralvorix.Service.Domain
+{
+    public interface IEntity
+    {
+        int Id { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ralvorix.Service.Domain
+{
+    public interface IScanResult
+    {
+        string ToXml();
+    }
+}

@@ -1,0 +1,21 @@
+namespace Ralvorix.Service.Domain.Lec;
+
+/// <summary>
+/// NetworkDiscoveryMigrationId must equal the parent's Guid key.
+/// </summary>
+public class NetworkDiscoveryMigrationHistory
+{
+    public int NetworkDiscoveryMigrationHistoryId { get; set; }
+    public Guid NetworkDiscoveryMigrationId { get; set; }
+    public string Description { get; set; }
+    public string HostName { get; set; }
+    public DateTime Timestamp { get; set; }
+    public string Status { get; set; }
+    public int Progress { get; set; }
+    /// <summary>
+    /// Tracks delivery to the cloud together with SentRetryCount.
+    /// </summary>
+    public bool SentToCloud { get; set; }
+    public int SentRetryCount { get; set; }
+    public NetworkDiscoveryMigration NetworkDiscoveryMigration { get; set; }
+}

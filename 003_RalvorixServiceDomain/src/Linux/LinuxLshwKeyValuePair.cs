@@ -1,0 +1,29 @@
+using Newtonsoft.Json;
+
+namespace Ralvorix.Service.Domain.Linux
+{
+    /// <summary>
+    /// JsonArray makes Json.NET treat this type as a JSON array contract instead of an object with
+    /// Name and Value properties.
+    /// </summary>
+    [JsonArray]
+    public class LinuxLshwKeyValuePair
+    {
+        public LinuxLshwKeyValuePair()
+        {
+        }
+        public string Name
+        {
+            get { return this.name; }
+            set { this.name = value; }
+        }
+
+        public string Value
+        {
+            get { return this.value; }
+            set { this.value = value; }
+        }
+        private string name;
+        private string value;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Ralvorix.Service.Domain.Linux
+{
+    /// <summary>
+    /// Used to create a SMBiosItem of the different types, depends on actual creator functions in the derived types like <see cref="SMBiosBios"/>
+    /// See each Creator function for the corresponding <see cref="SMBiosItemCreator"/>-delegate that is fed to the <see cref="Ralvorix.Service.Utilities.Linux.SMBIOSParserLinux"/>
+    /// </summary>
+    public delegate SMBiosItem SMBiosItemCreator();
+}

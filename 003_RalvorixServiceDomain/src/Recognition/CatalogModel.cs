@@ -1,0 +1,57 @@
+using System;
+using Ralvorix.Service.Domain.Interfaces;
+
+namespace Ralvorix.Service.Domain.Recognition
+{
+    /// <summary>
+    /// Catalog model record tied to a type and a brand, and maybe to a family.
+    /// </summary>
+    public class CatalogModel : IBigEntity
+    {
+        public CatalogModel()
+        {
+        }
+
+        public long Id { get; set; }
+        public string Name { get; set; }
+        public DateTime? LastUpdateTime { get; set; }
+        public long TypeId { get; set; }
+        public long BrandId { get; set; }
+        public string ModelCodes { get; set; }
+        public bool IsFamily { get; set; }
+        /// <summary>
+        /// Null when the model does not belong to any family.
+        /// </summary>
+        public long? FamilyId { get; set; }
+        public DateTime? ReleaseDate { get; set; }
+        public DateTime? EndOfSupportDate { get; set; }
+        public DateTime? EndOfLifeDate { get; set; }
+        public string ManualUrl { get; set; }
+        public string FaqUrl { get; set; }
+        public byte? Popularity { get; set; }
+        public string PriceClass { get; set; }
+        public string ProductClass { get; set; }
+        public byte? MatchScore { get; set; }
+        /// <summary>
+        /// The nullable flags below use null to mean unknown support, as distinct from false.
+        /// </summary>
+        public bool? SmartHomeAppleHomeKit { get; set; }
+        public string SmartHomeIftttHandle { get; set; }
+        public string SmartHomeHomeAssistantHandle { get; set; }
+        public string SmartHomeOpenHabHandle { get; set; }
+        public bool? SmartHomeAmazonAlexa { get; set; }
+        public string SmartHomeAmazonAlexaLanguageCodes { get; set; }
+        public bool? SmartHomeGoogleAssistant { get; set; }
+        public string SmartHomeGoogleAssistantLanguageCodes { get; set; }
+        public DateTime LastOnlineUpdateTimeUtc { get; set; }
+
+        /// <summary>
+        /// Returns the same instance, so calls can be chained.
+        /// </summary>
+        public CatalogModel SetLastOnlineUpdateTimeUtc(DateTime value)
+        {
+            LastOnlineUpdateTimeUtc = value;
+            return this;
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using Ralvorix.Service.Utilities.BaseClasses;
+
+namespace Ralvorix.Service.Domain.Recognition;
+
+/// <summary>
+/// Result of recognizing a device, linked to the catalog by nullable ids, where null means no
+/// match.
+/// </summary>
+public class DeviceRecognition : IEntity, IRecognitionData
+{
+    public DeviceRecognition()
+    { }
+
+    public int Id { get; set; }
+    public string MacAddress { get; set; }
+    public DateTime RecognitionDate { get; set; }
+    public int? Rank { get; set; }
+    public string RecogType { get; set; }
+    public string MacVendor { get; set; }
+    public string Model { get; set; }
+    public string OsName { get; set; }
+    public string OsBuild { get; set; }
+    public string OsVersion { get; set; }
+    public string Brand { get; set; }
+    public AssetTypes Type { get; set; }
+    public string TypeName { get; set; }
+    public string TypeGroupName { get; set; }
+    public string Serial { get; set; }
+    public long? TypeId { get; set; }
+    public long? BrandId { get; set; }
+    public long? ModelId { get; set; }
+    public long? OsId { get; set; }
+    public string HwCpe { get; set; }
+    public string FwCpe { get; set; }
+    public string OsCpe { get; set; }
+    public string SpecificType { get; set; }
+    public string SpecificTypeName { get; set; }
+    /// <summary>
+    /// Not initialized, so this is null until it is assigned.
+    /// </summary>
+    public List<OperationMode> OperationModes { get; set; }
+}

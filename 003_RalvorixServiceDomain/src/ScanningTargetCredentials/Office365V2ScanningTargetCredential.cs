@@ -1,0 +1,11 @@
+using Ralvorix.Service.Domain.ScanningTargets;
+
+namespace Ralvorix.Service.Domain.ScanningTargetCredentials
+{
+    /// <summary>
+    /// Credential link for an Office 365 V2 target; adds nothing to the generic base.
+    /// </summary>
+    public class Office365V2ScanningTargetCredential : ScanningTargetCredential<Office365V2ScanningTarget>
+    {
+    }
+}

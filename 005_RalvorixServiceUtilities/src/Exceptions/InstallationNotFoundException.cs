@@ -1,0 +1,9 @@
+using System;
+
+namespace Ralvorix.Service.Utilities.Exceptions;
+
+[Serializable]
+public class InstallationNotFoundException : Exception {
+    public InstallationNotFoundException(string message) : base(message) { }
+    public InstallationNotFoundException(string message, Exception innerException) : base(message, innerException) { }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Ralvorix.Service.Utilities.Exceptions;
+
+[Serializable]
+public class Office365V2Exception : Exception {
+    public Office365V2Exception() { }
+    public Office365V2Exception(string message) : base(message) { }
+    public Office365V2Exception(string message, Exception innerException) : base(message, innerException) { }
+}

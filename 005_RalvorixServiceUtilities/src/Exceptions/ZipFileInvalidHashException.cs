@@ -1,0 +1,9 @@
+using System;
+
+namespace Ralvorix.Service.Utilities.Exceptions;
+
+[Serializable]
+public class ZipFileInvalidHashException : Exception {
+    public ZipFileInvalidHashException(string message) : base(message) { }
+    public ZipFileInvalidHashException(string message, Exception innerException) : base(message, innerException) { }
+}

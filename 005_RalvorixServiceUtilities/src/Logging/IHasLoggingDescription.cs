@@ -1,0 +1,10 @@
+namespace Ralvorix.Service.Utilities.Logging
+{
+    public interface IHasLoggingDescription
+    {
+        /// <summary>
+        /// Prepended verbatim to log messages about this asset.
+        /// </summary>
+        string LoggingDescription { get; }
+    }
+}

@@ -1,0 +1,19 @@
+namespace Ralvorix.Service.Utilities;
+
+public static class WindowsService
+{
+    private static readonly char[] UnsafeCommandCharacters = { '"', '&', '|', '<', '>', '^', '%', '\r', '\n' };
+
+    public static void RestartService(string serviceName)
+    {
+        // A name with any of these characters is ignored without a restart, since it is joined
+        // into a single command line.
+        if (serviceName != null && serviceName.IndexOfAny(UnsafeCommandCharacters) >= 0)
+        {
+            return;
+        }
+
+        // The start only runs if sc stop succeeds, because of the && between them.
+        CommandLine.ExecuteCommandOutOfProcess("sc", "stop " + serviceName + " && sc start " + serviceName);
+    }
+}

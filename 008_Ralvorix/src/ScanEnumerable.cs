@@ -1,0 +1,35 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Lazy projection that passes a running long index along with each item.
+/// </summary>
+internal sealed class ScanEnumerable<TSource, TResult> : IEnumerable<TResult>
+{
+	[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+	private readonly IEnumerable<TSource> _source;
+	[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+	private long _index;
+	[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+	private readonly Func<long, TSource, TResult> _selector;
+	/// <summary>
+	/// The selector runs only during enumeration, never at construction.
+	/// </summary>
+	public ScanEnumerable(IEnumerable<TSource> source, long startIndex, Func<long, TSource, TResult> selector)
+	{
+		_source = source;
+		_index = startIndex;
+		_selector = selector;
+	}
+	public IEnumerator<TResult> GetEnumerator()
+	{
+		// _index is a field, so a second enumeration carries on from where the first ended. With
+		// start 5 and three items, the first pass gives 5, 6, 7 and the second gives 8, 9, 10.
+		foreach (TSource item in _source)
+		{
+			yield return _selector(_index++, item);
+		}
+	}
+	IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+}
