@@ -18,7 +18,7 @@ namespace Ralvorix.FeatureToggles
             key: "MsGraph-AzureAD",
             internalProperty: nameof(FeatureTogglesProvider.IsMsGraphAzureAdScanningEnabled),
             description: "Microsoft Entra ID (Azure Active Directory) Graph scanning.",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
              "9.4.0",
             enabledByDefault: true);
 
@@ -26,7 +26,7 @@ namespace Ralvorix.FeatureToggles
             key: "UseCompareDatasetsV2",
             internalProperty: nameof(FeatureTogglesProvider.UseCompareDatasetsV2),
             description: "Used for comparing datasets for sending data to ITADP.",
-            Components.Service,
+            FeatureToggles.Components.Service,
             "8.3.100",
             enabledByDefault: true);
 
@@ -34,25 +34,25 @@ namespace Ralvorix.FeatureToggles
             key: "ScanQueueStuck-LogThreads",
             internalProperty: nameof(FeatureTogglesProvider.IsScanQueueStuckLogThreadsEnabled),
             description: "Log status of all process, computer scanning and Ip scanning threads every hour and on service shutdown.",
-            Components.Service);
+            FeatureToggles.Components.Service);
 
         public static FeatureToggle ScanQueueStuck_Restart => new FeatureToggle(
             key: "ScanQueueStuck-Restart",
             internalProperty: nameof(FeatureTogglesProvider.IsScanQueueStuckRestartEnabled),
             description: "Detect when scanning queue is stuck and force a service restart when it occurs.",
-            Components.Service);
+            FeatureToggles.Components.Service);
 
         public static FeatureToggle ScanQueueStuck_AbortThreads => new FeatureToggle(
             key: "ScanQueueStuck-AbortThreads",
             internalProperty: nameof(FeatureTogglesProvider.IsScanQueueStuckAbortThreadsEnabled),
             description: "When a scan thread is taking too long to finish, abort it.",
-            Components.Service);
+            FeatureToggles.Components.Service);
 
         public static FeatureToggle CloudScanningCredentialEncryption => new FeatureToggle(
             key: "CloudScanningCredentialEncryption",
             internalProperty: nameof(FeatureTogglesProvider.IsCloudScanningCredentialEncryptionEnabled),
             description: "Allows for encrypting/decrypting scanning credentials sent from cloud",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
             "10.3",
             enabledByDefault: true);
 
@@ -60,7 +60,7 @@ namespace Ralvorix.FeatureToggles
             key: "CredentialfullFingerprinting",
             internalProperty: nameof(FeatureTogglesProvider.IsCredentialfullFingerprintingEnabled),
             description: "Allows for gathering/sending credentialfull fingerprints to recognition API",
-            Components.Service,
+            FeatureToggles.Components.Service,
             "9.2.0",
             enabledByDefault: true);
 
@@ -68,19 +68,19 @@ namespace Ralvorix.FeatureToggles
             key: "OtScanning",
             internalProperty: nameof(FeatureTogglesProvider.IsOtScanningEnabled),
             description: "Allows for viewing/scanning of OT devices",
-            Components.Service | Components.Website);
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website);
 
         public static FeatureToggle Monitoring => new FeatureToggle(
             key: "Monitoring",
             internalProperty: nameof(FeatureTogglesProvider.IsMonitoringEnabled),
             description: "Allows for scanner to send telemetry data",
-            Components.Service);
+            FeatureToggles.Components.Service);
 
         public static FeatureToggle ProductivityDisplays => new FeatureToggle(
             key: "ProductivityDisplays",
             internalProperty: nameof(FeatureTogglesProvider.IsProductivityDisplaysEnabled),
             description: "Allows scanning of extended data for certain monitors (Productivity Displays)",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
             "9.4.0",
             enabledByDefault: true);
 
@@ -88,7 +88,7 @@ namespace Ralvorix.FeatureToggles
             key: "ImproveLinkToCloud",
             internalProperty: nameof(FeatureTogglesProvider.IsImproveLinkToCloudEnabled),
             description: "Improved the usability to link the onprem to cloud",
-            Components.Website,
+            FeatureToggles.Components.Website,
             "9.4.0",
             enabledByDefault: true);
 
@@ -96,7 +96,7 @@ namespace Ralvorix.FeatureToggles
             key: "UseFingV3",
             internalProperty: nameof(FeatureTogglesProvider.IsFingV3Enabled),
             description: "Fing V3: catalog brand, catalog model, and catalog os",
-            Components.Service,
+            FeatureToggles.Components.Service,
             "10.2.0",
             enabledByDefault: true);
 
@@ -104,7 +104,7 @@ namespace Ralvorix.FeatureToggles
             key: "CatalogSoftware",
             internalProperty: nameof(FeatureTogglesProvider.IsCatalogSoftwareEnabled),
             description: "Fing V3: catalog software (normalization)",
-            Components.Service,
+            FeatureToggles.Components.Service,
              "10.2.0",
             enabledByDefault: true);
 
@@ -116,7 +116,7 @@ namespace Ralvorix.FeatureToggles
             key: "LsAgentGroupUpdate",
             internalProperty: nameof(FeatureTogglesProvider.IsLsAgentGroupUpdateEnabled),
             description: "Set auto-update functionality per LsAgent group",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
             string.Empty,
             enabledByDefault: true);
 
@@ -124,7 +124,7 @@ namespace Ralvorix.FeatureToggles
             key: "AdGroupsCleanup",
             internalProperty: nameof(FeatureTogglesProvider.IsAdGroupsCleanupEnabled),
             description: "AD and Microsoft Entra ID (Azure Active Directory) groups no longer found will be cleaned up",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
             string.Empty,
             enabledByDefault: true);
 
@@ -132,7 +132,7 @@ namespace Ralvorix.FeatureToggles
             key: "CloudAwareness",
             internalProperty: nameof(FeatureTogglesProvider.IsCloudAwarenessEnabled),
             description: "Menu will contain links either providing data concerning cloud or linking directly to cloud pages",
-            Components.Website,
+            FeatureToggles.Components.Website,
             string.Empty,
             enabledByDefault: true);
 
@@ -140,7 +140,7 @@ namespace Ralvorix.FeatureToggles
             key: "Laps",
             internalProperty: nameof(FeatureTogglesProvider.IsLapsEnabled),
             description: "Adds LAPS authentication as a new credential type",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
             string.Empty,
             enabledByDefault: true);
 
@@ -148,7 +148,7 @@ namespace Ralvorix.FeatureToggles
             key: "AvoidUseFullSyncService",
             internalProperty: nameof(FeatureTogglesProvider.AvoidUseFullSyncService),
             description: "Enabled if you want to discard use the old Initial Push process and use an initial Resync instead",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
             "10.4.0",
             enabledByDefault: true);
 
@@ -156,112 +156,112 @@ namespace Ralvorix.FeatureToggles
             key: "ViewLaps",
             internalProperty: nameof(FeatureTogglesProvider.IsViewLapsEnabled),
             description: "View LAPS credentials on an asset page if a user has the proper permission",
-            Components.Website);
+            FeatureToggles.Components.Website);
 
         public static FeatureToggle RiskInsightsDashboard => new FeatureToggle(
             key: "RiskInsightsDashboard",
             internalProperty: nameof(FeatureTogglesProvider.IsRiskInsightsDashboardEnabled),
             description: "Enabled if you want to be able to be able to see a dashboard with an overview of the risk insights for the scanned assets.",
-            Components.Service | Components.Website);
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website);
 
         public static FeatureToggle SyncOtDataToClassic => new FeatureToggle(
             key: "SyncOtDataToClassic",
             internalProperty: nameof(FeatureTogglesProvider.IsSyncOtDataToClassicEnabled),
             description: "Enabled to allow the syncing of OT data in Ralvorix Classic.",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
             enabledByDefault: true);
 
         public static FeatureToggle IntegrationsPage => new FeatureToggle(
             key: "IntegrationsPage",
             internalProperty: nameof(FeatureTogglesProvider.IsIntegrationsPageEnabled),
             description: "Show a page with all integrations.",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
             enabledByDefault: true);
 
         public static FeatureToggle NewNonWindowsMergingLogic => new FeatureToggle(
             key: "NewNonWindowsMergingLogic",
             internalProperty: nameof(FeatureTogglesProvider.IsNewNonWindowsMergingLogicEnabled),
             description: "Updates the AssetUnique generation and compare for non windows logic to a combination of 'mac__serial' if both are available",
-            Components.Service | Components.Website);
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website);
 
         public static FeatureToggle AutoUpdate => new FeatureToggle(
             key: "AutoUpdate",
             internalProperty: nameof(FeatureTogglesProvider.IsAutoUpdateEnabled),
             description: "Allows users to have Ralvorix update itself.",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
             enabledByDefault: true);
 
         public static FeatureToggle MultiSelectCustomField => new FeatureToggle(
             key: "MultiSelectCustomField",
             internalProperty: nameof(FeatureTogglesProvider.IsMultiSelectCustomFieldEnabled),
             description: "Enables the use of the multi-select option for custom fields.",
-            Components.Website);
+            FeatureToggles.Components.Website);
 
         public static FeatureToggle SyncNetworkDiscoveryDataToClassic => new FeatureToggle(
             key: "SyncNetworkDiscoveryDataToClassic",
             internalProperty: nameof(FeatureTogglesProvider.IsSyncNetworkDiscoveryDataToClassicEnabled),
             description: "Enabled to allow the syncing of network discovery IT data in Ralvorix Classic.",
-            Components.Service);
+            FeatureToggles.Components.Service);
 
         public static FeatureToggle NetworkDiscoveryConfiguration => new FeatureToggle(
             key: "NetworkDiscoveryConfiguration",
             internalProperty: nameof(FeatureTogglesProvider.IsNetworkDiscoveryConfigurationEnabled),
             description: "Enabled to allow configuration of network discovery.",
-            Components.Service | Components.Website);
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website);
 
         public static FeatureToggle CdpScanning => new FeatureToggle(
             key: "CdpScanning",
             internalProperty: nameof(FeatureTogglesProvider.IsCdpScanningEnabled),
             description: "Enables CDP scanning in asset radar.",
-            Components.Service,
+            FeatureToggles.Components.Service,
             enabledByDefault: true);
 
         public static FeatureToggle LldpScanning => new FeatureToggle(
             key: "LldpScanning",
             internalProperty: nameof(FeatureTogglesProvider.IsLldpScanningEnabled),
             description: "Enables Lldp scanning in asset radar.",
-            Components.Service,
+            FeatureToggles.Components.Service,
             enabledByDefault: true);
 
         public static FeatureToggle CheckAssetLimit => new FeatureToggle(
             key: "CheckAssetLimit",
             internalProperty: nameof(FeatureTogglesProvider.CheckAssetLimit),
             description: "If disabled, the service will never stop scanning and keep adding assets beyond the asset limit.",
-            Components.Service,
+            FeatureToggles.Components.Service,
             enabledByDefault: true);
 
         public static FeatureToggle LinkToCloudNoKey => new FeatureToggle(
             key: "LinkToCloudNoKey",
             internalProperty: nameof(FeatureTogglesProvider.IsLinkToCloudNoKeyEnabled),
             description: "Allows users to link to Cloud without the need for a license key.",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
             enabledByDefault: true);
 
         public static FeatureToggle FirewallRulesMacScanning => new FeatureToggle(
             key: "FirewallRulesMacScanning",
             internalProperty: nameof(FeatureTogglesProvider.IsFirewallRulesMacScanningEnabled),
             description: "Enables the scanning of firewall rules for MacOS.",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
             enabledByDefault: true);
 
         public static FeatureToggle DarkMode => new FeatureToggle(
             key: "DarkMode",
             internalProperty: nameof(FeatureTogglesProvider.IsDarkModeEnabled),
             description: "Allows the user to toggle dark mode on/off.",
-            Components.Website,
+            FeatureToggles.Components.Website,
             enabledByDefault: true);
 
         public static FeatureToggle MigrateToCloud => new FeatureToggle(
             key: "MigrateToCloud",
             internalProperty: nameof(FeatureTogglesProvider.IsMigrateToCloudEnabled),
             description: "Allows the migration process to be started.",
-            Components.Service | Components.Website);
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website);
 
         public static FeatureToggle BlockInOnPrem => new FeatureToggle(
             key: "BlockInOnPrem",
             internalProperty: nameof(FeatureTogglesProvider.IsBlockInOnPremEnabled),
             description: "Blocks certain settings and actions in Classic when Cloud takes them over.",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
             "12.5.1.0",
             enabledByDefault: true);
 
@@ -269,32 +269,32 @@ namespace Ralvorix.FeatureToggles
             key: "IncludeAllIntuneData",
             internalProperty: nameof(FeatureTogglesProvider.IsIncludeAllIntuneDataEnabled),
             description: "If enabled, the scanner will no longer exlucde data types like Windows, MacOs and Linux.",
-            Components.Service | Components.Website);
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website);
 
         public static FeatureToggle ConnectedDeviceDiscovery => new FeatureToggle(
             key: "ConnectedDeviceDiscovery",
             internalProperty: nameof(FeatureTogglesProvider.IsConnectedDeviceDiscoveryEnabled),
             description: "Enables execution of full connected device discovery and interface discovery on supported devices. When disabled, device scans fall back to standard SNMP scanning.",
-            Components.Service);
+            FeatureToggles.Components.Service);
 
         public static FeatureToggle PacketForwarding => new FeatureToggle(
             key: "PacketForwarding",
             internalProperty: nameof(FeatureTogglesProvider.IsPacketForwardingEnabled),
             description: "Gates the Packet Forwarding feature to allow controlled rollout.",
-            Components.Service | Components.Website);
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website);
 
         public static FeatureToggle MedicalProtocols => new FeatureToggle(
             key: "MedicalProtocols",
             internalProperty: nameof(FeatureTogglesProvider.IsMedicalProtocolsEnabled),
             description: "Gates the Medical Protocols feature (IoMT) to allow controlled rollout.",
-            Components.Service | Components.Website,
+            FeatureToggles.Components.Service | FeatureToggles.Components.Website,
             enabledByDefault: true);
 
         public static FeatureToggle PrivacyMacTracking => new FeatureToggle(
             key: "PrivacyMacTracking",
             internalProperty: nameof(FeatureTogglesProvider.IsPrivacyMacTrackingEnabled),
             description: "Gates the Privacy-MAC asset tracking feature — when enabled, mobile devices with locally-administered MACs (Android, iOS) are tracked under hostname-based identity instead of being filtered out by the LAA wildcard blacklist.",
-            Components.Service);
+            FeatureToggles.Components.Service);
 
         /// <summary>
         /// Starts empty and only grows. It is filled by the constructor, not by this initializer.
@@ -339,8 +339,8 @@ namespace Ralvorix.FeatureToggles
         /// </summary>
         private static string GetStringComponents(Components components)
         {
-            var hasServiceComponent = components.HasFlag(Components.Service);
-            var hasWebsiteComponent = components.HasFlag(Components.Website);
+            var hasServiceComponent = components.HasFlag(FeatureToggles.Components.Service);
+            var hasWebsiteComponent = components.HasFlag(FeatureToggles.Components.Website);
 
             // The combined case must be tested first, because each single-flag branch returns
             // early and would otherwise drop the other name.

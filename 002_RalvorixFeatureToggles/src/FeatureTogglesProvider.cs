@@ -88,7 +88,7 @@ namespace Ralvorix.FeatureToggles
         /// compact single-line JSON. An empty list gives "[]".
         /// </summary>
         public string GetAsJson()
-            => JsonConvert.SerializeObject(obj: FeatureToggle.AllFeatureToggles, formatting: Formatting.None);
+            => JsonConvert.SerializeObject(value: FeatureToggle.AllFeatureToggles, formatting: Formatting.None);
 
         /// <summary>
         /// Filters on each instance's IsEnabled, not on the settable proxy properties.

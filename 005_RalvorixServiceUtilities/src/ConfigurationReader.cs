@@ -24,11 +24,29 @@ namespace Ralvorix.Service.Utilities
         /// <param name="defaultValue">The default value.</param>
         /// <param name="minimumValue">The minimum value of the int(not inclusive).</param>
         /// <returns>An int containing the settings.</returns>
-        public static int GetIntSetting(string key, int defaultValue, int? minimumValue = null)
+        public static int GetIntSetting(string key, int defaultValue = 0, int? minimumValue = null)
         {
             int readValue;
             // A missing key or unparsable text gives the default.
             return int.TryParse(ConfigurationManager.AppSettings[key], out readValue) ? readValue < minimumValue ? defaultValue : readValue : defaultValue;
+        }
+
+        /// <summary>Gets bool settings from the configuration file</summary>
+        /// <param name="key">The key.</param>
+        /// <param name="defaultValue">The default value.</param>
+        /// <param name="valueWhenEmpty">The value when the key is present but empty.</param>
+        /// <param name="valueWhenInvalid">The value when the text is not a bool.</param>
+        /// <returns>A bool containing the settings.</returns>
+        public static bool GetBooleanSetting(string key, bool defaultValue = false, bool valueWhenEmpty = false, bool valueWhenInvalid = false)
+        {
+            String readValue = ConfigurationManager.AppSettings[key];
+            if (readValue == null)
+            {
+                return defaultValue;
+            }
+
+            bool value;
+            return readValue.Length == 0 ? valueWhenEmpty : bool.TryParse(readValue, out value) ? value : valueWhenInvalid;
         }
 
         /// <summary>

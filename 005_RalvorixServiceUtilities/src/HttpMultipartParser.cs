@@ -230,7 +230,7 @@ namespace Ralvorix.Service.Utilities
                 {
                     length = reader.Read(buffer, 0, buffer.Length);
 
-                    Array.Clear(combineBuffer);
+                    Array.Clear(combineBuffer, 0, combineBuffer.Length);
                     Buffer.BlockCopy(mainBuffer, 0, combineBuffer, 0, mainLen);
                     Buffer.BlockCopy(buffer, 0, combineBuffer, mainLen, length);
 

@@ -21,7 +21,7 @@ public class ManagementObjectDisposer : IDisposable
 
     static ManagementObjectDisposer()
     {
-        EnumerationOptions options = new()
+        System.Management.EnumerationOptions options = new()
         {
             Rewindable = false,
             ReturnImmediately = true,
@@ -90,7 +90,7 @@ public class ManagementObjectDisposer : IDisposable
     /// Results are lazy: the searcher and collection are tracked here, and every item returned
     /// stays alive until this disposer is disposed.
     /// </summary>
-    public IEnumerable<ManagementBaseObject> Get(string query, ManagementScope scope = null, EnumerationOptions options = null)
+    public IEnumerable<ManagementBaseObject> Get(string query, ManagementScope scope = null, System.Management.EnumerationOptions options = null)
     {
         ManagementObjectSearcher managementObjectSearcher = Add(new ManagementObjectSearcher(new ObjectQuery(query)));
         if (options != null)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Management;
 using Ralvorix.Service.Logging;
@@ -13,6 +14,8 @@ public sealed class ManagementScopeDisposer : IDisposable
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private readonly bool error;
+
+    private readonly List<IDisposable> disposeList = new List<IDisposable>();
 
     public ManagementScopeDisposer(string scopeString = null)
     {
@@ -56,7 +59,7 @@ public sealed class ManagementScopeDisposer : IDisposable
         this.scope = new ManagementScope(em.arv(815503509) + (ipAddress ?? assetName) + em.arv(815508846) + wmiNamespace, options);
     }
 
-    public ManagementScopeDisposer(string path, ManagementScope scope, ConnectionOptions connectionOptions, bool packetPrivacy, bool reuseScope = false)
+    public ManagementScopeDisposer(string path, ManagementScope scope, ConnectionOptions connectionOptions, bool packetPrivacy = false, bool reuseScope = false)
     {
         // The scope path is lowercased before the replacement, so the compare below is
         // case-insensitive.
@@ -89,7 +92,31 @@ public sealed class ManagementScopeDisposer : IDisposable
         }
     }
 
+    private ManagementScopeDisposer(ManagementScope scope)
+    {
+        this.scope = scope;
+    }
+
+    /// <summary>
+    /// Wraps a scope that is already made, so it is disposed like one this class made.
+    /// </summary>
+    public static explicit operator ManagementScopeDisposer(ManagementScope scope)
+    {
+        return new ManagementScopeDisposer(scope);
+    }
+
     public ManagementScope Scope => scope;
+
+    /// <summary>
+    /// Objects made with this scope that are disposed together with it.
+    /// </summary>
+    public void AddToDisposeList(IDisposable disposable)
+    {
+        if (disposable != null)
+        {
+            disposeList.Add(disposable);
+        }
+    }
 
     public bool Error => error;
 
@@ -99,6 +126,7 @@ public sealed class ManagementScopeDisposer : IDisposable
     /// </summary>
     public void Dispose()
     {
+        disposeList.ForEach(disposable => disposable.Dispose());
         if (Scope?.IsConnected ?? false)
         {
             Scope.Options.Username = em.arv(815512457);

@@ -844,4 +844,12 @@ public static class Utils
 
         return true;
     }
+
+    /// <summary>
+    /// Joins the elements' text with the separator; a null element adds empty text.
+    /// </summary>
+    public static string ConvertArray(this Array array, string separator)
+    {
+        return string.Join(separator, array.Cast<object>().Select(value => value?.ToString()));
+    }
 }

@@ -1,5 +1,5 @@
 using Ralvorix.Service.Utilities.HttpClient;
-using Ralvorix.Service.Utilities.Logging;
+using Ralvorix.Service.Logging;
 
 using Newtonsoft.Json;
 

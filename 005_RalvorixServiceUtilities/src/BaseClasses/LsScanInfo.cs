@@ -1,5 +1,5 @@
 using Ralvorix.Service.Utilities.DateSources;
-using Ralvorix.Service.Utilities.Logging;
+using Ralvorix.Service.Logging;
 using Ralvorix.Service.Utilities.Strings;
 
 using System;
@@ -69,7 +69,7 @@ namespace Ralvorix.Service.Utilities.BaseClasses
             }
             catch (System.Exception exc)
             {
-                Logging.Logging.DBG(exc, "GetComputerUniqueFromXML: ");
+                Logger.DBG(exc, "GetComputerUniqueFromXML: ");
             }
 
             var lines = s.Split('\n');
@@ -88,7 +88,7 @@ namespace Ralvorix.Service.Utilities.BaseClasses
             }
             catch (Exception e)
             {
-                Logging.Logging.DBG(e, "GetComputerUniqueFromXML: ");
+                Logger.DBG(e, "GetComputerUniqueFromXML: ");
             }
 
             return ret;

@@ -11,6 +11,8 @@ namespace Ralvorix.Service.Utilities.BaseClasses
     {
         public int ID { get; protected set; }
 
+        int ICachedData<int>.Id => ID;
+
         public string Name { get; protected set; }
 
         public bool TrackChanges { get; protected set; }

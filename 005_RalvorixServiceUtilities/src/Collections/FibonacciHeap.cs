@@ -52,6 +52,18 @@ namespace Ralvorix.Service.Utilities.Collections
             return new KeyValuePair<K, V>(z.GetKey(), z.GetValue());
         }
 
+        public V PeekValue()
+        {
+            var top = Peek();
+            return top.HasValue ? top.Value.Value : default(V);
+        }
+
+        public V PopValue()
+        {
+            var top = Pop();
+            return top.HasValue ? top.Value.Value : default(V);
+        }
+
         private void SetMinimum(K key, Node newNode)
         {
             // Requires _Minimum to be non-null.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Ralvorix.Service.Utilities.Collections
 {
-    public interface Heap<K, V>
+    public interface IHeap<K, V>
     {
         void Add(K key, V value);
         V PeekValue();

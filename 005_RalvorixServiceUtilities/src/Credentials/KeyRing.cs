@@ -227,7 +227,7 @@ namespace Ralvorix.Service.Utilities.Credentials
         {
             foreach (var credentials in Get(CredentialFamily.Windows))
             {
-                if (credentials.IsLapsCredential)
+                if (credentials.IsCreatedViaLaps)
                 {
                     credentials.Dispose();
                 }

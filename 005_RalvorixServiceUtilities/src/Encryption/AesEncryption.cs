@@ -29,7 +29,8 @@ public sealed class AesEncryption : PasswordEncoder
         using var aes = Aes.Create();
         aes.Key = key;
 
-        return aes.EncryptCbc( dataToEncrypt, iv, PaddingMode.PKCS7 );
+        using var encryptor = aes.CreateEncryptor( key, iv );
+        return encryptor.TransformFinalBlock( dataToEncrypt, 0, dataToEncrypt.Length );
     }
 
     // Symmetric Decrypt
@@ -38,7 +39,8 @@ public sealed class AesEncryption : PasswordEncoder
         using var aes = Aes.Create();
         aes.Key = key;
 
-        return aes.DecryptCbc( dataToDecrypt, iv, PaddingMode.PKCS7 );
+        using var decryptor = aes.CreateDecryptor( key, iv );
+        return decryptor.TransformFinalBlock( dataToDecrypt, 0, dataToDecrypt.Length );
     }
 
     private static string DecryptByteArray( byte[] cipherText, Aes aes, PaddingMode paddingMode )
@@ -77,7 +79,9 @@ public sealed class AesEncryption : PasswordEncoder
         aes.Key = _key;
 
         keyHash = _keyHash;
-        var encodedData = aes.EncryptCbc( System.Text.Encoding.UTF8.GetBytes( password ), aes.IV, PaddingMode.PKCS7 );
+        var passwordBytes = System.Text.Encoding.UTF8.GetBytes( password );
+        using var encryptor = aes.CreateEncryptor();
+        var encodedData = encryptor.TransformFinalBlock( passwordBytes, 0, passwordBytes.Length );
 
         // array with IV + data bytes
         var array = new byte[ aes.IV.Length + encodedData.Length ];

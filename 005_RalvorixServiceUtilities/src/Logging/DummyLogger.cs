@@ -1,4 +1,5 @@
 using System;
+using Ralvorix.Service.Logging;
 
 namespace Ralvorix.Service.Utilities.Logging
 {

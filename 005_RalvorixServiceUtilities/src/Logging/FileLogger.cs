@@ -1,4 +1,5 @@
 using System;
+using Ralvorix.Service.Logging;
 
 namespace Ralvorix.Service.Utilities.Logging
 {
@@ -25,22 +26,22 @@ namespace Ralvorix.Service.Utilities.Logging
                 {
                     if (e == null)
                     {
-                        Utilities.Logging.Logging.DBG(message);
+                        Logger.DBG(message);
                     }
                     else
                     {
-                        Utilities.Logging.Logging.DBG(e, message);
+                        Logger.DBG(e, message);
                     }
                 }
                 else
                 {
                     if (e == null)
                     {
-                        Utilities.Logging.Logging.Info(message);
+                        Logger.Info(message);
                     }
                     else
                     {
-                        Utilities.Logging.Logging.Info(e, message);
+                        Logger.Info(e, message);
                     }
                 }
             }
@@ -48,11 +49,11 @@ namespace Ralvorix.Service.Utilities.Logging
             {
                 if (e == null)
                 {
-                    Utilities.Logging.Logging.LogSection(this.section.Value, level, message);
+                    Logger.LogSection(this.section.Value, level, message);
                 }
                 else
                 {
-                    Utilities.Logging.Logging.LogSection(this.section.Value, level, e, message);
+                    Logger.LogSection(this.section.Value, level, e, message);
                 }
             }
         }

@@ -1,4 +1,4 @@
-namespace Ralvorix.Service.Utilities.Logging
+namespace Ralvorix.Service.Logging
 {
     public interface IHasLoggingDescription
     {

@@ -115,7 +115,7 @@ public static class SqlUtils
     {
         try
         {
-            return input >= SqlDateTime.MinValue && input <= SqlDateTime.MaxValue;
+            return (bool)(input >= SqlDateTime.MinValue && input <= SqlDateTime.MaxValue);
         }
         catch
         {

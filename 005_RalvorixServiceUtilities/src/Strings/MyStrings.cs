@@ -42,7 +42,7 @@ public static class MyStrings
     /// The unmanaged copy is zeroed and freed in finally even if the conversion throws; freeing
     /// IntPtr.Zero is a no-op.
     /// </summary>
-    public static string SecureStringToString(SecureString? value)
+    public static string SecureStringToString(this SecureString? value)
     {
         if (value == null)
         {
@@ -62,7 +62,7 @@ public static class MyStrings
     /// <summary>
     /// Null gives an empty SecureString, never null.
     /// </summary>
-    public static SecureString StringToSecureString(string value)
+    public static SecureString StringToSecureString(this string value)
     {
         if (value == null)
         {
@@ -112,7 +112,7 @@ public static class MyStrings
         return result;
     }
 
-    public static string Left(string? input, int length)
+    public static string Left(this string? input, int length)
     {
         if (input == null)
         {
@@ -133,7 +133,7 @@ public static class MyStrings
         return input;
     }
 
-    public static string Right(string? input, int length)
+    public static string Right(this string? input, int length)
     {
         if (input == null)
         {
@@ -207,7 +207,7 @@ public static class MyStrings
         return new string(array);
     }
 
-    public static string LCase(string? input)
+    public static string LCase(this string? input)
     {
         if (input != null)
         {
@@ -398,6 +398,12 @@ public static class MyStrings
 
         return string.Empty;
     }
+
+    public static string Coalesce(this IEnumerable<string> inputs)
+    {
+        return Coalesce(inputs?.ToArray());
+    }
+
     public static string CleanSoftwareName(string softwareName, string softwareVersion, Action<string>? progressCallback = null)
     {
         SendFeedback($"{em.arv(815499460)}{softwareName}{em.arv(815499431)}{softwareVersion}{em.arv(815512141)}", progressCallback);

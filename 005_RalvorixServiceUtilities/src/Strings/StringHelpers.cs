@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 
 namespace Ralvorix.Service.Utilities.Strings;
 
-public class StringHelpers
+public static class StringHelpers
 {
     /// <summary>
     /// The first alternative catches numeric versions such as "6.0.6002.18005"; the others catch
@@ -17,7 +17,7 @@ public class StringHelpers
     private static readonly Regex WindowsMatchPattern = new Regex(@"\d{2,4}(.\d)*|((?:-)client(ent.case?|)-?[^ -]{0,6}|(?:-)ultimate-?|(?:-)professional-?|(?: )pro(?:fessional)?|(?:-)core(?:ntdevice)-?|(?: )vista|(?:-)(xp|x|) ?home ?(edition)?(-)?|(?:-(xp|x|)(p|)-)|(?: )(xp|x)|(?:-)hpc)", // "6.0.6002.18005"
         RegexOptions.Compiled, TimeSpan.FromMilliseconds(200));
 
-    public static string EscapeBashString(string s)
+    public static string EscapeBashString(this string s)
     {
         var sb = new StringBuilder();
         foreach (var c in s)
@@ -35,7 +35,7 @@ public class StringHelpers
         return sb.ToString();
     }
 
-    public static string FindValue(IEnumerable<string> list, string key, char delim = ':',
+    public static string FindValue(this IEnumerable<string> list, string key, char delim = ':',
         int numberOfMatchesToSkip = 0, bool skipFirstLine = false)
     {
         // The key is not regex-escaped, so characters like '(' or '.' in it act as regex syntax.
@@ -80,7 +80,7 @@ public class StringHelpers
         return string.Empty;
     }
 
-    public static string RemoveJunk(string text)
+    public static string RemoveJunk(this string text)
     {
         if (string.IsNullOrEmpty(text))
         {
@@ -204,7 +204,7 @@ public class StringHelpers
         {
             // The comparison is ordinal and only the first hit changes; an empty search inserts
             // replace at the start.
-            return string.Concat(text.AsSpan(0, startIndex), replace, text.AsSpan(startIndex + search.Length));
+            return text.Substring(0, startIndex) + replace + text.Substring(startIndex + search.Length);
         }
 
         return text;
@@ -262,7 +262,8 @@ public class StringHelpers
 
     public static string EncodeSensitiveJsonString(string jsonString)
     {
-        return AesEncryption.EncodeDb(jsonString);
+        using var encryption = new Encryption.DataEncryption();
+        return encryption.Encrypt(jsonString);
     }
 
     public static string StripDcNameFromDns(string? dns)
@@ -306,7 +307,7 @@ public class StringHelpers
         return inputString;
     }
 
-    public static string RemoveInvisibleChars(string inputString)
+    public static string RemoveInvisibleChars(this string inputString)
     {
         return new string(inputString.Where(c => !char.IsControl(c)).ToArray());
     }

@@ -10,6 +10,14 @@ namespace Ralvorix.Service.Utilities.Wmi;
 
 public static class WmiUtils
 {
+    /// <summary>
+    /// Escapes a value for a quoted WQL string: backslashes and single quotes get a backslash.
+    /// </summary>
+    public static string EscapeWqlString(this string value)
+    {
+        return value?.Replace("\\", "\\\\").Replace("'", "\\'");
+    }
+
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private static TimeSpan? _queryTimeoutInSettingsOrDefaultTo15Minutes;
 
@@ -76,7 +84,7 @@ public static class WmiUtils
         using var searcher = new ManagementObjectDisposer();
         // Forward-only, non-rewindable enumeration keeps results from being cached on the client,
         // so the results are read once into dictionaries.
-        var enumerationOptions = new EnumerationOptions
+        var enumerationOptions = new System.Management.EnumerationOptions
         {
             ReturnImmediately = true,
             Rewindable = false,

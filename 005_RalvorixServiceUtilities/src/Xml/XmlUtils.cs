@@ -8,7 +8,7 @@ namespace Ralvorix.Service.Utilities.Xml;
 
 public static class XmlUtils
 {
-    public static string PrepareXmlValue(string text)
+    public static string PrepareXmlValue(this string text)
     {
         var result = text;
         // Null, empty or whitespace input gives an empty string.

@@ -17,6 +17,11 @@ namespace Ralvorix.Service.Utilities
         /// <summary>Represents the Windows registry HKEY_USERS hive.</summary>
         HKEY_USERS,
         /// <summary>Represents the Windows registry HKEY_CURRENT_CONFIG hive.</summary>
-        HKEY_CURRENT_CONFIG = 0x80000005
+        HKEY_CURRENT_CONFIG = 0x80000005,
+
+        // Short names the callers use for the same hives.
+        Users = HKEY_USERS,
+        LocalMachine = HKEY_LOCAL_MACHINE,
+        HKLM = HKEY_LOCAL_MACHINE
     }
 }

@@ -200,5 +200,19 @@ namespace Ralvorix.Service.Utilities.BaseClasses
         /// OT is the highest value at 296; new kinds should take numbers above it.
         /// </summary>
         OT = 296,
+
+        // Types the domain part names (cloud and SCCM assets); Undefined is the initial state.
+        Undefined = Unknown,
+        ExtendedDisplay = 297,
+        AzureStorageAccount = 298,
+        AwsEc2 = 299,
+        AzureVmClassic = 300,
+        GoogleComputeEngine = 301,
+        AwsRegion = 302,
+        Domain_Controllers = 303,
+        Member_Servers = 304,
+        Workstations = 305,
+        Servers_and_Workstations = 306,
+        ExcludedTypes = 307,
     }
 }

@@ -6,6 +6,7 @@ namespace Ralvorix.Service.Utilities.BaseClasses
     public enum ScanMethod
     {
         Unknown = 0,
+        Undefined = Unknown,
         NotAScan = 1,
         Rescan = 2,
         ActiveScanning = 3,

@@ -19,6 +19,16 @@ namespace Ralvorix.Service.Utilities.BaseClasses
         Win8_1 = 63,
         Win10 = 100,
 
-        OtherFuture = int.MaxValue
+        OtherFuture = int.MaxValue,
+
+        // The server names of the same versions, as Utils.GetWindowsVersion uses them.
+        WinXp = WinXP,
+        Win2008 = WinVista,
+        Win2008R2 = Win7,
+        Win2012 = Win8,
+        Win2012R2 = Win8_1,
+        Win2016AndUp = Win10,
+        Vista = WinVista,
+        Undefined = -2
     }
 }

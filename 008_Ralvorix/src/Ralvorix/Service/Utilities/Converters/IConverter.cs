@@ -13,4 +13,10 @@ namespace Ralvorix.Service.Utilities.Converters
 		Tout Convert(Tin obj);
 	}
 
+	/// <summary>
+	/// A converter whose input and output are of the same type
+	/// </summary>
+	public interface IConverter<T> : IConverter<T, T>
+	{
+	}
 }

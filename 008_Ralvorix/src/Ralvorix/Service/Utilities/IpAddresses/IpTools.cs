@@ -116,6 +116,14 @@ namespace Ralvorix.Service.Utilities.IpAddresses
         }
 
         /// <summary>
+        /// Whether the address lies in the carrier-grade NAT range 100.64.0.0/10 (RFC 6598).
+        /// </summary>
+        public static bool IsCgnat(string ipAddress)
+        {
+            return IsIPv4Address(ipAddress) && (IpAddressToNumber(ipAddress) & 0xFFC00000) == 0x64400000;
+        }
+
+        /// <summary>
         /// Focuses only on whether the address is an IPv4 address
         /// http://stackoverflow.com/questions/1906763/detect-whether-a-string-is-an-ip-address-or-a-hostname
         /// </summary>
@@ -195,6 +203,10 @@ namespace Ralvorix.Service.Utilities.IpAddresses
 
             return ipnum;
         }
+
+        public static uint IPAddressToNumber(this string ipAddress) => IpAddressToNumber(ipAddress);
+
+        public static uint IPAddressToNumber(this IPAddress ipAddress) => IpAddressToNumber(ipAddress.ToString());
 
         /// <summary>
         /// checks to see whether an ip address is between 2 other ip addresses

@@ -1,0 +1,9 @@
+using System;
+
+namespace Ralvorix.Service.Utilities.DateSources
+{
+    public interface IDummyDateTimeService
+    {
+        DateTime? CustomDatabaseDateTime { get; set; }
+    }
+}

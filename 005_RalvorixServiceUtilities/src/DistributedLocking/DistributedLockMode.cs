@@ -1,0 +1,7 @@
+namespace Ralvorix.Service.Utilities.DistributedLocking;
+
+public enum DistributedLockMode
+{
+    Exclusive,
+    Shared
+}

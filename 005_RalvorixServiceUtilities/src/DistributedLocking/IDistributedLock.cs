@@ -1,0 +1,10 @@
+using System;
+
+namespace Ralvorix.Service.Utilities.DistributedLocking;
+
+public interface IDistributedLock : IDisposable
+{
+    bool Acquire(int timeoutMilliseconds = 60000);
+
+    bool Release();
+}

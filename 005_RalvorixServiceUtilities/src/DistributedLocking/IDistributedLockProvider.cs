@@ -1,0 +1,6 @@
+namespace Ralvorix.Service.Utilities.DistributedLocking;
+
+public interface IDistributedLockProvider
+{
+    IDistributedLock Create(string lockName, DistributedLockMode mode);
+}

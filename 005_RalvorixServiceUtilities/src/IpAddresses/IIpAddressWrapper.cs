@@ -1,0 +1,13 @@
+namespace Ralvorix.Service.Utilities.IpAddresses
+{
+    public interface IIpAddressWrapper
+    {
+        long? ToNumeric();
+
+        bool IsPrivate();
+
+        bool IsLoopback();
+
+        bool IsLinkLocal();
+    }
+}

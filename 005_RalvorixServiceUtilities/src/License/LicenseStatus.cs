@@ -1,0 +1,10 @@
+namespace Ralvorix.Service.Utilities.License
+{
+    public enum LicenseStatus
+    {
+        ValidKey,
+        ExpiredKey,
+        UnknownKey,
+        Blacklisted
+    }
+}

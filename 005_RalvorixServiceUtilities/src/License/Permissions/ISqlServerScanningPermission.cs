@@ -1,0 +1,7 @@
+namespace Ralvorix.Service.Utilities.License.Permissions
+{
+    public interface ISqlServerScanningPermission
+    {
+        bool IsSqlServerScanningAllowed();
+    }
+}
