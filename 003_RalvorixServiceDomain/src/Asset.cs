@@ -390,7 +390,7 @@ public class Asset : ICloud, IHasLoggingDescription
                 }
                 assetUnique = @"-" + createAssetUniqueModel.Ip;
                 return true;
-            case ExtendedDisplay:
+            case AssetTypes.ExtendedDisplay:
                 // Extended displays are keyed only by DeviceGuid and never reach the MAC/IP rule.
                 // Guid.Empty means no key.
                 if (createAssetUniqueModel.DeviceGuid == Guid.Empty)
@@ -440,7 +440,7 @@ public class Asset : ICloud, IHasLoggingDescription
                 // For example, Region "eu-west-1" gives "AwsRegion - eu-west-1".
                 assetUnique = $"{createAssetUniqueModel.AssetType} - {createAssetUniqueModel.Region}";
                 return true;
-            case Monitor:
+            case AssetTypes.Monitor:
                 // Monitors are skipped by the MAC/IP rule, so they are keyed by VESA code and
                 // serial number alone.
                 return TryCreateAssetUniqueForMonitor(createAssetUniqueModel, out assetUnique);
@@ -551,16 +551,16 @@ public class Asset : ICloud, IHasLoggingDescription
     {
         // When the toggle is on, MAC plus serial gives keys like "00:11:22:33:44:55-SN1". Flipping
         // the toggle changes the keys derived for the same device.
-        if (FeatureTogglesProvider.IsNewNonWindowsMergingLogicEnabled && type != Monitor && !string.IsNullOrEmpty(mac) && !string.IsNullOrEmpty(serialNumber))
+        if (FeatureTogglesProvider.IsNewNonWindowsMergingLogicEnabled && type != AssetTypes.Monitor && !string.IsNullOrEmpty(mac) && !string.IsNullOrEmpty(serialNumber))
         {
             return mac + "-" + serialNumber;
         }
         // Monitors never get a MAC or IP key, even when they have one.
-        if (type != Monitor && !string.IsNullOrEmpty(mac))
+        if (type != AssetTypes.Monitor && !string.IsNullOrEmpty(mac))
         {
             return mac;
         }
-        if (type != Monitor && !string.IsNullOrEmpty(ip))
+        if (type != AssetTypes.Monitor && !string.IsNullOrEmpty(ip))
         {
             return ip + @"$";
         }

@@ -2,6 +2,7 @@ using System;
 using System.Xml.Serialization;
 using Ralvorix.Service.Domain.Interfaces;
 using Ralvorix.Service.Domain.Recognition;
+using Ralvorix.Service.Domain.Softwares;
 
 namespace Ralvorix.Service.Domain;
 
@@ -43,6 +44,9 @@ public class MacApplication : IEntity, ICatalogSoftwareRelation
 	/// </summary>
 	[XmlIgnore]
 	public long? CatalogSoftwareId { get; set; }
+
+	[XmlIgnore]
+	public DateTime? LastNormalizationAttempt { get; set; }
 
 	public virtual Asset Asset { get; set; }
 

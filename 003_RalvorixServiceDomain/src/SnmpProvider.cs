@@ -12,8 +12,8 @@ namespace Ralvorix.Service.Domain {
 		public abstract bool Valid { get; }
 		public abstract SnmpVersion Version { get; }
 
-		public abstract Dictionary<Oid, AsnType> Get(Pdu pdu, string context = "");
-		public abstract Dictionary<Oid, AsnType> GetBulk(string root, int expectedSize = 20);
+		public abstract Dictionary<SnmpSharpNet.Oid, AsnType> Get(Pdu pdu, string context = "");
+		public abstract Dictionary<SnmpSharpNet.Oid, AsnType> GetBulk(string root, int expectedSize = 20);
 
 		/// <summary>For derived constructors.</summary>
 		protected SnmpProvider() { }
@@ -31,19 +31,19 @@ namespace Ralvorix.Service.Domain {
 		/// </summary>
 		public AsnType Get(string oid, string context = "") {
 			var pdu   = new Pdu(PduType.Get);
-			var reqOid = new Oid(oid);
+			var reqOid = new SnmpSharpNet.Oid(oid);
 			pdu.VbList.Add(reqOid);
-			Dictionary<Oid, AsnType> ret = Get(pdu, context);
+			Dictionary<SnmpSharpNet.Oid, AsnType> ret = Get(pdu, context);
 			return ret != null && ret.ContainsKey(reqOid) ? ret[reqOid] : null;
 		}
 
 		/// <summary>
 		/// A null or empty list returns an empty dictionary without sending any request.
 		/// </summary>
-		public Dictionary<Oid, AsnType> Get(List<Oid> oidList, string context = "") {
+		public Dictionary<SnmpSharpNet.Oid, AsnType> Get(List<SnmpSharpNet.Oid> oidList, string context = "") {
 			var pdu = new FixedPdu(PduType.Get);
 			if (oidList == null || oidList.Count == 0) {
-				return new Dictionary<Oid, AsnType>();
+				return new Dictionary<SnmpSharpNet.Oid, AsnType>();
 			}
 			foreach (var oid in oidList) {
 				pdu.VbList.Add(oid);
@@ -56,7 +56,7 @@ namespace Ralvorix.Service.Domain {
 		/// on the first OID outside root, an end-of-MIB-view value, a repeated OID, or once
 		/// maxResults entries are collected. OIDs under any skip prefix are left out of the result.
 		/// </summary>
-		public Dictionary<Oid, AsnType> Walk(Oid root, string context = "", int expectedSize = 20, int maxResults = int.MaxValue, IReadOnlyList<Oid> skipPrefixes = null) {
+		public Dictionary<SnmpSharpNet.Oid, AsnType> Walk(SnmpSharpNet.Oid root, string context = "", int expectedSize = 20, int maxResults = int.MaxValue, IReadOnlyList<SnmpSharpNet.Oid> skipPrefixes = null) {
 			FixedPdu pdu;
 
 			if (Version == SnmpVersion.V1) {
@@ -68,8 +68,8 @@ namespace Ralvorix.Service.Domain {
 				pdu = new FixedPdu { Type = PduType.GetBulk, MaxRepetitions = n, NonRepeaters = 0 };
 			}
 
-			var	oid = (Oid)root.Clone();
-			var	ret = new Dictionary<Oid, AsnType>();
+			var	oid = (SnmpSharpNet.Oid)root.Clone();
+			var	ret = new Dictionary<SnmpSharpNet.Oid, AsnType>();
 			while (oid != null) {
 				// A request id of zero is left alone and only a non-zero id is stepped up for each
 				// round trip.
@@ -119,11 +119,11 @@ namespace Ralvorix.Service.Domain {
 			return ret;
 		}
 
-		public Dictionary<Oid, AsnType> Walk(string root, string context = "", int expectedSize = 20, int maxResults = int.MaxValue, IReadOnlyList<Oid> skipPrefixes = null) {
-			return Walk(new Oid(root), context, expectedSize, maxResults, skipPrefixes);
+		public Dictionary<SnmpSharpNet.Oid, AsnType> Walk(string root, string context = "", int expectedSize = 20, int maxResults = int.MaxValue, IReadOnlyList<SnmpSharpNet.Oid> skipPrefixes = null) {
+			return Walk(new SnmpSharpNet.Oid(root), context, expectedSize, maxResults, skipPrefixes);
 		}
 
-		private static Oid GetFirstMatchingRange(IReadOnlyList<Oid> ranges, Oid key) {
+		private static SnmpSharpNet.Oid GetFirstMatchingRange(IReadOnlyList<SnmpSharpNet.Oid> ranges, SnmpSharpNet.Oid key) {
 			if (ranges == null) {
 				return null;
 			}
@@ -142,7 +142,7 @@ namespace Ralvorix.Service.Domain {
 		/// returns null when the last arc is uint.MaxValue, since there is no next sibling.
 		/// uint.Parse throws if the last arc is not an unsigned number.
 		/// </summary>
-		private static Oid GetNextOidInRange(Oid range) {
+		private static SnmpSharpNet.Oid GetNextOidInRange(SnmpSharpNet.Oid range) {
 			var rangeStr = range.ToString();
 			var lastIdx = rangeStr.LastIndexOf('.');
 			var prefix = rangeStr.Substring(0, lastIdx+1);
@@ -152,7 +152,7 @@ namespace Ralvorix.Service.Domain {
 				return null;
 			}
 			var nextStr = prefix + (idxPostfix+1).ToString();
-			return new Oid(nextStr);
+			return new SnmpSharpNet.Oid(nextStr);
 		}
 		#endregion
 	}

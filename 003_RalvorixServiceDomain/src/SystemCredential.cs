@@ -194,6 +194,16 @@ namespace Ralvorix.Service.Domain
         /// </summary>
         public int PrivacyProtocol { get; set; }
         public int AuthenticationDigest { get; set; }
+
+        /// <summary>
+        /// True for a Windows credential (Credtype Windows).
+        /// </summary>
+        public bool IsWindowsCredential => Credtype == (int)CredentialType.Windows;
+        /// <summary>
+        /// Whether a scan with this credential runs elevated, and the password it elevates with.
+        /// </summary>
+        public bool ElevatePrivileges { get; set; }
+        public string AdminPassword { get; set; }
         #endregion Properties
 
         /// <summary>

@@ -39,6 +39,13 @@ namespace Ralvorix.Service.Domain.DriverScanning
     /// </summary>
     public virtual PnpSignedDriverUni PnpSignedDriverUni { get; set; }
     public virtual Asset Asset { get; set; }
+    public string DeviceName { get; set; }
+    public string Description { get; set; }
+    public string DeviceClass { get; set; }
+    public string DeviceManufacturer { get; set; }
+    public string PDO { get; set; }
+    public string Signer { get; set; }
+    public string DataFilePath { get; set; }
 
     public string ToUniqueString()
     {

@@ -13,5 +13,7 @@ namespace Ralvorix.Service.Domain.DriverScanning
     public string DeviceId { get; set; }
     public string Name { get; set; }
     public int AssetId { get; set; }
+    public string Antecedent { get; set; }
+    public string Dependent { get; set; }
   }
 }

@@ -17,6 +17,26 @@ namespace Ralvorix.Service.Domain.DriverScanning
     public string Manufacturer { get; set; }
     public string Provider { get; set; }
     public string SupportedPlatform { get; set; }
+    public string Caption { get; set; }
+    public string ConfigFile { get; set; }
+    public string DataFile { get; set; }
+    public string Datatype { get; set; }
+    public string DefaultDatatype { get; set; }
+    public string DependentFiles { get; set; }
+    public string Description { get; set; }
+    public string Driverpath { get; set; }
+    public string Environment { get; set; }
+    public string FilePath { get; set; }
+    public string FullPath { get; set; }
+    public string Help { get; set; }
+    public string InfName { get; set; }
+    public string Language { get; set; }
+    public string Model { get; set; }
+    public string Monitor { get; set; }
+    public string Monitorname { get; set; }
+    public string PreviousNames { get; set; }
+    public string PrinterPath { get; set; }
+    public int? Version { get; set; }
     public DateTime CreationDate { get; set; }
     public virtual List<PrinterDriver> PrinterDrivers { get; set; } = new List<PrinterDriver>();
 

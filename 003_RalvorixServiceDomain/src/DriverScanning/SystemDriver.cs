@@ -31,6 +31,10 @@ namespace Ralvorix.Service.Domain.DriverScanning
     public long? ExitCode { get; set; }
     public long? ServiceSpecificExitCode { get; set; }
     public long? TagId { get; set; }
+    public long? ProcessId { get; set; }
+    public string Caption { get; set; }
+    public string Description { get; set; }
+    public string Name { get; set; }
     public DateTime LastChanged { get; set; }
 
     /// <summary>

@@ -16,5 +16,7 @@ namespace Ralvorix.Service.Domain.DriverScanning
         public string DeviceId { get; set; }
         public string Name { get; set; }
         public int AssetId { get; set; }
+        public string Service { get; set; }
+        public string DriverName { get; set; }
     }
 }

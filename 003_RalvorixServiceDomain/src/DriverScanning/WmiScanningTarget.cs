@@ -24,4 +24,8 @@ public class WmiScanningTarget
 	public SecureString Password { get; set; }
 
 	public string IpAddress { get; set; }
+
+	public bool EnablePrivileges { get; set; }
+	public bool EnsureConnected { get; set; }
+	public bool HasCredentials => !string.IsNullOrEmpty(UserName) && Password != null;
 }

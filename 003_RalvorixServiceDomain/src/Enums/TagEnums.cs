@@ -396,7 +396,40 @@ namespace Ralvorix.Service.Domain.Enums
         /// <summary>
         /// ReliabilityRecords takes 97 and is currently the highest value.
         /// </summary>
-        ReliabilityRecords
+        ReliabilityRecords,
+
+        // Other names that the agent and the Linux scan use for the same ids.
+        Activex = Ieactivex,
+        Displaythrough = Displaycontrconf,
+        EncryptableVolume = Encryptablevolume,
+        Eventlogs = Eventlog,
+        Firewall_rules = FirewallRules,
+        Hyperveth = HyperV,
+        Ieextensions = Ieext,
+        Monitors = Monitor,
+        Msinformation = Mssysteminformation,
+        OS = Os,
+        PnpSigneddriver = PnpSignedDrivers,
+        PrinterDriver = PrinterDrivers,
+        ScanFileinfo = Files,
+        ScanHyperVLogs = HyperVLog,
+        Serialnumbers = Serialnumber,
+        Sharepermissions = Shares,
+        Sqlscans = Sqlserver,
+        SystemDriver = SystemDrivers,
+        UsbDevices = Usbdevices,
+        Usersingroups = Usersingroup,
+        WindowsCertificates = Certificates,
+        WindowsClusterLogs = WindowsClusterLog,
+        UnixProcessors = LinuxProcessor,
+        ToFileInfo = LinuxFiles,
+        Extended = LinuxUsersAndGroups,
+        Timeout_10_Minutes = LinuxUsersAndGroups,
+        UnixSoftware = LinuxSoftware,
+        LINUX = LinuxProcessor,
+        LINUX_ACTIVE = LinuxFiles,
+        LINUX_INACTIVE = LinuxUsersAndGroups,
+        LINUX_INACTIVE_V2 = LinuxSoftware
     }
 
     /// <summary>

@@ -1,5 +1,3 @@
-using Ralvorix.Service.Utilities.Unopinionated;
-
 namespace Ralvorix.Service.Domain.IoMT;
 
 /// <summary>

@@ -225,6 +225,14 @@ namespace Ralvorix.Service.Domain.Linux
         }
 
         /// <summary>
+        /// Always throws, as DeprecatedLinuxAsset does: there is no XML form of this result.
+        /// </summary>
+        public string ToXml()
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
         /// Throws NullReferenceException if System was set to null; returns null when Model is
         /// unset.
         /// </summary>

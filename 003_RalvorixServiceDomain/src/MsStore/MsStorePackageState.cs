@@ -7,6 +7,7 @@ namespace Ralvorix.Service.Domain.MsStore
         /// </summary>
         Installed = 0,
         NotInstalled = 1,
-        Unknown = 2
+        Unknown = 2,
+        Uninstalled = NotInstalled
     }
 }

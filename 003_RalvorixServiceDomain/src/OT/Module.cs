@@ -37,7 +37,7 @@ public class Module
     /// <summary>
     /// Nullable, but a new module starts as Unknown.
     /// </summary>
-    public ComponentType? ComponentType { get; set; } = ComponentType.Unknown;
+    public ComponentType? ComponentType { get; set; } = Enums.NetworkDiscovery.OT.ComponentType.Unknown;
     public List<BusConfig> BusConfigs { get; set; } = [];
     public List<OTScannedBy> ScannedBy { get; set; } = [];
 }

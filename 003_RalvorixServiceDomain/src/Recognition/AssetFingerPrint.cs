@@ -2,7 +2,6 @@ using System;
 using Ralvorix.Service.Utilities;
 using Ralvorix.Service.Utilities.Encryption;
 using Ralvorix.Service.Logging;
-using Ralvorix.Service.Logging.Interfaces;
 
 namespace Ralvorix.Service.Domain.Recognition
 {

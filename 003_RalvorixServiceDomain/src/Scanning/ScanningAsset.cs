@@ -19,6 +19,7 @@ using Ralvorix.Service.Utilities.BaseClasses;
 using AssetTypes = Ralvorix.Service.Utilities.BaseClasses.AssetTypes;
 using Ralvorix.Service.Logging;
 using System.Text.Json;
+using o=Ralvorix.Service.Domain.Unopinionated.Obfuscation;
 
 namespace Ralvorix.Service.Domain.Scanning
 {

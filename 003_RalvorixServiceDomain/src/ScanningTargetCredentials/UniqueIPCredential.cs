@@ -1,5 +1,4 @@
 using Ralvorix.Service.Domain.Interfaces;
-using Ralvorix.Service.Domain.Unopinionated.Interfaces;
 namespace Ralvorix.Service.Domain.ScanningTargetCredentials
 {
     /// <summary>

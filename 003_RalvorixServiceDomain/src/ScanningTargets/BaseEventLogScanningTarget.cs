@@ -1,5 +1,5 @@
 using System;
-using Ralvorix.Service.Domain.AdUser;using o=Ralvorix.Service.Domain.Unopinionated.Obfuscation;using System.ComponentModel.DataAnnotations.Schema;
+using o=Ralvorix.Service.Domain.Unopinionated.Obfuscation;using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Ralvorix.Service.Domain.ScanningTargets
 {

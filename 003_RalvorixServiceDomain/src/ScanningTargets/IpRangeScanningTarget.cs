@@ -1,4 +1,3 @@
-using Ralvorix.Service.Domain.AdUser;
 using Ralvorix.Service.Domain.Oid;
 using Ralvorix.Service.Domain.ScanSchedules;
 

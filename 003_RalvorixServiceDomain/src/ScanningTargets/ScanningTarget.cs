@@ -4,7 +4,7 @@ using Ralvorix.Service.Domain.ScanSchedules;
 using Newtonsoft.Json;
 
 using System;
-using Ralvorix.Service.Domain.ActiveDirectory;using Ralvorix.Service.Domain.Group;using Ralvorix.Service.Domain.Unopinionated.Attributes;
+using Ralvorix.Service.Domain.ActiveDirectory;
 
 namespace Ralvorix.Service.Domain.ScanningTargets;
 

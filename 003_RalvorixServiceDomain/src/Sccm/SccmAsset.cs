@@ -15,9 +15,9 @@ public class SccmAsset: IEntity
     private static readonly Dictionary<ClientEdition, AssetTypes> ClientEditionAssetTypeMappings =
         new Dictionary<ClientEdition, AssetTypes>
         {
-            { ClientEdition.Server, AssetTypes.Member_Servers },
-            { ClientEdition.Workstation, AssetTypes.Workstations },
-            { ClientEdition.BuildInServers, AssetTypes.ExcludedTypes }
+            { Sccm.ClientEdition.Server, AssetTypes.Member_Servers },
+            { Sccm.ClientEdition.Workstation, AssetTypes.Workstations },
+            { Sccm.ClientEdition.BuildInServers, AssetTypes.ExcludedTypes }
         };
 
     /// <summary>

@@ -1,3 +1,5 @@
+using Ralvorix.Service.Domain.Enums;
+
 namespace Ralvorix.Service.Domain.vCenter
 {
     public class VmwareNetwork : IEntity

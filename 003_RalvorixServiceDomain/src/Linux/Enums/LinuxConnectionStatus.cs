@@ -9,7 +9,7 @@ namespace Ralvorix.Service.Domain.Linux.Enums
     public enum LinuxConnectionStatus
     {
         [Description("Undefined")]
-        Undefined = 0,
+        Unknown = 0,
         [Description("All scripts ran successfully.")]
         Successful = 1,
         [Description("Error opening connection to target.")]

@@ -31,6 +31,16 @@ namespace Ralvorix.Service.Domain.Linux.Enums
         UserGroupMembership,
         UserLogon,
         Volume,
-        VolumeGroup
+        VolumeGroup,
+        PhysicalProcessors,
+
+        // Other names that the Linux scan uses for the same sections.
+        LastLog = UserLogon,
+        LogicalVolumeManagerLinux = VolumeGroup,
+        VolumeLinux = Volume,
+        Processors = Processor,
+        SoftwareInfo = Software,
+        SoundCards = SoundCard,
+        Users = User
     }
 }

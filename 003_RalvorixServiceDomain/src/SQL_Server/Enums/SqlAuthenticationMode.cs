@@ -16,6 +16,8 @@ namespace Ralvorix.Service.Domain.SQL_Server.Enums
         /// <summary>
         /// Mixed Mode (Windows Authentication and SQL Server Authentication)
         /// </summary>
-        Mixed = 2
+        Mixed = 2,
+        WindowsAuth = Windows,
+        WindowsAndSqlAuth = Mixed
     }
 }

@@ -52,5 +52,12 @@ namespace Ralvorix.Service.Domain.VMwareWorkspaceOneUem.Dto
                 this._macAddress = value;
             }
         }
+
+        public bool IsConnected { get; set; }
+
+        /// <summary>
+        /// Order in which the device lists its interfaces.
+        /// </summary>
+        public int Sort { get; set; }
     }
 }

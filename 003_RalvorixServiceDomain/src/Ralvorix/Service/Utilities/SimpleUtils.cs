@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+
+namespace Ralvorix.Service.Utilities
+{
+    /// <summary>
+    /// Reads of database and WMI values that may be missing.
+    /// </summary>
+    public static class SimpleUtils
+    {
+        /// <summary>
+        /// DBNull and null give the default of T; any other value is cast to T.
+        /// </summary>
+        public static T FixDbNull<T>(object value)
+        {
+            return value == null || value == DBNull.Value ? default(T) : (T)value;
+        }
+
+        /// <summary>
+        /// DBNull and null give 0; any other value is converted to an int.
+        /// </summary>
+        public static int FixDbNullInt(object value)
+        {
+            return value == null || value == DBNull.Value ? 0 : Convert.ToInt32(value);
+        }
+
+        /// <summary>
+        /// The value under key converted to T, or the default of T (null for a string) when the key
+        /// is missing or its value is null.
+        /// </summary>
+        public static T GetValueOrNull<T>(IDictionary<string, string> data, string key)
+        {
+            return data != null && data.TryGetValue(key, out var value) && value != null
+                ? (T)Convert.ChangeType(value, typeof(T))
+                : default(T);
+        }
+    }
+}

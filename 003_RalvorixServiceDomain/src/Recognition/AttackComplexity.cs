@@ -1,0 +1,9 @@
+namespace Ralvorix.Service.Domain.Recognition
+{
+    /// <summary>
+    /// Attack complexity of a RiskInsight. No code names a member.
+    /// </summary>
+    public enum AttackComplexity
+    {
+    }
+}
