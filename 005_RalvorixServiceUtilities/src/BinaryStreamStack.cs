@@ -13,6 +13,12 @@ namespace Ralvorix.Service.Utilities
         private readonly Stack<MemoryStream> _streams = new Stack<MemoryStream>();
         private readonly Decoder _decoder;
 
+        /// <summary>
+        /// A "\r" that ended the chunks in ReadByteLine; the next call decides whether it was half
+        /// of a line break.
+        /// </summary>
+        private bool _pendingCarriageReturn;
+
         public BinaryStreamStack(Encoding encoding)
         {
             _decoder = encoding.GetDecoder();
@@ -67,6 +73,12 @@ namespace Ralvorix.Service.Utilities
         public byte[] ReadByteLine(out bool hasMoreLines)
         {
             var line = new MemoryStream();
+            if (_pendingCarriageReturn)
+            {
+                _pendingCarriageReturn = false;
+                line.WriteByte((byte)'\r');
+            }
+
             hasMoreLines = true;
             MemoryStream top;
             while ((top = Top()) != null)
@@ -86,6 +98,12 @@ namespace Ralvorix.Service.Utilities
 
                     line.WriteByte((byte)value);
                 }
+            }
+
+            if (line.Length > 0 && line.GetBuffer()[line.Length - 1] == '\r')
+            {
+                _pendingCarriageReturn = true;
+                line.SetLength(line.Length - 1);
             }
 
             return line.ToArray();

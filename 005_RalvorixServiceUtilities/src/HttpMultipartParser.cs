@@ -149,19 +149,19 @@ namespace Ralvorix.Service.Utilities
             /// </summary>
             private int IsBoundary(ref byte[] search, int offset)
             {
-                byte[][] checkingBytes = new byte[2][]
+                // Only the line break counts: the "--" after it belongs to the boundary itself
+                // (mBoundary starts with it), so counting it too would cut two bytes off a file.
+                byte[][] checkingBytes = new byte[1][]
                 {
-                    Encoding.GetBytes("\r\n--"),
                     Encoding.GetBytes("\r\n")
                 };
-                // Order matters: "\r\n--" is checked before "\r\n", so the longer match wins. The
-                // result is 4, 2 or 0 bytes in UTF-8.
+                // The result is 2 or 0 bytes in UTF-8.
                 foreach (var bytes in checkingBytes)
                 {
                     var flag = false;
                     for (int i = 0; i < bytes.Length; i++)
                     {
-                        if (bytes[i] != search[offset + i])
+                        if (offset + i >= search.Length || bytes[i] != search[offset + i])
                         {
                             flag = false;
                             break;

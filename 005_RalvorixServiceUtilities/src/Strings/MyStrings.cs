@@ -399,6 +399,17 @@ public static class MyStrings
         return string.Empty;
     }
 
+    /// <summary>
+    /// Reads back text that ZippingUtils.Zip wrote: GZip data followed by a 4-byte length trailer.
+    /// </summary>
+    public static string DecodeCompressedStream(Stream stream)
+    {
+        using var memory = new MemoryStream();
+        stream.CopyTo(memory);
+        var zipped = memory.ToArray();
+        return Encoding.UTF8.GetString(Zipping.ZippingUtils.Decompress(zipped.Take(zipped.Length - 4).ToArray()));
+    }
+
     public static string Coalesce(this IEnumerable<string> inputs)
     {
         return Coalesce(inputs?.ToArray());

@@ -264,7 +264,8 @@ public static class WmiUtils
     /// <param name="registryValue">The value to retrieve</param>
     /// <param name="regHive">Holds the top level structure in the Windows registry.</param>
     public static object? GetRegistryValueWithWmi(string registryKey, string registryValue, ManagementScope scope,
-        ConnectionOptions connectionOptions, RegHive regHive = RegHive.HKEY_LOCAL_MACHINE, bool reuseScope = false)
+        ConnectionOptions connectionOptions, RegHive regHive = RegHive.HKEY_LOCAL_MACHINE, bool reuseScope = false,
+        bool showErrors = true)
     {
         ManagementBaseObject? result = null;
         ManagementBaseObject? managementBaseObject = null;
@@ -329,12 +330,15 @@ public static class WmiUtils
         }
         catch (Exception ex)
         {
-            Logger.LogSection(
-                LogSection.Automation_Library,
-                LogLevel.Warning,
-                ex,
-                $"Failed to get Register value {registryValue} at key {registryKey} with WMI"
-            );
+            if (showErrors)
+            {
+                Logger.LogSection(
+                    LogSection.Automation_Library,
+                    LogLevel.Warning,
+                    ex,
+                    $"Failed to get Register value {registryValue} at key {registryKey} with WMI"
+                );
+            }
             return null;
         }
         finally

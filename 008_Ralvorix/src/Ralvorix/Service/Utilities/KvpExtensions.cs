@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Ralvorix.Service.Utilities
 {
-    public static class KvpExtensions
+    internal static class KvpExtensions
     {
         /// <summary>
         /// Lets a KeyValuePair be split into (key, value) in a foreach on .NET Standard 2.0, which

@@ -64,6 +64,16 @@ namespace Ralvorix.Service.Utilities.BaseClasses
             /// ScanLacksSnmpInfo is the highest value at 40; new errors should take numbers above
             /// it.
             /// </summary>
-            ScanLacksSnmpInfo = 40
+            ScanLacksSnmpInfo = 40,
+            LinuxWaitTimeTypeNotSet = 41,
+
+        // The names the scanning part's Linux exceptions use for the errors above.
+        CommandNotFound = LinuxCommandNotFound,
+        CommandFailed = LinuxCommandFailed,
+        CommandEmptyResult = LinuxEmptyResult,
+        LinuxParseDataFailed = LinuxParseFailed,
+        LinuxSudoPasswordIncorrect = LinuxWrongSudoPassword,
+        TtyEnabled = LinuxTtyRequired,
+        PossibleMissingVisibilityToSudoersFile = LinuxNoSudoRights
     }
 }

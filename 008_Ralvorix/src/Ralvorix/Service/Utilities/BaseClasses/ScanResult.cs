@@ -8,7 +8,8 @@ namespace Ralvorix.Service.Utilities.BaseClasses
     public enum ScanResultType
     {
         Linux = 0,
-        Mac = 1
+        Mac = 1,
+        ScanComputerResult = 2
     }
 
     /// <summary>
