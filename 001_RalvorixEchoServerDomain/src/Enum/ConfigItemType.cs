@@ -4,13 +4,13 @@ namespace Ralvorix.Echo.Server.Domain.Enum
 {
     public enum ConfigItemType
     {
-        General = 0,
-        Trigger = 1,
-        RegistryKey = 2,
-        SerialKey = 3,
-        FileInfo = 4,
-        Url = 5,
-        LinuxFileScanningPath = 6,
+        AgentSettings = 0,
+        Triggers = 1,
+        ScanRegistry = 2,
+        ScanBySerial = 3,
+        ScanFile = 4,
+        ScanUrl = 5,
+        ScanLinuxFile = 6,
         WaitTime = 7
     }
 }

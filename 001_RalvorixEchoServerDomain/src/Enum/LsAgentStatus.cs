@@ -7,6 +7,7 @@ namespace Ralvorix.Echo.Server.Domain.Enum
         Undefined = 0,
         Running = 1,
         Updating = 2,
-        Removing = 3
+        Removing = 3,
+        NotScanned = 4
     }
 }

@@ -2,9 +2,9 @@ namespace Ralvorix.Echo.Server.Domain.Enum
 {
     public enum RequestFile
     {
-        Scan = 0,
-        Installer = 1,
-        Config = 2,
-        ConfigV2 = 3
+        scanData = 0,
+        scannerThin = 1,
+        configuration = 2,
+        rpcConfig = 3
     }
 }

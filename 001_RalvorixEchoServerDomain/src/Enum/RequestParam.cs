@@ -6,9 +6,9 @@ namespace Ralvorix.Echo.Server.Domain.Enum
     {
         Action = 0,
         AgentKey = 1,
-        AssetId = 2,
-        ClientVersion = 3,
-        Status = 4,
-        OperatingSystem
+        assetId = 2,
+        clientVersion = 3,
+        currentAssetStatus = 4,
+        operatingSystem
     }
 }

@@ -5,7 +5,7 @@ namespace Ralvorix.Echo.Server.Domain.Enum
     public enum TriggerType
     {
         FullScan = 0,
-        PartialScan = 1,
-        Event = 2
+        Scheduled = 1,
+        OnProbe = 2
     }
 }

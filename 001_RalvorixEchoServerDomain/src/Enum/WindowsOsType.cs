@@ -4,8 +4,8 @@ namespace Ralvorix.Echo.Server.Domain.Enum
 {
     public enum WindowsOsType
     {
-        Client = 0,
+        Workstation = 0,
         Server = 1,
-        Other = 2
+        Unknown = 2
     }
 }

@@ -11,6 +11,7 @@ namespace Ralvorix.Service.Domain.CertificateScanning
     public class CertificateKeyUsage : IScanResult
     {
         public CertificateKeyUsage() {}
+        public CertificateKeyUsage(KeyUsageType keyUsageType) { KeyUsageType = keyUsageType; }
         public long      KeyUsageId    { get; set; }
         public long      CertificateId { get; set; }
         /// <summary>

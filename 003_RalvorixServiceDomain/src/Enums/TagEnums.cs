@@ -425,11 +425,7 @@ namespace Ralvorix.Service.Domain.Enums
         ToFileInfo = LinuxFiles,
         Extended = LinuxUsersAndGroups,
         Timeout_10_Minutes = LinuxUsersAndGroups,
-        UnixSoftware = LinuxSoftware,
-        LINUX = LinuxProcessor,
-        LINUX_ACTIVE = LinuxFiles,
-        LINUX_INACTIVE = LinuxUsersAndGroups,
-        LINUX_INACTIVE_V2 = LinuxSoftware
+        UnixSoftware = LinuxSoftware
     }
 
     /// <summary>

@@ -21,6 +21,22 @@ namespace Ralvorix.Service.Domain.Linux
         public string Percentage { get; set; }
         public string MountedOn { get; set; }
         public DateTime LastChanged { get; set; }
+
+        /// <summary>
+        /// The device column of df, under the name the deduplication reads it by.
+        /// </summary>
+        public string Name => Filesystem;
+        public string FileSystemType => Type;
+
+        /// <summary>
+        /// Size counts 1K blocks, as df -k and bdf report them; text that is not a number gives 0.
+        /// </summary>
+        public decimal SizeInBytes => decimal.TryParse(Size, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var blocks) ? blocks * 1024 : 0;
+
+        /// <summary>
+        /// Set for a disk that a local-only listing reported.
+        /// </summary>
+        public bool IsLocal { get; set; }
         public Asset Asset { get; set; }
     }
 }

@@ -30,6 +30,13 @@ namespace Ralvorix.Service.Domain.Linux
 
         public System.DateTime LastChanged { get; set; }
 
+        /// <summary>
+        /// The bus, device and description columns of a device listing (lsdev).
+        /// </summary>
+        public string Bus { get; set; }
+        public string Device { get; set; }
+        public string Description { get; set; }
+
         public Asset Asset { get; set; }
     }
 }

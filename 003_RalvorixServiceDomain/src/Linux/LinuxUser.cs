@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Ralvorix.Service.Utilities;
 
 namespace Ralvorix.Service.Domain.Linux
 {
@@ -31,6 +32,11 @@ namespace Ralvorix.Service.Domain.Linux
         public string LoginShell { get; set; }
 
         public System.DateTime LastChanged { get; set; }
+
+        /// <summary>
+        /// True when Type holds the description of UserType.SYSTEM.
+        /// </summary>
+        public bool IsSystemUser => Type == Enums.UserType.SYSTEM.GetDescription();
 
         public Asset Asset { get; set; }
 

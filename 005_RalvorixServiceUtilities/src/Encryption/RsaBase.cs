@@ -1,3 +1,4 @@
+using System.Formats.Asn1;
 using System.Security.Cryptography;
 
 namespace Ralvorix.Service.Utilities.Encryption;
@@ -29,12 +30,27 @@ public abstract class RsaBase
 
     public byte[] ExportPublicKey()
     {
-        return Rsa.ExportRSAPublicKey();
+        // PKCS#1 RSAPublicKey (SEQUENCE { modulus, publicExponent }); .NET Framework's RSA has
+        // no ExportRSAPublicKey.
+        var parameters = Rsa.ExportParameters( false );
+        var writer = new AsnWriter( AsnEncodingRules.DER );
+        using ( writer.PushSequence() )
+        {
+            writer.WriteIntegerUnsigned( parameters.Modulus );
+            writer.WriteIntegerUnsigned( parameters.Exponent );
+        }
+
+        return writer.Encode();
     }
 
     public virtual void ImportPublicKey( byte[] publicKey )
     {
-        Rsa.ImportRSAPublicKey( publicKey, out var _ );
+        var sequence = new AsnReader( publicKey, AsnEncodingRules.DER ).ReadSequence();
+        Rsa.ImportParameters( new RSAParameters
+        {
+            Modulus = sequence.ReadIntegerBytes().ToArray().SkipWhile( b => b == 0 ).ToArray(),
+            Exponent = sequence.ReadIntegerBytes().ToArray().SkipWhile( b => b == 0 ).ToArray()
+        } );
     }
 
     public string ToXmlString( bool includePrivateParameters )

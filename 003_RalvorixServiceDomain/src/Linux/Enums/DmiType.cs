@@ -7,14 +7,14 @@ namespace Ralvorix.Service.Domain.Linux.Enums
     public enum DmiType
     {
         // see: https://www.dmtf.org/sites/default/files/standards/documents/DSP0134_3.3.0.pdf, pages 19 - 22
-        BIOS,                                // Type 0 - BIOS Information
+        Bios,                                // Type 0 - BIOS Information
         /// <summary>
         /// Value 1.
         /// </summary>
         System,                              // Type 1 - System Information
         Baseboard,                           // Type 2 - Baseboard Information
-        Chassis,                             // Type 3 - Chassis Information
-        Processor,                           // Type 4 - Processor Information
+        CHASSIS,                             // Type 3 - Chassis Information
+        ProcessorInformation,                // Type 4 - Processor Information
         MemoryController,                    // Type 5 - Memory Controller Information
         MemoryModule,                        // Type 6 - Memory Module Information
         Cache,                               // Type 7 - Cache Information

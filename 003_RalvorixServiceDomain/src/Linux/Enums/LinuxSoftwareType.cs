@@ -11,6 +11,8 @@ namespace Ralvorix.Service.Domain.Linux.Enums
         Package = 1,
         Flatpak = 2,
         Snap = 3,
-        Unbundled = 4
+        Unbundled = 4,
+        Apt = Package,
+        Other = Unbundled
     }
 }

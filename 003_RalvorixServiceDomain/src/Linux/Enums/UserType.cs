@@ -8,8 +8,8 @@ namespace Ralvorix.Service.Domain.Linux.Enums
         /// Normal is 0, the default value.
         /// </summary>
         [Description("Normal")]
-        Normal = 0,
+        NON_SYSTEM = 0,
         [Description("System")]
-        System = 1
+        SYSTEM = 1
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Ralvorix.Service.Utilities.DateSources;
+using Ralvorix.Service.Utilities.ELinq;
 
 namespace Ralvorix.Service.Utilities
 {
@@ -33,6 +35,23 @@ namespace Ralvorix.Service.Utilities
             return data != null && data.TryGetValue(key, out var value) && value != null
                 ? (T)Convert.ChangeType(value, typeof(T))
                 : default(T);
+        }
+
+        /// <summary>
+        /// Seconds since the Unix epoch as a date.
+        /// </summary>
+        public static DateTime DateTimeFromSecondsTimestamp(long seconds)
+        {
+            return seconds.FromUnixTimestamp();
+        }
+
+        /// <summary>
+        /// Text as a date (also called as an extension); empty, unparsable or out-of-database-range
+        /// text gives null.
+        /// </summary>
+        public static DateTime? ConvertStringToDateTime(this string value)
+        {
+            return DateTimeServiceHelper.GetDbValidatedDateTime(value);
         }
     }
 }

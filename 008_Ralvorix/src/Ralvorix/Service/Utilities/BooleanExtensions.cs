@@ -1,4 +1,4 @@
-namespace Ralvorix.Service.Utilities
+namespace Ralvorix.Service.Utilities.Xml
 {
 	public static class BooleanExtensions
 	{
