@@ -1,4 +1,4 @@
-namespace Ralvorix.PowerShell
+namespace Ralvorix.Service.Utilities.Unopinionated
 {
 	using System;
 	using System.IO;

@@ -10,7 +10,6 @@ using Ralvorix.IScanning.MsStore;
 using Ralvorix.Scanning.Windows.CertificateScanning;
 using Ralvorix.Scanning.Windows.DriverScanning;
 using Ralvorix.IScanning.Windows.FirewallScanning;
-using Ralvorix.IScanning.Windows.SecurityCenterScanning;
 using Ralvorix.Service.Logging;
 
 namespace Ralvorix.Echo.Client.BL
@@ -53,7 +52,7 @@ namespace Ralvorix.Echo.Client.BL
 #pragma warning restore CA1416
                 case OperatingSystemFamily.Linux:
                     return new LinuxInventoryComputer(_configSettings);
-                case OperatingSystemFamily.MacOsx:
+                case OperatingSystemFamily.Mac:
                     return new MacInventoryComputer();
                 default:
                     Logger.Error("Operating System not detected");

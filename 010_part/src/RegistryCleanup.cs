@@ -2,6 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using Ralvorix.Service.Logging;
 using Microsoft.Win32;
 using System;
+using Ralvorix.Echo.Shared.Tools;
 
 /// <summary>
 /// Deletes service registrations whose names carry the agent prefix but not the current version

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Ralvorix.Echo.Client.BL;
+using Ralvorix.Echo.Client.BL.Security;
 using Ralvorix.Echo.Shared.Tools;
 using Ralvorix.FeatureToggles;
 using Ralvorix.IScanning.MsStore;
@@ -96,7 +97,7 @@ public sealed class ScanRunner
                         dotNetVersionUtils.GetVersionByRegistryVersion(scanConfig.MinimumDotNetVersion)));
             }
 
-            IEchoClient echoClient = new EchoClient(new CommunicationFactory(), new UpdateHelper(), scanConfig, new IniFileManagerCore("ls.agent.config"), new FileSystem(), m_driverScanner, m_certificateScanningService, m_msStoreScanningManager, new ConfigSettingsProvider(), new MemoryCache("Ralvorix Agent"));
+            IEchoClient echoClient = new EchoClient(new CommunicationFactory(), new UpdateHelper(new InstallerSignatureVerifier()), scanConfig, new IniFileManagerCore("ls.agent.config"), new FileSystem(), m_driverScanner, m_certificateScanningService, m_msStoreScanningManager, new ConfigSettingsProvider(), new MemoryCache("Ralvorix Agent"));
             // Runs the agent's main loop on the task thread.
             echoClient.RunLsAgentProcess();
         }

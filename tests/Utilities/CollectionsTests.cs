@@ -1,6 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using Ralvorix.Service.Utilities.Collections;
 using Ralvorix.Service.Utilities.Collections.Chains;
+using Ralvorix.Service.Utilities.ELinq;
 using Ralvorix.Service.Utilities.Filters;
 using Xunit;
 
@@ -46,6 +49,20 @@ namespace Ralvorix.Tests.Utilities
             new FilteredChain<string>(new DummyFilter<string>(true), chain).AddLast("z");
 
             Assert.Equal(new[] { "y", "x" }, chain.ToArray());
+        }
+
+        [Fact]
+        public void ELinqSlicesSplitsWindowsAndIndexes()
+        {
+            int[] values = { 1, 1, 2, 0, 3, 0, 0, 1 };
+
+            Assert.Equal(new[] { 1, 2, 0, 3, 0, 1 }, new SliceByImplementation<int, int>(values, v => v).Select(g => g.Key));
+            Assert.Equal(new[] { "1,1,2", "3", "1" }, new SplitImplementation<int>(values, 0, EqualityComparer<int>.Default).Select(p => string.Join(",", p)));
+            Assert.Equal(new[] { "1,1", "1,2", "2,0" }, new SlidingWindowImplementation<int>(values.Take(4), 2).Select(w => string.Join(",", w)));
+            Assert.Equal(2, new UniqueIndexImplementation<string, string, int>(new[] { "a", "bb" }, s => s, s => s.Length)["bb"]);
+            Assert.Throws<ArgumentException>(() => new UniqueIndexImplementation<int, int, int>(values, v => v, v => v));
+            Assert.Throws<TimeoutException>(() => new int[0].FirstOrThrow(() => new TimeoutException()));
+            Assert.Equal(new DateTime(2024, 6, 1, 10, 5, 0), 1717236465L.FromUnixTimestamp().Truncate(TimeSpan.FromMinutes(5)));
         }
     }
 }

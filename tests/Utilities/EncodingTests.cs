@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Text;
 using Ralvorix.Service.Utilities.Compression;
 using Ralvorix.Service.Utilities.Encryption;
@@ -40,6 +41,24 @@ namespace Ralvorix.Tests.Utilities
             Assert.Equal(Text, LZ4.UnpickleToString(LZ4.Pickle(Text)));
             Assert.Equal(Text, ZippingUtils.DecompressToString(ZippingUtils.CompressString(Text)));
             Assert.Equal(Text, MyStrings.DecodeCompressedStream(new MemoryStream(ZippingUtils.Zip(plain))));
+        }
+
+        [Fact]
+        public void SignatureHoldsOnlyForUntouchedDataAndPublicKeyTravels()
+        {
+            var data = Encoding.UTF8.GetBytes(Text);
+            var signer = new DigitalSignature();
+            var signature = signer.SignData(data);
+            var hash = SHA256.Create().ComputeHash(data);
+            Assert.True(signer.VerifySignature(signature, hash));
+            signature[0] ^= 1;
+            Assert.False(signer.VerifySignature(signature, hash));
+
+            var key = new RsaKey();
+            var publicOnly = new RsaKey();
+            publicOnly.ImportPublicKey(key.ExportPublicKey());
+            Assert.Equal(Text, Encoding.Unicode.GetString(key.Decrypt(publicOnly.Encrypt(Text))));
+            Assert.ThrowsAny<CryptographicException>(() => publicOnly.Decrypt(key.Encrypt(Text)));
         }
 
         [Fact]

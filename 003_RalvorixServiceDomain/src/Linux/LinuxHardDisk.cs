@@ -29,9 +29,10 @@ namespace Ralvorix.Service.Domain.Linux
         public string FileSystemType => Type;
 
         /// <summary>
-        /// Size counts 1K blocks, as df -k and bdf report them; text that is not a number gives 0.
+        /// Size counts 1K blocks, as df -k and bdf report them; the byte counts of the -Pk parse may
+        /// come in exponent form. Text that is not a number gives 0.
         /// </summary>
-        public decimal SizeInBytes => decimal.TryParse(Size, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var blocks) ? blocks * 1024 : 0;
+        public decimal SizeInBytes => decimal.TryParse(Size, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var blocks) ? blocks * 1024 : 0;
 
         /// <summary>
         /// Set for a disk that a local-only listing reported.

@@ -17,6 +17,22 @@ namespace Ralvorix.Echo.Client.BL.Scanning
         }
 
         /// <summary>
+        /// 0 when the value is null or not a whole number.
+        /// </summary>
+        public static int AsInt32(this string value)
+        {
+            return int.TryParse(value, out var result) ? result : 0;
+        }
+
+        /// <summary>
+        /// Whether the value is an IPv4 or IPv6 address.
+        /// </summary>
+        public static bool AsIP(this string value)
+        {
+            return System.Net.IPAddress.TryParse(value ?? string.Empty, out _);
+        }
+
+        /// <summary>
         /// Escapes characters not allowed in an XML name; XMLDecode reverses it. Null gives an
         /// empty string.
         /// </summary>

@@ -1,6 +1,4 @@
-using Ralvorix.Echo.Client.BL.Scanning.Exceptions;
 using Ralvorix.Echo.Client.BL.Scanning.Model;
-using Ralvorix.Echo.Client.Interfaces;
 using Ralvorix.Echo.Client.Tools;
 using Ralvorix.Echo.Client.Tools.Extensions;
 using Ralvorix.Echo.Shared.Tools;

@@ -1,5 +1,4 @@
 using Ralvorix.Scanning.Linux.IValidators;
-using Ralvorix.Scanning.Validators;
 using Ralvorix.Service.Domain.Linux;
 using Ralvorix.Service.Domain.Scanning;
 using Ralvorix.Service.Domain.Scanning.Enums;

@@ -4,6 +4,8 @@ using Ralvorix.Service.Utilities.DataSource;
 
 namespace Ralvorix.Scanning.Mac
 {
+    using DataSource = Ralvorix.Service.Utilities.DataSource.DataSource;
+
     public interface IMacOsFirewallScanning
     {
         /// <summary>

@@ -5,6 +5,8 @@ using System.Xml;
 
 namespace Ralvorix.Scanning.Mac
 {
+    using DataSource = Ralvorix.Service.Utilities.DataSource.DataSource;
+
     public interface IMacScanningHelperFunctions
     {
         ResourceBundle GetResourceBundle(DataSource source, string datatype, string language);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using Ralvorix.Service.Domain;
 using Ralvorix.Service.Domain.Mac;
 using Ralvorix.Service.Domain.Softwares;
 using Ralvorix.Service.Logging;
@@ -11,6 +12,8 @@ using Ralvorix.Service.Utilities.Strings;
 
 namespace Ralvorix.Scanning.Mac
 {
+    using DataSource = Ralvorix.Service.Utilities.DataSource.DataSource;
+
     // ReSharper disable PossibleMultipleEnumeration
     public class MacCommands
     {

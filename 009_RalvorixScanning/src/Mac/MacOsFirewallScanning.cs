@@ -8,6 +8,8 @@ using Ralvorix.FeatureToggles;
 
 namespace Ralvorix.Scanning.Mac
 {
+    using DataSource = Ralvorix.Service.Utilities.DataSource.DataSource;
+
     /// <summary>
     /// Class handling Mac OS Firewall Scanning
     /// </summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml;
+using Ralvorix.Service.Domain;
 using Ralvorix.Service.Domain.Mac;
 using Ralvorix.Service.Domain.Softwares;
 using Ralvorix.Service.Utilities;

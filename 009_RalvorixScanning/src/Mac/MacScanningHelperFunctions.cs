@@ -10,6 +10,8 @@ using System.Xml;
 
 namespace Ralvorix.Scanning.Mac
 {
+	using DataSource = Ralvorix.Service.Utilities.DataSource.DataSource;
+
 	public class MacScanningHelperFunctions : IMacScanningHelperFunctions
 	{
 		private readonly Dictionary<string, string> _resourceBundles = new Dictionary<string, string>

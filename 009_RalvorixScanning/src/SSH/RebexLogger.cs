@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Ralvorix.Model.Scanning;
 using Rebex;
 using Ralvorix.Service.Logging;
 using Ralvorix.Service.Domain.Scanning;

@@ -1,11 +1,9 @@
 using System;
-using Ralvorix.PowerShell.Execution;
 using Ralvorix.Service.Domain;
 using Ralvorix.Service.Domain.Scanning;
 using Ralvorix.Service.Logging;
 using Ralvorix.Service.Utilities.Strings;
 using Rebex.Net;
-using Rebex.Net.Ssh;
 
 namespace Ralvorix.Scanning.SSH
 {

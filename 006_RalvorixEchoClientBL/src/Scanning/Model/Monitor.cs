@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using Ralvorix.Echo.Client.Tools;
+using MyStrings = Ralvorix.Service.Utilities.Strings.MyStrings;
 using Ralvorix.Service.Domain;
 using Ralvorix.Service.Utilities.Xml;
 

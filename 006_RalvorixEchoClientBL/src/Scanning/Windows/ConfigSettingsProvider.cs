@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using TriggerType = Ralvorix.Echo.Server.Domain.Enum.TriggerType;
 
 namespace Ralvorix.Echo.Client.BL.Scanning.Windows
 {

@@ -33,13 +33,13 @@ namespace Ralvorix.Scanning.Linux.Commands
 
         public List<LinuxHardDisk> GetHardDisksWithDfTk(IDataSource dataSource)
         {
-            Logger.LogSection(LogSection.Info_Linux, LogLevel.Trace, "Running Harddisk command df -TkiP ...");
+            Logger.LogSection(LogSection.Info_Linux, LogLevel.Trace, "Running Harddisk command df -TkP ...");
 
             try
             {
                 // The second argument passed as false is the same in every call in these files;
                 // its meaning is defined by IDataSource.
-                CommandResult result = dataSource.RunCommand("df -TkiP", false);
+                CommandResult result = dataSource.RunCommand("df -TkP", false);
                 // Cleaning comes before validation so the validator and the parser both see the
                 // same normalized text, and the trace log below shows exactly what was parsed.
                 result.Output = CommandHelper.CleanCommandResult(result.Output);
@@ -49,7 +49,7 @@ namespace Ralvorix.Scanning.Linux.Commands
                 // the parser.
                 _hardDiskCommandsValidator.ValidateDfTkCommand(result);
 
-                Logger.LogSection(LogSection.Info_Linux, LogLevel.Trace, $"Found Harddisk content with command df -TkiP: {result.Output}");
+                Logger.LogSection(LogSection.Info_Linux, LogLevel.Trace, $"Found Harddisk content with command df -TkP: {result.Output}");
 
                 return _hardDiskParser.ParseHardDisks(result.Output);
             }
@@ -229,16 +229,14 @@ namespace Ralvorix.Scanning.Linux.Commands
         /// </summary>
         public List<LinuxPhysicalHardDisk> GetPhysicalHardDisksWithLsblk(IDataSource dataSource)
         {
-            // The log text names a longer lsblk invocation with sudo and options, but the command
-            // actually run is plain lsblk.
             Logger.LogSection(LogSection.Info_Linux, LogLevel.Trace, "Running Physical Harddisk command lsblk // sudo lsblk -l -d -e 2 -e 7 -o \"KNAME,TYPE,SIZE,MODEL,SERIAL,FSTYPE\" ...");
 
             try
             {
-                // Plain lsblk without options is what the validator and
-                // ParsePhysicalHardDisksFromLsblk receive, so changing the command line means
-                // changing both.
-                CommandResult result = dataSource.RunCommand("lsblk", false);
+                // The validator and ParsePhysicalHardDisksFromLsblk read lsblk's JSON report (sizes
+                // in bytes, whole disks only) with the columns of BlockDevice, so changing the
+                // command line means changing both.
+                CommandResult result = dataSource.RunCommand("lsblk -J -b -d -o NAME,SIZE,STATE,HCTL,MAJ:MIN,HOTPLUG,MODEL,SERIAL,VENDOR,REV,TYPE", false);
                 result.Output = CommandHelper.CleanCommandResult(result.Output);
 
                 _hardDiskCommandsValidator.ValidateLsblkCommand(result);

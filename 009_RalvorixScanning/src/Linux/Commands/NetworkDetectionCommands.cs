@@ -65,15 +65,15 @@ namespace Ralvorix.Scanning.Linux.Commands
                 // cleaned before validation, so ValidateResult and the parser only ever see the
                 // cleaned text.
                 var sbinIpOutput =
-                    CommandHelper.CleanCommandResult(dataSource.RunCommand(@"/sbin/ip -p -o a", false).Output);
+                    CommandHelper.CleanCommandResult(dataSource.RunCommand(@"/sbin/ip a", false).Output);
                 // ValidateResult runs before the result is logged or parsed. A LinuxException
                 // thrown here is logged only to the file appender, while any other exception is
                 // logged at LogLevel.All.
                 CommandHelper.ValidateResult(sbinIpOutput);
 
                 Logger.LogSection(LogSection.OSScan, LogLevel.FileAppenderOnly, @"Result: " + sbinIpOutput);
-                // The -o flag makes ip print one record per line, which is the form
-                // ParseIpNetworkInterfaces receives.
+                // ip prints one block per interface (header, link and address lines), which is the
+                // form ParseIpNetworkInterfaces receives.
                 return _networkDetectionParser.ParseIpNetworkInterfaces(sbinIpOutput);
             }
             catch (LinuxException ex)

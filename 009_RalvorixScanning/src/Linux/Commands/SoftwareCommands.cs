@@ -44,10 +44,9 @@ namespace Ralvorix.Scanning.Linux.Commands
 
         public List<LinuxSoftware> GetSoftwareWithDpkgQuery(IDataSource dataSource)
         {
-            // Each record is written as Package;Architecture;Version followed by "<EOR>", so one
-            // record can be split from the next without relying on line breaks. The field order
-            // must match ParseSoftwareFromDpkgQuery.
-            const string command = "dpkg-query -f '${Package};${Architecture};${Version};<EOR>' -W";
+            // One line per package: name|version|architecture|summary|installed size. The field
+            // order must match ParseSoftwareFromDpkgQuery.
+            const string command = "dpkg-query -f '${Package}|${Version}|${Architecture}|${binary:Summary}|${Installed-Size}\\n' -W";
             Logger.LogSection(LogSection.LinuxScanningCommand, LogLevel.Trace, $"GetSoftwareWithDpkgQuery()", LoggingType.WTS);
 
             try

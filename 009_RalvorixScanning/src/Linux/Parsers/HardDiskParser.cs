@@ -2,7 +2,6 @@ using Ralvorix.IScanning.Linux.Parsers;
 using Ralvorix.Service.Domain.Linux;
 using Ralvorix.Service.Domain.Linux.Dto;
 using Ralvorix.Service.Logging;
-using Ralvorix.Service.Logging.Enums;
 using Ralvorix.Service.Utilities.Strings;
 using Newtonsoft.Json;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using Ralvorix.IScanning.Linux.Parsers;
 using Ralvorix.Service.Domain.Linux;
 using Ralvorix.Service.Logging;
-using Ralvorix.Service.Logging.Enums;
 using Ralvorix.Service.Utilities.Strings;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

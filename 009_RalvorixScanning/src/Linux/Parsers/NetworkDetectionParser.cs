@@ -38,7 +38,7 @@ public class NetworkDetectionParser : INetworkDetectionParser
         {
             // Numbering is limited to one to three digits. The 200 ms timeout throws
             // RegexMatchTimeoutException, which the catch below turns into a partial result.
-            var matches = Regex.Matches(commandResult, @"^\d{1,3}: ", RegexOptions.None,
+            var matches = Regex.Matches(commandResult, @"^\d{1,3}: ", RegexOptions.Multiline,
                 TimeSpan.FromMilliseconds(200));
             var matchIndices = new List<int>();
             LinuxNetworkDetection parsedNetwork;
@@ -48,9 +48,9 @@ public class NetworkDetectionParser : INetworkDetectionParser
             }
 
             // The split indices are the start offsets of the headers, so each piece begins at its
-            // own "N: " header.
+            // own "N: " header; the empty piece before the first header is skipped.
             var result = commandResult.SplitAt(matchIndices);
-            foreach (string networkInterface in result)
+            foreach (string networkInterface in result.Where(piece => !string.IsNullOrWhiteSpace(piece)))
             {
                 parsedNetwork = ParseSingleNetworkInterface(networkInterface);
                 if (parsedNetwork != null)
@@ -85,9 +85,8 @@ public class NetworkDetectionParser : INetworkDetectionParser
         string mac = ParseIpNetworkIntMac(outcomeRows);
         networkDetection.Mac = mac;
 
-        // The trailing space in "inet " stops this search from matching "inet6" tokens. After
-        // splitting on spaces, though, a token never holds a space. Change this key with care.
-        IPInfo ipInfo = ParseIpNetworkIpInfo(outcomeRows, "inet ");
+        // Tokens are compared whole, so "inet" does not match "inet6" tokens.
+        IPInfo ipInfo = ParseIpNetworkIpInfo(outcomeRows, "inet");
         networkDetection.Mask = ipInfo?.Mask;
         networkDetection.Ip4 = ipInfo?.IpAddress;
 
@@ -131,7 +130,7 @@ public class NetworkDetectionParser : INetworkDetectionParser
 
     private static IPInfo ParseIpNetworkIpInfo(List<string> networkDetection, string ipType)
     {
-        var addresses = networkDetection.FindAllIndexOf(s => s.Contains(ipType));
+        var addresses = networkDetection.FindAllIndexOf(s => s == ipType);
         var ipAddresses = new List<string>();
         var masks = new List<string>();
 

@@ -16,10 +16,82 @@ namespace Ralvorix.Scanning.Linux.Parsers
         {
         }
 
+        /// <summary>
+        /// One entry for the whole machine; the core counts are totals over all sockets.
+        /// </summary>
+        public List<LinuxPhysicalProcessor> ParsePhysicalProcessorsFromLscpu(string commandResult)
+        {
+            var lines = commandResult.Split('\n');
+            var processor = new LinuxPhysicalProcessor
+            {
+                Architecture = lines.FindValue("Architecture"),
+                OpModes = lines.FindValue(@"CPU op-mode\(s\)"),
+                AddressSizes = lines.FindValue("Address sizes"),
+                ByteOrder = lines.FindValue("Byte Order"),
+                Manufacturer = lines.FindValue("Vendor ID"),
+                ModelName = lines.FindValue("Model name").RemoveJunk(),
+                Family = lines.FindValue("CPU family"),
+                ModelType = lines.FindValue("Model"),
+                Stepping = ToNullableInt(lines.FindValue("Stepping")),
+                ThreadsPerPhysicalCore = ToNullableInt(lines.FindValue(@"Thread\(s\) per core")),
+                Sockets = ToNullableInt(lines.FindValue(@"Socket\(s\)")),
+                NumberOfLogicalCores = ToNullableInt(lines.FindValue(@"CPU\(s\)")),
+                CurrentClockSpeed = lines.FindValue("CPU MHz"),
+                MinimumClockSpeed = lines.FindValue("CPU min MHz"),
+                MaximumClockSpeed = lines.FindValue("CPU max MHz"),
+                BogoMips = lines.FindValue("BogoMIPS"),
+                L1dCacheSize = lines.FindValue("L1d cache"),
+                L1iCacheSize = lines.FindValue("L1i cache"),
+                L2CacheSize = lines.FindValue("L2 cache"),
+                L3CacheSize = lines.FindValue("L3 cache"),
+                Virtualization = lines.FindValue("Virtualization"),
+                HypervisorVendor = lines.FindValue("Hypervisor vendor")
+            };
+            processor.NumberOfPhysicalCores = ToNullableInt(lines.FindValue(@"Core\(s\) per socket")) * (processor.Sockets ?? 1);
+            return new List<LinuxPhysicalProcessor> { processor };
+        }
+
+        /// <summary>
+        /// One entry for the whole machine: sockets are the distinct physical ids, logical cores
+        /// the processor blocks.
+        /// </summary>
+        public List<LinuxPhysicalProcessor> ParsePhysicalProcessorsFromCatProcCpuinfo(string commandResult)
+        {
+            var lines = commandResult.Split('\n');
+            var logicalCores = lines.Count(l => Regex.IsMatch(l, @"^processor\s*:", RegexOptions.IgnoreCase));
+            var physicalIds = lines.Where(l => Regex.IsMatch(l, @"^physical id\s*:", RegexOptions.IgnoreCase)).Distinct().Count();
+            var sockets = physicalIds > 0 ? physicalIds : 1;
+            var coresPerSocket = ToNullableInt(lines.FindValue("cpu cores"));
+            var siblings = ToNullableInt(lines.FindValue("siblings"));
+            return new List<LinuxPhysicalProcessor>
+            {
+                new LinuxPhysicalProcessor
+                {
+                    ModelName = lines.FindValue("model name").RemoveJunk(),
+                    Manufacturer = lines.FindValue("vendor_id"),
+                    Family = lines.FindValue("cpu family"),
+                    ModelType = lines.FindValue("model"),
+                    Stepping = ToNullableInt(lines.FindValue("stepping")),
+                    CurrentClockSpeed = lines.FindValue("cpu MHz"),
+                    BogoMips = lines.FindValue("bogomips"),
+                    AddressSizes = lines.FindValue("address sizes"),
+                    Sockets = sockets,
+                    NumberOfPhysicalCores = coresPerSocket * sockets,
+                    ThreadsPerPhysicalCore = coresPerSocket > 0 ? siblings / coresPerSocket : null,
+                    NumberOfLogicalCores = logicalCores > 0 ? logicalCores : (int?)null
+                }
+            };
+        }
+
+        private static int? ToNullableInt(string value)
+        {
+            return int.TryParse(value, out var number) ? number : (int?)null;
+        }
+
         public List<LinuxPhysicalProcessor> ParsePhysicalProcessorFromSystctlHwNcpuHwModel(
             string commandResult)
         {
-            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logging.BuildLogText(),
+            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logger.BuildLogText(),
                 LoggingType.ExtendedLogging);
             var _localReturnValue = new List<LinuxPhysicalProcessor>();
             var _resultLines = commandResult.Split('\n');
@@ -49,7 +121,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
 
         public List<LinuxPhysicalProcessor> ParsePhysicalProcessorFromPrtconf(string commandResult)
         {
-            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logging.BuildLogText(),
+            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logger.BuildLogText(),
                 LoggingType.ExtendedLogging);
             var _localReturnValue = new List<LinuxPhysicalProcessor>();
             var _resultLines = commandResult.Split('\n');
@@ -81,7 +153,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
 
         public List<LinuxPhysicalProcessor> ParseAixPhysicalProcessorFromPrtconf(string commandResult)
         {
-            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logging.BuildLogText(),
+            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logger.BuildLogText(),
                 LoggingType.ExtendedLogging);
             var _resultLines = commandResult.Split('\n');
             var modelName = _resultLines.FindValue(bb.b(-998873581));
@@ -116,7 +188,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
 
         public int? ParseAixSmtThreadsFromLsattr(string commandResult)
         {
-            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logging.BuildLogText(),
+            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logger.BuildLogText(),
                 LoggingType.ExtendedLogging);
             // Keeps only lines that split into exactly two space-separated fields, so a line with
             // extra spaces is ignored. A key's trailing colon is stripped, and when a key repeats,
@@ -147,7 +219,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
 
         public string ParsePhysicalProcessorModelNameFromPsrinfoPv(string commandResult)
         {
-            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logging.BuildLogText(),
+            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logger.BuildLogText(),
                 LoggingType.ExtendedLogging);
             // A single trailing character is trimmed first so that splitting does not leave an
             // empty last line, which would otherwise become the returned string.
@@ -205,7 +277,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
         public List<LinuxPhysicalProcessor> ParsePhysicalProcessorFromUsrContribBinMachinfo(
             string commandResult)
         {
-            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logging.BuildLogText(),
+            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logger.BuildLogText(),
                 LoggingType.ExtendedLogging);
             var _localReturnValue = new List<LinuxPhysicalProcessor>();
             // The 200 ms timeout bounds regex matching on large or unusual output; a timeout
@@ -256,7 +328,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
 
         public List<LinuxProcessor> ParseProcessorsFromDmidecode(string commandResult, string splitPattern)
         {
-            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logging.BuildLogText(),
+            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logger.BuildLogText(),
                 LoggingType.ExtendedLogging);
             // Each chunk between split-pattern matches is parsed as one processor record; any text
             // before the first match is parsed the same way.
@@ -301,7 +373,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
 
         public List<LinuxProcessor> ParseProcessorsFromSmbios(string commandResult, string splitPattern)
         {
-            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logging.BuildLogText(),
+            Logger.LogSection(LogSection.Scanner, LogLevel.NotSet, Logger.BuildLogText(),
                 LoggingType.ExtendedLogging);
             var _handles = Regex.Split(commandResult, splitPattern, RegexOptions.None, TimeSpan.FromMilliseconds(200));
             var processors = new List<LinuxProcessor>();

@@ -6,7 +6,6 @@ using System.Xml;
 using Ralvorix.IScanning.Linux.Parsers;
 using Ralvorix.Scanning.Linux.Parsers.Common;
 using Ralvorix.Service.Domain.Linux.Dto;
-using Ralvorix.Service.Domain.Linux.Dto.Results;
 using Ralvorix.Service.Logging;
 using Ralvorix.Service.Utilities.Converters;
 using Ralvorix.Service.Utilities.Exceptions;

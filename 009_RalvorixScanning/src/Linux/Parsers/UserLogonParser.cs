@@ -117,7 +117,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
             // Anything after '%' is an interface zone and is dropped before the address is tested.
             var ipData = str.Split('%')[0];
             var isIpv6 = ipData.Count(c => c == ':') == 3 && ipData.All(c => c.IsHexDigit() || c == '.' || c == ':' || c == '[' || c == ']');
-            var isIpv4 = ipData.Contains(':') && ipData.All(c => c.IsHexDigit() || c == '.');
+            var isIpv4 = !ipData.Contains(':') && ipData.All(c => c.IsHexDigit() || c == '.');
             // The character checks run first, and IPAddress.TryParse then confirms the result; 45
             // is the length cap applied to the text.
             if (((isIpv6 || isIpv4) && ipData.Length <= 45) && IPAddress.TryParse(ipData, out var ip))
@@ -137,7 +137,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
             // Runs of whitespace become single spaces, because the single-digit day is padded with
             // spaces in the output and the "d" format expects just one.
             var formattedInput = Regex.Replace(input, Constants.RegularExpressions.RegexWhiteSpaceCharacters, @" ", RegexOptions.None, TimeSpan.FromMilliseconds(200));
-            var formats = new[] { @"ddd MMM d HH:mm:ss yyyy" };
+            var formats = new[] { @"ddd MMM d HH:mm:ss yyyy", @"ddd MMM d HH:mm:ss zzz yyyy" };
             foreach (var culture in CultureInfo.GetCultures(CultureTypes.AllCultures))
             {
                 if (DateTimeOffset.TryParseExact(formattedInput, formats, culture, DateTimeStyles.None, out var tryParseResult))

@@ -24,11 +24,11 @@ namespace Ralvorix.Scanning.Linux.Parsers
             var list = usersUidMinMaxCommandResult.Split('\n').ToList();
             list.RemoveAll(x => x == string.Empty);
 
-            // Both values come from the same line, the first one naming the login.defs file. The
-            // key text is stripped from it and the rest is parsed. If no such line exists,
-            // GetKeyLoginDefValue throws on the null input.
-            var minValue = GetKeyLoginDefValue(list.FirstOrDefault(x => x.Contains(Constants.FileNames.ConfigLoginDefs)), Constants.ConfigLoginKeyNames.UidMin);
-            var maxValue = GetKeyLoginDefValue(list.FirstOrDefault(x => x.Contains(Constants.FileNames.ConfigLoginDefs)), Constants.ConfigLoginKeyNames.UidMax);
+            // Each value comes from the line holding its key. The key text is stripped from it and
+            // the rest is parsed. If no such line exists, GetKeyLoginDefValue throws on the null
+            // input.
+            var minValue = GetKeyLoginDefValue(list.FirstOrDefault(x => x.Contains(Constants.ConfigLoginKeyNames.UidMin)), Constants.ConfigLoginKeyNames.UidMin);
+            var maxValue = GetKeyLoginDefValue(list.FirstOrDefault(x => x.Contains(Constants.ConfigLoginKeyNames.UidMax)), Constants.ConfigLoginKeyNames.UidMax);
 
             return new UserUidMinMaxDto
             {

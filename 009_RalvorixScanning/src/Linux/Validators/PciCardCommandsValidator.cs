@@ -24,8 +24,9 @@ namespace Ralvorix.Scanning.Linux.Validators
             _commonCommandsValidator.ValidateSudoersFile(commandResult.Output, userName);
             _commonCommandsValidator.ValidateSudoPassword(commandResult.Output, userName);
             
-            // Output with no "name" anywhere in it, in any case, is treated as a failed listing.
-            if (!commandResult.Output.ToLowerInvariant().Contains("name"))
+            // Output with no "class" anywhere in it (every lspci -vm record has a Class line), in
+            // any case, is treated as a failed listing.
+            if (!commandResult.Output.ToLowerInvariant().Contains("class"))
             {
                 throw new LinuxCommandFailedException(commandResult.Output);
             }

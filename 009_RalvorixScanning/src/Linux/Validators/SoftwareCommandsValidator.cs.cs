@@ -44,9 +44,6 @@ namespace Ralvorix.Scanning.Linux.Validators
             _commonCommandsValidator.ValidateCommandHasEmptyResult(commandResult.Output);
             _commonCommandsValidator.ValidateCommandNotFound(commandResult.Output);
             
-            if(!commandResult.Output.ToUpperInvariant().Contains("XBS_BUILD".ToUpperInvariant()))
-                throw new LinuxCommandFailedException(commandResult.Output);
-
             _commonCommandsValidator.ValidateStatusCode(commandResult.StatusCode);
         }
 

@@ -43,7 +43,7 @@ namespace Ralvorix.Scanning.Linux.Validators
             _commonCommandsValidator.ValidateCommandHasEmptyResult(commandResult.Output);
             _commonCommandsValidator.ValidateCommandNotFound(commandResult.Output);
 
-            if (!commandResult.Output.ToLowerInvariant().Contains("linux") || !commandResult.Output.ToLowerInvariant().Contains("amd"))
+            if (!commandResult.Output.ToLowerInvariant().Contains("linux"))
                 throw new LinuxCommandFailedException(commandResult.Output);
 
             _commonCommandsValidator.ValidateStatusCode(commandResult.StatusCode);

@@ -30,7 +30,7 @@ namespace Ralvorix.Scanning.Linux.Validators
             _commonCommandsValidator.ValidateCommandHasEmptyResult(commandResult.Output);
             _commonCommandsValidator.ValidateCommandNotFound(commandResult.Output);
 
-            if (!commandResult.Output.ToLowerInvariant().Contains("sbin") || !commandResult.Output.ToLowerInvariant().Contains("linux kit"))
+            if (!commandResult.Output.ToLowerInvariant().Contains("sbin"))
                 throw new LinuxCommandFailedException(commandResult.Output);
 
             _commonCommandsValidator.ValidateStatusCode(commandResult.StatusCode);

@@ -2,7 +2,6 @@ using Ralvorix.Scanning.Windows.Wmi.Interfaces;
 using Ralvorix.Service.Domain.DriverScanning;
 using Ralvorix.Service.Domain.Extensions;
 using Ralvorix.Service.Logging;
-using Ralvorix.Service.Logging.Domain;
 using Ralvorix.Service.Utilities;
 using Ralvorix.Service.Utilities.DateSources;
 using Ralvorix.Service.Utilities.Exceptions;

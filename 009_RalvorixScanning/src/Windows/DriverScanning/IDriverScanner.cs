@@ -23,7 +23,7 @@ namespace Ralvorix.Scanning.Windows.DriverScanning
         /// Empty collection if no results found or an error occurs. A list of SystemDrivers.</returns>
         IEnumerable<SystemDriver> ScanSystemDrivers(
             WmiScanningTarget target,
-            string serverName);
+            string serverName = ".");
 
         /// <summary>
         /// Scan the SystemDriverPnpEntity WMI class of the underlying device
@@ -36,7 +36,7 @@ namespace Ralvorix.Scanning.Windows.DriverScanning
         /// Empty collection if no results found or an error occurs. A list of SystemDriverPnpEntities.</returns>
         IEnumerable<SystemDriverPnpEntity> ScanSystemDriverPnPEntities(
             WmiScanningTarget target, 
-            string serverName);
+            string serverName = ".");
 
         /// <summary>
         /// Scan the PrinterDriverDevice WMI class of the underlying device
@@ -49,7 +49,7 @@ namespace Ralvorix.Scanning.Windows.DriverScanning
         /// Empty collection if no results found or an error occurs. A list of PrinterDriverDevices.</returns>
         IEnumerable<PrinterDriverDevice> ScanDriverForDevice(
             WmiScanningTarget target,
-            string serverName);
+            string serverName = ".");
 
         /// <summary>
         /// Scan the PrinterDriver WMI class of the underlying device
@@ -62,7 +62,7 @@ namespace Ralvorix.Scanning.Windows.DriverScanning
         /// Empty collection if no results found or an error occurs. A list of PrinterDrivers.</returns>
         IEnumerable<PrinterDriver> ScanPrinterDrivers(
             WmiScanningTarget target,
-            string serverName);
+            string serverName = ".");
 
         /// <summary>
         /// Scan the  Win32_PnPSignedDriver WMI class of the underlying device
@@ -75,7 +75,7 @@ namespace Ralvorix.Scanning.Windows.DriverScanning
         /// Empty collection if no results found or an error occurs. A list of PnpSignedDrivers.</returns>
         IEnumerable<PnpSignedDriver> ScanPnpSignedDrivers(
             WmiScanningTarget target,
-            string serverName);
+            string serverName = ".");
 
         /// <summary>
         /// Fills in a printer driver list that has already been scanned, using registry data read

@@ -5,7 +5,6 @@ using Ralvorix.IScanning.Windows.FirewallScanning;
 using Ralvorix.Scanning.Helper;
 using Ralvorix.Service.Domain.Scanning;
 using Ralvorix.Service.Logging;
-using Ralvorix.Service.Logging.Domain;
 using Ralvorix.Service.Utilities;
 using Ralvorix.Service.Utilities.Wmi;
 

@@ -6,7 +6,6 @@ using Ralvorix.Service.Domain;
 using Ralvorix.Service.Domain.HyperV;
 using Ralvorix.Service.Domain.WindowsCluster;
 using Ralvorix.Service.Logging;
-using Ralvorix.Service.Logging.Domain;
 using Ralvorix.Service.Utilities.Strings;
 
 namespace Ralvorix.Scanning.Windows.HyperVScanning
@@ -26,7 +25,7 @@ namespace Ralvorix.Scanning.Windows.HyperVScanning
 
             // A true return ends the sequence with no entries, leaving any messages the call added
             // in the exceptions list.
-            if (ExecuteScriptForTargetsFromConfig(hostname, lastProcessedLogDate.Value, exceptions, secureCredentials, out PsScriptResult psScriptResult))
+            if (TryScanWindowsClusterHyperVLogWinwsdom(hostname, lastProcessedLogDate.Value, exceptions, secureCredentials, out PsScriptResult psScriptResult))
                 yield break;
 
             if (psScriptResult == null)
@@ -95,7 +94,7 @@ Select-Object -Property TimeCreated, Id, LevelDisplayName, Message";
             // The "o" round-trip format keeps the full date, time and offset, e.g.
             // 2024-01-01T00:00:00.0000000Z for a UTC value.
             var modifiedQuery = query.Replace("<<LastProcessedEntryDate>>", lastProcessedLogDate.Value.ToString("o"));
-            var psScriptResult = ExecuteScriptForTargetFromConfig(hostname, credential, exceptions, modifiedQuery);
+            var psScriptResult = ScanWinwsdomHyperVLogPowerShell(hostname, credential, exceptions, modifiedQuery);
 
             if (psScriptResult == null)
             {
@@ -162,6 +161,29 @@ Select-Object -Property TimeCreated, Id, LevelDisplayName, Message";
                 Logger.LogSection(LogSection.DeviceScan, LogLevel.Critical, "Scan Target Does not Have a Username or Password. This Will Likely Fail. Returning Empty Strings");
             }
             yield return new SecureCredentials(username.StringToSecureString(), password.StringToSecureString());
+        }
+
+        /// <summary>
+        /// Maps an event's level display name to the Windows event level, e.g. "Error" gives 2;
+        /// an unknown name gives 0.
+        /// </summary>
+        private static int GetStatusId(string levelDisplayName)
+        {
+            switch (levelDisplayName.ToLowerInvariant())
+            {
+                case "critical":
+                    return 1;
+                case "error":
+                    return 2;
+                case "warning":
+                    return 3;
+                case "information":
+                    return 4;
+                case "verbose":
+                    return 5;
+                default:
+                    return 0;
+            }
         }
 
         #endregion

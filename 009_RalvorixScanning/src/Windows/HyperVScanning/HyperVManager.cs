@@ -20,9 +20,9 @@ public partial class HyperVManager : IHyperVManager
 	{
 	}
 
-	public IEnumerable<HyperVLog> ScanHyperVLogs(string target, DateTime? lastHyperVLogScanDate, DateTime startCurrentHyperVLogScan, SystemCredential credential, List<string> scanningTargetErrors)
+	public IEnumerable<HyperVLog> ScanHyperVLogs(string target, DateTime? startTime, DateTime endTime, SystemCredential credential, List<string> scanningErrors)
 	{
-		return ScanHyperVLogsInternal(target, lastHyperVLogScanDate, startCurrentHyperVLogScan, credential, scanningTargetErrors);
+		return GetHyperVLog(startTime, endTime, target, credential, scanningErrors);
 	}
 
 	private static PsScriptResult ScanWinwsdomHyperVLogPowerShell(string scriptContent, SystemCredential credential, ICollection<string> scanningTargetErrors, string scriptJsonArgument)
@@ -60,9 +60,9 @@ public partial class HyperVManager : IHyperVManager
 		return psScriptResult;
 	}
 
-	public IEnumerable<WindowsClusterLog> ScanWindowsClusterHyperVLog(string target, DateTime? lastWindowsClusterLogScanDate, DateTime startCurrentWindowsClusterLogScan, SystemCredential credential, List<string> scanningTargetErrors)
+	public IEnumerable<WindowsClusterLog> ScanWindowsClusterHyperVLog(string target, DateTime? startTime, DateTime endTime, SystemCredential credential, List<string> scanningErrors)
 	{
-		return ScanWindowsClusterHyperVLogInternal(target, lastWindowsClusterLogScanDate, startCurrentWindowsClusterLogScan, credential, scanningTargetErrors);
+		return GetClusterLog(credential, startTime, endTime, target, scanningErrors);
 	}
 
 	/// <summary>

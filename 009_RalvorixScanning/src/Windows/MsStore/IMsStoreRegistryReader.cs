@@ -19,6 +19,8 @@ namespace Ralvorix.Scanning.Windows.MsStore
     {
         Found,
 
+        Success = Found,
+
         NotFound,
 
         Error,

@@ -5,7 +5,7 @@ using System.Management;
 using Ralvorix.IScanning.MsStore;
 using Ralvorix.Service.Domain.MsStore;
 using Ralvorix.Service.Utilities;
-using Ralvorix.Service.Utilities.Registry;
+using Ralvorix.Scanning.Windows.MsStore.Constants;
 using Ralvorix.Service.Utilities.Strings;
 using Ralvorix.Service.Utilities.Unopinionated;
 using Ralvorix.Service.Utilities.Wmi;

@@ -1,10 +1,11 @@
 using System;
-using Ralvorix.Enums;
-using Ralvorix.Scanning.Powershell;
+using System.Collections.Generic;
+using System.Linq;
 using Ralvorix.Scanning.Windows;
 using Ralvorix.Scanning.Windows.MsStore.Constants;
 using Ralvorix.Service.Logging;
 using Ralvorix.Service.Utilities;
+using Ralvorix.Service.Utilities.Wmi;
 using System.Management;
 
 namespace Ralvorix.Scanning.Windows.MsStore {
@@ -74,6 +75,106 @@ namespace Ralvorix.Scanning.Windows.MsStore {
         /// <summary>
         /// Creates method parameters for StdRegProv operations with common structure.
         /// </summary>
+        /// <summary>
+        /// One entry per package key under the path; the display name, install location and
+        /// framework flag come from the key's values (the flag from the value being present).
+        /// </summary>
+        public List<MsStoreAppPackageDetails> GetStoreAppPackageDetails(string registryPath, RegHive hive) {
+            return SafeExecute(() => {
+                var packages = new List<MsStoreAppPackageDetails>();
+                foreach (var packageFullName in GetKeys(registryPath, hive)) {
+                    var packagePath = registryPath + "\\" + packageFullName;
+                    var valueNames = WmiUtils.GetRegistryValuesWithWmi(packagePath, managementScope, connectionOptions, hive, true);
+                    if (valueNames == null) {
+                        continue;
+                    }
+                    packages.Add(new MsStoreAppPackageDetails {
+                        ProgramId = packageFullName,
+                        ApplicationName = string.Empty,
+                        DisplayName = valueNames.Contains(RegistryConstants.NameMsStoreAppsDisplayName) ? GetValue(packagePath, RegistryConstants.NameMsStoreAppsDisplayName, hive) as string : string.Empty,
+                        InstallLocation = valueNames.Contains(RegistryConstants.NameMsStoreAppsPackageInstallLocation) ? GetValue(packagePath, RegistryConstants.NameMsStoreAppsPackageInstallLocation, hive) as string : string.Empty,
+                        IsFramework = valueNames.Contains(RegistryConstants.NameMsStoreAppsPackageIsFramework)
+                    });
+                }
+                return packages;
+            }, new List<MsStoreAppPackageDetails>(), registryPath);
+        }
+
+        /// <summary>
+        /// Install dates (FILETIME values, cut to the local date) of each user's apps, keyed by app.
+        /// </summary>
+        public Dictionary<string, DateTime> GetStoreAppInstallTimesFromUsers(string registryPath, RegHive hive) {
+            return SafeExecute(() => {
+                var installTimes = new Dictionary<string, DateTime>();
+                foreach (var user in GetKeys(registryPath, hive)) {
+                    foreach (var app in GetKeys(registryPath + "\\" + user, hive)) {
+                        var data = GetValue(registryPath + "\\" + user + "\\" + app, RegistryConstants.NamePackageAppDataInstallTime, hive);
+                        if (data != null && !installTimes.ContainsKey(app)) {
+                            installTimes.Add(app, DateTime.FromFileTime(Convert.ToInt64(data)).Date);
+                        }
+                    }
+                }
+                return installTimes;
+            }, new Dictionary<string, DateTime>(), registryPath);
+        }
+
+        /// <summary>
+        /// Install dates of the given programs from the machine store, following the first user
+        /// key and the first entry at each level, keyed by program id.
+        /// </summary>
+        public Dictionary<string, DateTime> GetStoreAppInstallTimesFromLocalMachine(List<string> programIds, string userSid, RegHive hive,
+            string usersPath, string packageAppDataPath, string packageAppDataClassesPath, string installPath) {
+            return SafeExecute(() => {
+                var installTimes = new Dictionary<string, DateTime>();
+                var users = GetKeys(usersPath + userSid, hive);
+                if (users.Count == 0) {
+                    return installTimes;
+                }
+                foreach (var programId in programIds.Where(id => id != null).Distinct()) {
+                    var packageInstallDates = GetKeys(packageAppDataPath + programId, hive);
+                    if (packageInstallDates.Count == 0) {
+                        continue;
+                    }
+                    var installDates = GetKeys(packageAppDataClassesPath + users[0] + RegistryConstants.PathMsStoreAppsRelativeToUserHive + packageInstallDates[0], hive);
+                    var data = installDates.Count > 0 ? GetValue(installPath + installDates[0], RegistryConstants.NamePackageAppDataInstallTime, hive) : null;
+                    if (data != null) {
+                        installTimes.Add(programId, DateTime.FromFileTime(Convert.ToInt64(data)).Date);
+                    }
+                }
+                return installTimes;
+            }, new Dictionary<string, DateTime>(), usersPath + userSid);
+        }
+
+        /// <summary>
+        /// Publisher of each package family, keyed by the family name's text before its first
+        /// underscore (after a leading "CN="); the first publisher read for a key is kept.
+        /// </summary>
+        public Dictionary<string, string> GetStoreAppPublishers(string registryPath, RegHive hive) {
+            return SafeExecute(() => {
+                var publishers = new Dictionary<string, string>();
+                foreach (var app in GetKeys(registryPath, hive).Where(key => key.Length > 0 && char.IsDigit(key[0]))) {
+                    var familyName = GetValue(registryPath + "\\" + app + "\\", RegistryConstants.NameMsStoreAppsPackagePackageFamilyName, hive) as string;
+                    if (familyName == null || !familyName.StartsWith("CN=") || !familyName.Contains("_")) {
+                        continue;
+                    }
+                    familyName = familyName.TrimStart("CN=".ToCharArray());
+                    familyName = familyName.Substring(0, familyName.IndexOf("_", StringComparison.InvariantCultureIgnoreCase));
+                    if (GetValue(registryPath + "\\" + app + "\\", RegistryConstants.NameMsStoreAppsPackagePublisher, hive) is string publisher && !publishers.ContainsKey(familyName)) {
+                        publishers.Add(familyName, publisher);
+                    }
+                }
+                return publishers;
+            }, new Dictionary<string, string>(), registryPath);
+        }
+
+        private List<string> GetKeys(string registryPath, RegHive hive) {
+            return WmiUtils.GetRegistryKeysWithWmi(registryPath, managementScope, connectionOptions, hive, true) ?? new List<string>();
+        }
+
+        private object GetValue(string registryPath, string valueName, RegHive hive) {
+            return WmiUtils.GetRegistryValueWithWmi(registryPath, valueName, managementScope, connectionOptions, hive, true);
+        }
+
         private ManagementBaseObject CreateMethodParameters(ManagementClass registryClass, RegHive hive) {
             var inParams = registryClass.GetMethodParameters(WmiConstants.STDREG_PROV_GET_STRING);
             // The hive is set on every parameter object built here; the key name is set separately

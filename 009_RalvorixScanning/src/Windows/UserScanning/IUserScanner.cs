@@ -19,7 +19,7 @@ namespace Ralvorix.Scanning.Windows.UserScanning
             string target = "localhost",
             List<SecureCredentials> credentials = null);
 
-        (string userName, string domainName) GetUserFromRegistry(ManagementScope managementScope = null);
+        (string LoginDomain, string Username) GetUserFromRegistry(ManagementScope managementScope = null);
 
         /// <summary>
         /// With no scope given, the default is null.

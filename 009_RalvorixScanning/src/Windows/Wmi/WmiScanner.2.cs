@@ -12,7 +12,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
     /// <summary>
     /// This class holds the methods used for scanning Windows computers.
     /// </summary>
-    public class WmiScanner : IWmiScanner
+    public partial class WmiScanner : IWmiScanner
     {
         private static IEnumerable<WmiResultDictionary> GetWmiData(string wmiNamespace, WmiScanningTarget target, AuthenticationLevel authenticationLevel, IEnumerable<string> propertyNames, string query)
         {

@@ -10,7 +10,7 @@ using Ralvorix.Service.Utilities.Wmi;
 
 namespace Ralvorix.Scanning.Windows.Wmi
 {
-    public class WmiScanner : IWmiScanner
+    public partial class WmiScanner : IWmiScanner
     {
         public IEnumerable<WmiResultDictionary> Wmiquery(string scopeName, WmiScanningTarget wmiScanningTarget, WmiQueryNamespaceType wmiQueryNamespaceType, IEnumerable<string> wmiProperties, string wmiClassName)
         {

@@ -5,7 +5,6 @@ using Ralvorix.Service.Domain.DriverScanning;
 using Ralvorix.Service.Logging;
 using Ralvorix.Service.Scanning.Scanners.Windows.Wmi;
 using Ralvorix.Service.Utilities;
-using Ralvorix.Service.Utilities.SimpleNaming;
 using Ralvorix.Service.Utilities.Strings;
 using Ralvorix.Service.Utilities.Wmi;
 using System;
@@ -18,7 +17,7 @@ using System.Security.Cryptography.X509Certificates;
 
 namespace Ralvorix.Scanning.Windows.Wmi
 {
-    public class WmiScanner : IWmiScanner
+    public partial class WmiScanner : IWmiScanner
     {
         #region Public Methods
 
@@ -97,7 +96,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
             // current identity.
             if (target.HasCredentials)
             {
-                connectionOptions.Password = target.Password;
+                connectionOptions.SecurePassword = target.Password;
                 connectionOptions.Username = target.UserName;
             }
             using (var scopeDisposer = new ManagementScopeDisposer(scopestring, connectionOptions))
@@ -118,6 +117,14 @@ namespace Ralvorix.Scanning.Windows.Wmi
                         yield return item;
                     }
                 }
+            }
+        }
+
+        private static IEnumerable<WmiResultDictionary> ManagementObjectToResultDictionary(ManagementObjectCollection collection)
+        {
+            foreach (ManagementBaseObject wmiObject in collection)
+            {
+                yield return new WmiResultDictionary(wmiObject);
             }
         }
 

@@ -30,7 +30,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
             try
             {
                 using (var wmi = new ManagementScopeDisposer(WmiSubKeys.WindowsCluster,
-                    scope, connectionOptions))
+                    scope, connectionOptions, false))
                 {
                     if (wmi.Error)
                     {

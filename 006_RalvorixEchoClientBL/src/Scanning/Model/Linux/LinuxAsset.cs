@@ -1,4 +1,3 @@
-using Ralvorix.Echo.Client.BL.Scanning.Enums;
 using Ralvorix.Service.Domain;
 using Ralvorix.Service.Domain.Aix;
 using Ralvorix.Service.Domain.Bonjour;
@@ -13,7 +12,6 @@ using Ralvorix.Service.Logging;
 using Ralvorix.Service.Utilities.BaseClasses;
 using Ralvorix.Service.Utilities.Credentials;
 using Ralvorix.Service.Utilities.Extensions;
-using Ralvorix.Service.Utilities.General;
 using Ralvorix.Service.Utilities.IpScanning;
 using Ralvorix.Service.Utilities.MacAddresses;
 using System;

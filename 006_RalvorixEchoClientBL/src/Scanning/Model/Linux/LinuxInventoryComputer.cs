@@ -17,6 +17,7 @@ using Ralvorix.Service.Domain;
 using Ralvorix.Service.Domain.Linux;
 using Ralvorix.Service.Domain.Scanning;
 using Ralvorix.Service.Domain.Scanning.Enums;
+using ScanType = Ralvorix.Service.Domain.Scanning.Enums.ScanType;
 using Ralvorix.Service.Utilities.BaseClasses;
 using Ralvorix.Service.Utilities.DataSource;
 using Ralvorix.Service.Utilities.DateSources;
@@ -166,7 +167,8 @@ namespace Ralvorix.Echo.Client.BL.Scanning.Model.Linux
                 new BiosOrchestrator(
                     new BiosCommands(
                         new SmbiosCommandsCommon(smbiosCommandsCommon, smbiosCommandsCommonValidator),
-                        new BiosParser(new DummyDateTimeService()))
+                        new BiosParser(new DummyDateTimeService()),
+                        commonCommandsValidator)
                 ),
                 new EnclosureOrchestrator(
                     new EnclosureCommands(

@@ -4,6 +4,7 @@ using Ralvorix.Scanning.Mac;
 using Ralvorix.Service.Domain.Enums;
 using Ralvorix.Service.Domain.Mac;
 using Ralvorix.Service.Domain.Scanning.Enums;
+using ScanType = Ralvorix.Service.Domain.Scanning.Enums.ScanType;
 using Ralvorix.Service.Logging;
 using Ralvorix.Service.Utilities.BaseClasses;
 using Ralvorix.Service.Utilities.DataSource;

@@ -50,8 +50,9 @@ namespace Ralvorix.Scanning.Linux.Orchestrators.Common
             }
 
             // Checked with the same sudo flag the later commands will use, so a path that only
-            // works with sudo is judged the same way here.
-            _smbiosCommandsCommon.CheckSmbiosPath(dataSource, commandPath, commandName, smbiosCommandInfo.RunAsSudo);
+            // works with sudo is judged the same way here. Both tools take "-t 0" (the BIOS
+            // structure); the check argument is appended to the path, hence the leading space.
+            _smbiosCommandsCommon.CheckSmbiosPath(dataSource, commandPath, " -t 0", smbiosCommandInfo.RunAsSudo);
 
             return smbiosCommandInfo;
         }

@@ -10,7 +10,7 @@ namespace Ralvorix.Scanning.Linux.Parsers.Common
 {
     public static class ParsersHelper
     {
-        public static string TrimTrailingNewline(string commandResult)
+        public static string TrimTrailingNewline(this string commandResult)
         {
             return commandResult.TrimEnd('\n');
         }
@@ -61,7 +61,7 @@ namespace Ralvorix.Scanning.Linux.Parsers.Common
             return string.Join(Environment.NewLine, cleanedCommandResult).Trim();
         }
 
-        public static string CleanupCommandResultToProperJSON(string commandResult)
+        public static string CleanupCommandResultToProperJSON(this string commandResult)
         {
             try
             {

@@ -201,8 +201,10 @@ namespace Ralvorix.Service.Utilities.BaseClasses
         /// </summary>
         OT = 296,
 
-        // Types the domain part names (cloud and SCCM assets); Undefined is the initial state.
+        // Types the domain part names (cloud and SCCM assets); Undefined (the agent's None) is the
+        // initial state.
         Undefined = Unknown,
+        None = Unknown,
         ExtendedDisplay = 297,
         AzureStorageAccount = 298,
         AwsEc2 = 299,

@@ -6,7 +6,7 @@ namespace Ralvorix.Service.Utilities.Converters
     {
         /// <summary>
         /// Reads uptime text such as "3 days, 4:05", "5 min" or "2:10" and returns total seconds;
-        /// "3 days, 4:05" gives 3*86400 + 4*3600 + 5*60 = 274100.
+        /// "3 days, 4:05" gives 3*86400 + 4*3600 + 5*60 = 273900.
         /// </summary>
         public static long ConvertUptime(string input)
         {

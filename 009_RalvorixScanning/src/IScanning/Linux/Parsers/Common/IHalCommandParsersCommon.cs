@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Ralvorix.IScanning.Linux.Parsers.Common
+{
+    public interface IHalCommandParsersCommon
+    {
+        List<string> ParseDataFromHallFindByProperty(string commandResult);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ralvorix.IScanning.Linux.Parsers.Common
+{
+    public interface ISmbiosCommandsParsersCommon
+    {
+        string ParseResultFromCheckSmbiosPath(string result);
+    }
+}

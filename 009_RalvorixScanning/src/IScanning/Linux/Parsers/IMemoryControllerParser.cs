@@ -1,0 +1,9 @@
+using Ralvorix.Service.Domain.Linux;
+
+namespace Ralvorix.IScanning.Linux.Parsers
+{
+    public interface IMemoryControllerParser
+    {
+        LinuxMemoryController ParseMemoryControllerFromAnySmbiosCommands(string commandResult);
+    }
+}
