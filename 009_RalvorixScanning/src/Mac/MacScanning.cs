@@ -64,12 +64,12 @@ namespace Ralvorix.Scanning.Mac
             // The profiler's item list holds one dictionary per item, whose values are named after
             // their keys (MacParser drops a key's leading "_", so "_name" is read as "name").
             var itemLists = _helper.GetItemsFromDataType(_dataSource, dataType, isArmArchitecture);
-            return itemLists?.Count > 0 ? itemLists[0].ChildNodes.Cast<XmlNode>().ToList() : new List<XmlNode>();
+            return itemLists?.Count > 0 ? itemLists[0].ChildNodes.Cast<XmlNode>().ToList() : null;
         }
 
         private static MacHardwareOverview ReadHardwareOverview(List<XmlNode> items)
         {
-            var item = items.FirstOrDefault();
+            var item = items?.FirstOrDefault();
             if (item == null)
             {
                 return null;
@@ -85,6 +85,11 @@ namespace Ralvorix.Scanning.Mac
 
         private List<MacApplication> ReadApplications(List<XmlNode> items)
         {
+            if (items == null)
+            {
+                return null;
+            }
+
             var applications = items
                 .Where(item => !string.IsNullOrWhiteSpace(GetValue(item, "name")))
                 .Select(item => _macCommands.HandleRalvorixSoftware(new MacApplication
