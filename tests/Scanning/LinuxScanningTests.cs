@@ -93,10 +93,15 @@ namespace Ralvorix.Tests.Scanning
             Assert.Throws<LinuxInvalidStatusCodeException>(() => smbios.ValidateCheckSmbiosPath(Output("/dev/mem: Permission denied"), "alice", "/usr/sbin/dmidecode"));
         }
 
-        /// <summary>
-        /// The graph LinuxInventoryComputer builds, over the given shell.
-        /// </summary>
         private static LinuxScanResult Scan(IDataSource shell)
+        {
+            return NewLinuxScanning().ScanLinuxLocal(shell, new TestLinuxAsset(), null, ScanType.Regular, Enumerable.Empty<string>());
+        }
+
+        /// <summary>
+        /// The graph LinuxInventoryComputer builds.
+        /// </summary>
+        internal static LinuxScanning NewLinuxScanning()
         {
             var common = new CommonCommandsValidator();
             var smbiosCommon = new SmbiosCommandsCommon(new SmbiosCommandsParsersCommon(), new SmbiosCommandsCommonValidator(common));
@@ -127,7 +132,7 @@ namespace Ralvorix.Tests.Scanning
                 new UserLogonOrchestrator(new UserLogonCommands(new UserLogonParser())),
                 new SshOrchestrator(),
                 new DnsOrchestrator());
-            return scanning.ScanLinuxLocal(shell, new TestLinuxAsset(), null, ScanType.Regular, Enumerable.Empty<string>());
+            return scanning;
         }
     }
 }

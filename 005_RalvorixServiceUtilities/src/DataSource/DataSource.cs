@@ -30,9 +30,8 @@ namespace Ralvorix.Service.Utilities.DataSource
         {
             if (useSudo && !string.IsNullOrWhiteSpace(Sudo))
             {
-                // The escaped Sudo value is passed to bash -c and run as root before the command.
-                // The command itself is not prefixed with sudo.
-                command = "sudo bash -c " + StringHelpers.EscapeBashString(Sudo) + " && " + command;
+                // The Sudo password is piped to sudo -S, which runs the command through bash -c as root.
+                command = "echo \"" + StringHelpers.EscapeBashString(Sudo) + "\" | sudo -S -p \"\" bash -c \"" + StringHelpers.EscapeBashString(command) + "\"";
             }
             //If you want to execute a command that is not possible without sudo, but you do not have sudo , it will try to execute it with plain sudo.
             if (useSudo && string.IsNullOrWhiteSpace(Sudo))

@@ -27,7 +27,7 @@ namespace Ralvorix.Service.Utilities.DataSource
         {
             if (useSudo && !string.IsNullOrWhiteSpace(Sudo))
             {
-                command = "sudo bash -c " + StringHelpers.EscapeBashString(Sudo) + " && " + command;
+                command = "echo \"" + StringHelpers.EscapeBashString(Sudo) + "\" | sudo -S -p \"\" bash -c \"" + StringHelpers.EscapeBashString(command) + "\"";
             }
             //If you want to execute a command that is not possible without sudo, but you do not have sudo , it will try to execute it with plain sudo.
             if (useSudo && string.IsNullOrWhiteSpace(Sudo))
