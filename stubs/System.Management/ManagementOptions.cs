@@ -126,13 +126,17 @@ namespace System.Management
 
         public string Path { get; set; } = "";
 
+        // WMI takes / for \ as well.
+        string Normalized => Path.Replace('/', '\\');
+
         public string Server
         {
             get
             {
-                if (!Path.StartsWith(@"\\")) return ".";
-                var end = Path.IndexOf('\\', 2);
-                return end < 0 ? Path.Substring(2) : Path.Substring(2, end - 2);
+                var path = Normalized;
+                if (!path.StartsWith(@"\\")) return ".";
+                var end = path.IndexOf('\\', 2);
+                return end < 0 ? path.Substring(2) : path.Substring(2, end - 2);
             }
         }
 
@@ -140,7 +144,7 @@ namespace System.Management
         {
             get
             {
-                var path = Path;
+                var path = Normalized;
                 if (path.StartsWith(@"\\"))
                 {
                     var end = path.IndexOf('\\', 2);
@@ -156,8 +160,9 @@ namespace System.Management
         {
             get
             {
-                var colon = Path.IndexOf(':');
-                var name = colon >= 0 ? Path.Substring(colon + 1) : Path.Contains("\\") ? "" : Path;
+                var path = Normalized;
+                var colon = path.IndexOf(':');
+                var name = colon >= 0 ? path.Substring(colon + 1) : path.Contains("\\") ? "" : path;
                 var dot = name.IndexOf('.');
                 return dot >= 0 ? name.Substring(0, dot) : name;
             }

@@ -1,6 +1,7 @@
 // Stand-in for WMI's query language: SELECT properties|* FROM class [WHERE condition], where a
-// condition joins comparisons (=, <>, !=, <, >, <=, >=), [NOT] LIKE, IS [NOT] NULL and bare
-// boolean properties with AND, OR, NOT and parentheses - the forms the parts' queries use.
+// condition joins comparisons (=, <>, !=, <, >, <=, >=) with a constant or another property,
+// [NOT] LIKE, IS [NOT] NULL and bare boolean properties, joined with AND, OR, NOT and parentheses:
+// the forms the parts' queries use.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
@@ -133,6 +134,12 @@ namespace System.Management
             if (Peek == null || Peek == ")" || Peek.Equals("AND", StringComparison.OrdinalIgnoreCase) || Peek.Equals("OR", StringComparison.OrdinalIgnoreCase))
                 return get => Compare(get(property), "=", true);
             var comparison = Operator();
+            if (!IsLiteral(Peek))
+            {
+                // property op property (Msvm_ComputerSystem where elementname <> name)
+                var other = Name();
+                return get => Compare(get(property), comparison, get(other));
+            }
             var right = Literal();
             return get => Compare(get(property), comparison, right);
         }

@@ -25,7 +25,7 @@ static class Try
     }
 }
 
-const string Uninstall = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\";
+var Uninstall = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\";
 Try.Fill(Uninstall + "{23170F69-40C1-2702-2201-000001000000}", "DisplayName", "7-Zip 22.01 (x64 edition)", "DisplayVersion", "22.01.00.0",
     "Publisher", "Igor Pavlov", "InstallDate", "20230315", "InstallLocation", @"C:\Program Files\7-Zip\", "WindowsInstaller", 1);
 Try.Fill(Uninstall + "Notepad++", "DisplayName", "Notepad++ (64-bit x64)", "DisplayVersion", "8.5.8", "Publisher", "Notepad++ Team",
@@ -38,7 +38,9 @@ Try.Fill(@"SYSTEM\CurrentControlSet\Control\Print\Environments\Windows x64\Drive
     "DriverVersion", "10.0.19041.1", "DriverDate", "06/21/2006", "Manufacturer", "Microsoft", "Provider", "Microsoft",
     "InfPath", @"C:\Windows\INF\ntprint.inf", "Print Processor", "winprint", "Printer Environment", "Windows x64");
 
-var store = new X509Store(@"\\" + Environment.MachineName + @"\My", StoreLocation.LocalMachine);
+// The certificate goes into the store the registry names (Mono gives key names in lower case).
+var storeName = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\SystemCertificates").GetSubKeyNames()[0];
+var store = new X509Store(@"\\" + Environment.MachineName + @"\" + storeName, StoreLocation.LocalMachine);
 store.Open(OpenFlags.ReadWrite);
 store.Add(new X509Certificate2(Path.Combine(dataFolder, "try-certificate.cer")));
 store.Close();

@@ -211,7 +211,7 @@ namespace Ralvorix.Echo.Client.BL.Scanning
             // _registryConfigManager field is used only by FileFound.
             var registryConfigManager = new Windows.RegistryConfigManager();
             var result                = new WindowsScanResult { BasicScan = _computerScan };
-            var wmiData               = new Dictionary<Section, List<ScanCollection>>();
+            var wmiData               = new SectionData();
             // PacketPrivacy encrypts the local WMI traffic. Locale MS_409 requests en-US text, so
             // the returned strings do not depend on the machine's display language.
             var connectionOptions     = new ConnectionOptions { Authentication = AuthenticationLevel.PacketPrivacy, Locale = "MS_409" };
@@ -559,12 +559,12 @@ namespace Ralvorix.Echo.Client.BL.Scanning
                     () =>
                     {
                         if (ShouldScanItem(_configSettings, WaitTimeType.PnpSigneddriver))
-                            wmiData.AddRange(GetPnpDrivers(), true);
+                            lock (wmiData) wmiData.AddRange(GetPnpDrivers(), true);
                     },
                     () =>
                     {
                         if (ShouldScanItem(_configSettings, WaitTimeType.PrinterDriver))
-                            wmiData.AddRange(GetPrinterDrivers(scope, connectionOptions), true);
+                            lock (wmiData) wmiData.AddRange(GetPrinterDrivers(scope, connectionOptions), true);
                     },
                     () =>
                     {
@@ -607,6 +607,17 @@ namespace Ralvorix.Echo.Client.BL.Scanning
             // collected before the failure.
             result.WmiData = wmiData;
             return result;
+        }
+
+        /// <summary>
+        /// The WMI sections of a scan: the parallel sections add to it at the same time.
+        /// </summary>
+        private sealed class SectionData : Dictionary<Section, List<ScanCollection>>
+        {
+            public new void Add(Section section, List<ScanCollection> data)
+            {
+                lock (this) base.Add(section, data);
+            }
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace Ralvorix.Scanning.Windows.CertificateScanning
             var results = new List<Certificate>();
 
             // Each registry key under SystemCertificates is used as a store name.
-            var wmiKeys = WmiUtils.GetRegistryKeysWithWmi(@"HKLM\SOFTWARE\Microsoft\SystemCertificates", omsRegistry, connectionOptions, RegHive.LocalMachine, false);
+            var wmiKeys = WmiUtils.GetRegistryKeysWithWmi(@"SOFTWARE\Microsoft\SystemCertificates", omsRegistry, connectionOptions, RegHive.LocalMachine, false);
 
             // The counter is shared by every store in this scan, so after MaxRetries failed
             // connections no more EKU lookups are tried.

@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Management;
+using System.Security.Cryptography.X509Certificates;
+using Microsoft.Win32;
+using Ralvorix.Echo.Client.BL;
+using Ralvorix.Echo.Client.BL.Scanning;
+using Ralvorix.Echo.Client.BL.Scanning.Model;
+using Ralvorix.Scanning.Helper;
+using Ralvorix.Scanning.Windows.CertificateScanning;
+using Ralvorix.Scanning.Windows.DriverScanning;
+using Ralvorix.Scanning.Windows.FirewallScanning;
+using Ralvorix.Scanning.Windows.MsStore;
+using Ralvorix.Scanning.Windows.Wmi;
+using Ralvorix.Service.Domain;
+using Ralvorix.Service.Domain.Enums;
+using Xunit;
+
+namespace Ralvorix.Tests.Wmi
+{
+    /// <summary>
+    /// The Windows scan on the WMI stand-in (a described machine) and Mono's registry.
+    /// </summary>
+    [Collection("registry")]
+    public class WindowsScanTests
+    {
+        private static WindowsScanResult Scan(WindowsScan computerScan, params WaitTimeType[] items)
+        {
+            var config = new ConfigSettings
+            {
+                ScannedItemIntervals = items.Select(x => new ScannedItemInterval { ScannedItemIntervalType = x, Mode = ScanItemMode.Enabled }).ToList()
+            };
+            return (WindowsScanResult)new WindowsInventoryComputer(computerScan, config, new DriverScanner(new WmiScanner()),
+                new CertificateScanningService(new X509StoreFactory(), new CertificateScanner()), new MsStoreScanningManager(),
+                new FirewallManager(new MuiCacheManagerEmpty())).ScanComputer();
+        }
+
+        private static string Value(WindowsScanResult result, Section section, string key, int row = 0) =>
+            result.WmiData[section][row].OfType<ScanRecord>().Single(x => x.Key == key).Value;
+
+        [Fact]
+        public void TheDescribedMachineComesOutInTheScanXml()
+        {
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(folder, "stubs"))) folder = Path.GetDirectoryName(folder);
+            StandInMachine.Clear();
+            StandInMachine.Load(Path.Combine(folder, "stubs", "System.Management", "windows-machine.xml"));
+            using (var app = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\WmiTestApp"))
+                app.SetValue("DisplayName", "Wmi Test App");
+            Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\SystemCertificates\WmiTestStore").Close();
+            var store = new X509Store(@"\\" + Environment.MachineName + @"\wmiteststore", StoreLocation.LocalMachine);
+            store.Open(OpenFlags.ReadWrite);
+            store.Add(new X509Certificate2(Path.Combine(folder, "stubs", "System.Management", "try-certificate.cer")));
+            store.Close();
+
+            var computerScan = (WindowsScan)new ComputerScanReader().ScanComputer();
+            var xml = new ScanResultSerializer("1.0.0.0").SerializeScanResult(Scan(computerScan));
+
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\WmiTestApp");
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\SystemCertificates\WmiTestStore");
+            Assert.Contains("<Description value=\"Microsoft Windows 10 Pro\"/>", xml);
+            Assert.Contains("<SerialNumber value=\"CTS-5000-0042\"/>", xml);
+            Assert.Contains("<LastknownIP value=\"192.168.50.20\"/>", xml);
+            Assert.Contains("<Model value=\"Contoso Desk 5000\"/>", xml);
+            Assert.Contains("<softwareName value=\"Wmi Test App\"/>", xml);
+            Assert.Contains("<Name value=\"Spooler\"/>", xml);
+            Assert.Contains("<NetConnectionID value=\"Ethernet\"/>", xml);
+            Assert.Contains("<VolumeName value=\"Windows\"/>", xml);
+            Assert.Contains("<DeviceName value=\"Intel(R) Ethernet Connection I219-LM\"/>", xml);
+            Assert.Contains("<SubjectName>wintry01.example.test</SubjectName>", xml);
+        }
+
+        [Fact]
+        public void WmiValuesBecomeScanRecords()
+        {
+            StandInMachine.Clear();
+            StandInMachine.AddInstance(@"root\cimv2", "Win32_VideoController", new Dictionary<string, object>
+            {
+                ["AdapterRAM"] = 1073741824u, ["Monochrome"] = false, ["PNPDeviceID"] = @"PCI\VEN_10DE&DEV_1C82&SUBSYS_11BF10DE\4&1"
+            });
+            StandInMachine.AddInstance(@"root\cimv2", "Win32_ReliabilityRecords", new Dictionary<string, object>
+            {
+                ["Message"] = new string('m', 5000), ["InsertionStrings"] = new[] { "a", "b" }
+            });
+            StandInMachine.AddInstance(@"root\cimv2", "Win32_DiskDrive", new Dictionary<string, object> { ["Index"] = 0u });
+            StandInMachine.AddInstance(@"root\cimv2", "Win32_DiskDrive", new Dictionary<string, object> { ["Index"] = 1u });
+            StandInMachine.AddInstance(@"root\Microsoft\Windows\Storage", "MSFT_Disk", new Dictionary<string, object> { ["Number"] = 1u, ["BusType"] = (ushort)17 });
+            StandInMachine.AddInstance(@"root\Microsoft\Windows\Defender", "MSFT_MpComputerStatus", new Dictionary<string, object> { ["AntivirusEnabled"] = true });
+            const string displayClass = @"SYSTEM\CurrentControlSet\Control\Class\{4d36e968-e325-11ce-bfc1-08002be10318}\0000";
+            using (var adapter = Registry.LocalMachine.CreateSubKey(displayClass))
+            {
+                adapter.SetValue("MatchingDeviceId", @"pci\ven_10de&dev_1c82");
+                adapter.SetValue("HardwareInformation.qwMemorySize", 6442450944L, RegistryValueKind.QWord);
+            }
+
+            var result = Scan(new WindowsScan { IsVistaOrHigher = true, WindowsProducttype = 2 },
+                WaitTimeType.Videocontroller, WaitTimeType.ReliabilityRecords, WaitTimeType.Floppy, WaitTimeType.Antivirus, WaitTimeType.Tape);
+
+            Registry.LocalMachine.DeleteSubKeyTree(displayClass);
+            // AdapterRAM comes from the registry's 64-bit size; booleans become 1/0, nulls empty.
+            Assert.Equal("6442450944", Value(result, Section.VIDEOCONTROLLER, "AdapterRAM"));
+            Assert.Equal("0", Value(result, Section.VIDEOCONTROLLER, "Monochrome"));
+            Assert.Equal("", Value(result, Section.VIDEOCONTROLLER, "Caption"));
+            Assert.Equal(3900, Value(result, Section.RELIABILITYRECORDS, "Message").Length);
+            Assert.Equal("a , b", Value(result, Section.RELIABILITYRECORDS, "InsertionStrings"));
+            // The storage namespace's bus type joins the disk of the same index only.
+            Assert.Equal("17", Value(result, Section.FLOPPY, "BusType", 1));
+            Assert.DoesNotContain(result.WmiData[Section.FLOPPY][0].OfType<ScanRecord>(), x => x.Key == "BusType");
+            Assert.Equal("Windows Defender", Value(result, Section.ANTIVIRUS, "DisplayName"));
+            Assert.Equal("True", Value(result, Section.ANTIVIRUS, "onAccessScanningEnabled"));
+            // A class this machine lacks gives an empty section, not a failed scan.
+            Assert.Empty(result.WmiData[Section.TAPE]);
+        }
+    }
+}
