@@ -135,9 +135,9 @@ namespace Ralvorix.Scanning.Linux
             }
             catch (LinuxException exception)
             {
-                // Without the tool the SMBIOS sections stay empty; the flag tells why.
+                // Without the tool the SMBIOS sections stay empty; the flag tells when that is why.
                 Logger.LogSection(LogSection.LinuxScanning, LogLevel.Info, exception.Message);
-                result.DmidecodeNotInstalled = !device.IsSolaris;
+                result.DmidecodeNotInstalled = !device.IsSolaris && exception is LinuxCommandNotFoundException;
             }
 
             result.System = _systemOrchestrator.GetSystemInfo(dataSource, device, smbiosCommandsInfo, sections);

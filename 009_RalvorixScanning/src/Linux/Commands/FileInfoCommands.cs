@@ -76,7 +76,7 @@ namespace Ralvorix.Scanning.Linux.Commands
             Logger.LogSection(LogSection.LinuxCommands, LogLevel.Verbose, "GetFileOwner start...");
             try
             {
-                var command = $"stat -c 'file_owner\\=%U'" + $" {QuoteForShell(filePath)}\n";
+                var command = $"stat -c 'OWNER:%U'" + $" {QuoteForShell(filePath)}";
 
                 var commandResult = dataSource.RunCommand(command);
 
@@ -102,7 +102,7 @@ namespace Ralvorix.Scanning.Linux.Commands
             Logger.LogSection(LogSection.LinuxCommands, LogLevel.Verbose, "GetFileType start...");
             try
             {
-                var command = $"stat -c 'file_type\\=%F'" + $" {QuoteForShell(filePath)}\n";
+                var command = $"stat -c 'FILETYPE:%F'" + $" {QuoteForShell(filePath)}";
                 var commandResult = dataSource.RunCommand(command);
 
                 Logger.LogSection(LogSection.LinuxCommands, LogLevel.Verbose, $"{command}{Environment.NewLine}Result: {commandResult.Output}");
@@ -132,7 +132,7 @@ namespace Ralvorix.Scanning.Linux.Commands
             Logger.LogSection(LogSection.LinuxCommands, LogLevel.Verbose, "GetFileSize start...");
             try
             {
-                var command = $"stat -c 'file_size\\=%s'" + $" {QuoteForShell(filePath)}\n";
+                var command = $"stat -c 'SIZE:%s'" + $" {QuoteForShell(filePath)}";
                 var commandResult = dataSource.RunCommand(command);
 
                 Logger.LogSection(LogSection.LinuxCommands, LogLevel.Verbose, $"{command}{Environment.NewLine}Result: {commandResult.Output}");
@@ -157,7 +157,7 @@ namespace Ralvorix.Scanning.Linux.Commands
             Logger.LogSection(LogSection.LinuxCommands, LogLevel.Verbose, "GetFileLastAccessed start...");
             try
             {
-                var command = $"stat -c 'file_last_accessed\\=%x'" + $" {QuoteForShell(filePath)}\n";
+                var command = $"stat -c 'LASTACCESSED:%x'" + $" {QuoteForShell(filePath)}";
                 var commandResult = dataSource.RunCommand(command);
                 
                 Logger.LogSection(LogSection.LinuxCommands, LogLevel.Verbose, $"{command}{Environment.NewLine}Result: {commandResult.Output}");
@@ -182,7 +182,7 @@ namespace Ralvorix.Scanning.Linux.Commands
             Logger.LogSection(LogSection.LinuxCommands, LogLevel.Verbose, "GetFileLastModified start...");
             try
             {
-                var command = $"stat -c 'file_last_modified\\=%y'" + $" {QuoteForShell(filePath)}\n";
+                var command = $"stat -c 'LASTMODIFIED:%y'" + $" {QuoteForShell(filePath)}";
                 var commandResult = dataSource.RunCommand(command);
 
                 Logger.LogSection(LogSection.LinuxCommands, LogLevel.Verbose, $"{command}{Environment.NewLine}Result: {commandResult.Output}");

@@ -44,8 +44,9 @@ namespace Ralvorix.Scanning.Linux.Parsers
             }
 
             // With "-T" there is an extra Type column between the filesystem and the size, and the
-            // column indexes shift by one.
-            return ConvertDfOutputToDisks(lines, commandResult.Contains("-T"));
+            // column indexes shift by one. The output carries the command only where the shell
+            // echoes it; the header names the column.
+            return ConvertDfOutputToDisks(lines, commandResult.Contains("-T") || commandResult.Contains(" Type "));
         }
 
         private List<string> PrepareLinesForParsing(string commandResult, bool dfBlockSizeOutput)
