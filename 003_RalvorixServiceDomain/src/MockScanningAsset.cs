@@ -11,6 +11,7 @@ using Ralvorix.Service.Domain.PerformanceCounters;
 using Ralvorix.Service.Domain.Scanning;
 using Ralvorix.Service.Domain.vCenter;
 using Ralvorix.Service.Domain.Wmi;
+using Ralvorix.Scanning;
 using Ralvorix.Service.Logging;
 using Ralvorix.Service.Utilities.BaseClasses;
 using Ralvorix.Service.Utilities.Credentials;

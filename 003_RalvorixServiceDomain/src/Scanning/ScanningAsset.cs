@@ -17,6 +17,7 @@ using Ralvorix.Service.Utilities.IpScanning;
 using Ralvorix.Service.Utilities.MacAddresses;
 using Ralvorix.Service.Utilities.BaseClasses;
 using AssetTypes = Ralvorix.Service.Utilities.BaseClasses.AssetTypes;
+using Ralvorix.Scanning;
 using Ralvorix.Service.Logging;
 using System.Text.Json;
 using o=Ralvorix.Service.Domain.Unopinionated.Obfuscation;

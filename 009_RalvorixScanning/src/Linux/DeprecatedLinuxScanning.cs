@@ -41,7 +41,7 @@ namespace Ralvorix.Scanning.Linux
 
             result.PciCards = Parse(Run("lspci -vm"), new PciCardParser(new PciCardParsersCommon()).ParsePciCardsFromLspciVm) ?? result.PciCards;
             result.HardDisks = Parse(Run("df -kP"), new HardDiskParser().ParseHardDisks) ?? result.HardDisks;
-            result.NetworkDetection = Parse(Run("/sbin/ip -p -o a"), new NetworkDetectionParser().ParseIpNetworkInterfaces) ?? result.NetworkDetection;
+            result.NetworkDetection = Parse(Run("/sbin/ip a"), new NetworkDetectionParser().ParseIpNetworkInterfaces) ?? result.NetworkDetection;
             var softwareParser = new SoftwareParser(new DummyDateTimeService());
             result.Software = Parse(Run("dpkg-query -f '${Package}|${Version}|${Architecture}|${binary:Summary}|${Installed-Size}\\n' -W"), softwareParser.ParseSoftwareFromDpkgQuery)
                               ?? Parse(Run("rpm -qa --queryformat '%{NAME}\\n%{VERSION}\\n%{RELEASE}\\n%{ARCH}\\n%{INSTALLTIME:date}\\n%{SUMMARY}\\n%{INSTALLTIME}\\n\\n\\n'"), softwareParser.ParseRpmSoftware)

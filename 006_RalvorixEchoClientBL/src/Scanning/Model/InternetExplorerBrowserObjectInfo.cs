@@ -1,23 +1,10 @@
-using System.Text;
-using Ralvorix.Service.Domain;
-using Ralvorix.Service.Utilities.Xml;
-
 namespace Ralvorix.Echo.Client.BL.Scanning.Model
 {
     /// <summary>
-    /// One Internet Explorer browser helper object: its class id and the name registered for it.
+    /// One Internet Explorer browser helper object: its class id and the name registered for it,
+    /// written as a toolbar's are.
     /// </summary>
-    public class InternetExplorerBrowserObjectInfo : IScanResult
+    public class InternetExplorerBrowserObjectInfo : InternetExplorerBarInfo
     {
-        public string ClsId { get; set; }
-        public string Name { get; set; }
-
-        public string ToXml()
-        {
-            var sb = new StringBuilder();
-            sb.AppendLine("<CLSID value=\"" + ClsId.PrepareXmlValue() + "\"/>");
-            sb.AppendLine("<Name value=\"" + Name.PrepareXmlValue() + "\"/>");
-            return sb.ToString();
-        }
     }
 }

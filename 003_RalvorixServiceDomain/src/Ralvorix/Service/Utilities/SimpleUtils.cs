@@ -10,20 +10,14 @@ namespace Ralvorix.Service.Utilities
     /// </summary>
     public static class SimpleUtils
     {
-        /// <summary>
-        /// DBNull and null give the default of T; any other value is cast to T.
-        /// </summary>
         public static T FixDbNull<T>(object value)
         {
-            return value == null || value == DBNull.Value ? default(T) : (T)value;
+            return Utils.FixDbNull<T>(value);
         }
 
-        /// <summary>
-        /// DBNull and null give 0; any other value is converted to an int.
-        /// </summary>
         public static int FixDbNullInt(object value)
         {
-            return value == null || value == DBNull.Value ? 0 : Convert.ToInt32(value);
+            return Utils.FixDbNullInt(value);
         }
 
         /// <summary>

@@ -15,6 +15,7 @@ using Ralvorix.Service.Utilities.Credentials;
 using Ralvorix.Service.Domain.Linux;
 using Ralvorix.Service.Domain.vCenter;
 using Ralvorix.Service.Domain.Wmi;
+using Ralvorix.Scanning;
 using Ralvorix.Service.Logging;
 using Ralvorix.Service.Utilities.IpScanning;
 using Ralvorix.Service.Utilities.MacAddresses;
