@@ -8,6 +8,7 @@ namespace Ralvorix.Tests.Agent
     /// Mono keeps the registry under /etc/mono/registry; the keys every Windows has are made here,
     /// as the README's start steps make them.
     /// </summary>
+    [Collection("registry")]
     public class RegistryTests
     {
         private const string ServicesKey = @"SYSTEM\CurrentControlSet\Services";
