@@ -229,6 +229,8 @@ namespace Ralvorix.Scanning.Linux.Commands
         /// </summary>
         public List<LinuxPhysicalHardDisk> GetPhysicalHardDisksWithLsblk(IDataSource dataSource)
         {
+            // The log text names a longer lsblk invocation with sudo and options than the command
+            // actually run.
             Logger.LogSection(LogSection.Info_Linux, LogLevel.Trace, "Running Physical Harddisk command lsblk // sudo lsblk -l -d -e 2 -e 7 -o \"KNAME,TYPE,SIZE,MODEL,SERIAL,FSTYPE\" ...");
 
             try
