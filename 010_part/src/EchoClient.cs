@@ -320,6 +320,7 @@ namespace Ralvorix.Echo.Client.BL
             IComputerScanResult scanResult = operatingSystem == OperatingSystemFamily.Windows
                 ? inventoryComputer.ScanComputer()
                 : inventoryComputer.ScanComputer(new ShellDataSource(iniSettings.Sudo, Environment.UserName, iniSettings.ComputerName));
+            scanResult.LsAgentVersion = agentVersion;
             var scan = new ScanResultSerializer(agentVersion).SerializeScanResult(scanResult);
             iniSettings.LastScan = DateTime.UtcNow;
 
