@@ -291,7 +291,7 @@ namespace Ralvorix.Echo.Client.BL
         /// The earliest run of the configuration's triggers after the last scan, but not within
         /// IntervalLimitInHours of it.
         /// </summary>
-        public DateTime GetNextScan(IniSettings iniSettings, DateTime now)
+        private DateTime GetNextScan(IniSettings iniSettings, DateTime now)
         {
             var lastScan = iniSettings.LastScan ?? DateTime.MinValue;
             var next = _configSettings.TriggersList

@@ -89,8 +89,6 @@ namespace System.Management
         public bool ReturnImmediately { get; set; } = true;
         public bool Rewindable { get; set; } = true;
         public int BlockSize { get; set; } = 1;
-        public bool DirectRead { get; set; }
-        public bool EnumerateDeep { get; set; }
     }
 
     public class InvokeMethodOptions : ManagementOptions
@@ -181,8 +179,6 @@ namespace System.Management
         {
             QueryString = query;
         }
-
-        public string QueryLanguage { get; set; } = "WQL";
 
         public string QueryString { get; set; }
 
