@@ -11,7 +11,7 @@ namespace Ralvorix.FeatureToggles
 
         /// <summary>
         /// Each static toggle property is expression-bodied, so every read constructs a fresh
-        /// instance, re-reads configuration and adds that instance to AllFeatureToggles. Positional
+        /// instance and re-reads configuration; only the first instance per key is kept in AllFeatureToggles. Positional
         /// arguments after description fill components and then fixVersion.
         /// </summary>
         public static FeatureToggle MsGraphAzureAd => new FeatureToggle(
@@ -327,10 +327,16 @@ namespace Ralvorix.FeatureToggles
             // key or for the enable-all key.
             IsEnabled = IsFeatureEnabled(key) ?? enabledByDefault;
 
-            // Every constructed instance is appended here, in construction order. The list is what
+            // The first constructed instance for each key is appended here, in construction order. The list is what
             // GetAsJson, GetAllEnabledFeatureToggles and the override report see, so a toggle
             // appears there only once its static property has been read.
-            AllFeatureToggles.Add(this);
+            lock (AllFeatureToggles)
+            {
+                if (!AllFeatureToggles.Exists(toggle => toggle.Key == key))
+                {
+                    AllFeatureToggles.Add(this);
+                }
+            }
         }
 
         /// <summary>

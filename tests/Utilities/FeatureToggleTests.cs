@@ -20,5 +20,14 @@ namespace Ralvorix.Tests.Utilities
 
             Assert.Equal(restart + "," + msGraph, result);
         }
+
+        [Fact]
+        public void ReadingAToggleTwiceListsItOnce()
+        {
+            var first = FeatureToggle.MsGraphAzureAd;
+            var second = FeatureToggle.MsGraphAzureAd;
+
+            Assert.Single(FeatureToggle.AllFeatureToggles, toggle => toggle.Key == first.Key);
+        }
     }
 }
