@@ -122,9 +122,10 @@ namespace Ralvorix.Service.Domain.Configuration
         public CleanupStatus RemoveOldScanHistory { get;set;}
     
         /// <summary>
-        /// Unlike its neighbours this property has no converter attribute, so its JSON form is the
-        /// default enum serialization.
+        /// Like its neighbours this property uses the converter, so its JSON form is the
+        /// yes/no/not-applicable text form.
         /// </summary>
+        [JsonYesNoNotApplicableConverter]
         public CleanupStatus RemoveCheckedNotifications { get;set;}
         [JsonYesNoNotApplicableConverter]
         public CleanupStatus RemoveCheckedEvents { get; set;}
