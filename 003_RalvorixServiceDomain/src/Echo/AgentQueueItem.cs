@@ -24,9 +24,8 @@ public static class AgentScanXmlUtils
 			int num = xml.IndexOf("<INSTALLATION");
 			num = xml.IndexOf("<INSTALLATION", num, StringComparison.OrdinalIgnoreCase);
 			num = xml.IndexOf(Environment.NewLine, num, StringComparison.Ordinal);
-			// Skips only one character of the newline, so with a two-character NewLine the result
-			// starts with the line feed.
-			num++;
+			// Skips the whole newline sequence, whatever its length.
+			num += Environment.NewLine.Length;
 			int num2 = xml.IndexOf(Environment.NewLine, num, StringComparison.Ordinal);
 			return xml.Substring(num, num2 - num);
 		}
@@ -67,7 +66,7 @@ public static class AgentScanXmlUtils
 		{
 			int i = xml.IndexOf("<VERSION_PROLOG ");
 			i = xml.IndexOf("<?xml version", i, StringComparison.OrdinalIgnoreCase);
-			i = xml.IndexOf(Environment.NewLine, i, StringComparison.Ordinal) + 1;
+			i = xml.IndexOf(Environment.NewLine, i, StringComparison.Ordinal) + Environment.NewLine.Length;
 			int startIndex = xml.IndexOf(Environment.NewLine, i, StringComparison.Ordinal);
 			text = xml.Substring(i, startIndex - i);
 		}
