@@ -894,7 +894,7 @@ public class LsScanInfo
 			int num = decompressedData.IndexOf("<INSTALLATION");
 			num = decompressedData.IndexOf("<INSTALLATION", num, StringComparison.OrdinalIgnoreCase);
 			num = decompressedData.IndexOf(Environment.NewLine, num, StringComparison.Ordinal);
-			num++;
+			num += Environment.NewLine.Length;
 			int num2 = decompressedData.IndexOf(Environment.NewLine, num, StringComparison.Ordinal);
 			return decompressedData.Substring(num, num2 - num);
 		}
@@ -944,7 +944,7 @@ public class LsScanInfo
 		{
 			int i = decompressedData.IndexOf("<VERSION_PROLOG ");
 			i = decompressedData.IndexOf("<?xml version", i, StringComparison.OrdinalIgnoreCase);
-			i = decompressedData.IndexOf(Environment.NewLine, i, StringComparison.Ordinal) + 1;
+			i = decompressedData.IndexOf(Environment.NewLine, i, StringComparison.Ordinal) + Environment.NewLine.Length;
 			int startIndex = decompressedData.IndexOf(Environment.NewLine, i, StringComparison.Ordinal);
 			result = decompressedData.Substring(i, startIndex - i);
 		}
