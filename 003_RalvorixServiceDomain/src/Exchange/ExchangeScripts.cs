@@ -466,8 +466,8 @@ namespace Ralvorix.Service.Domain.Exchange
         $WarningPreference = $OldWarningPreference
         ";
         /// <summary>
-        /// Same three sections as the other mailbox scripts. In this text, Get-Mailbox runs without
-        /// -ResultSize, so each server's list is capped at the cmdlet default.
+        /// Same three sections as the other mailbox scripts. In this text, Get-Mailbox runs with
+        /// -ResultSize Unlimited, so each server's list is not capped.
         /// </summary>
         public const string GetExchangeServerMailboxesUnlimited = @"#GetExchangeServerMailboxesUnlimited
         $OldErrorActionPreference = $ErrorActionPreference
@@ -503,7 +503,7 @@ namespace Ralvorix.Service.Domain.Exchange
                 ForEach($Server in $Servers)
                 {
                     [system.gc]::Collect()
-	                Get-Mailbox -Server $Server.Name
+	                Get-Mailbox -Server $Server.Name -ResultSize Unlimited 
                 }
                 $Server = $Null
             
