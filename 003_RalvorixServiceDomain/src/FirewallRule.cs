@@ -88,7 +88,8 @@ namespace Ralvorix.Service.Domain
             sb.AppendLine("<Ttk2_22>" + Ttk2_22.PrepareXmlValue() + "</Ttk2_22>");
             sb.AppendLine("<Lport>" + Lport.PrepareXmlValue() + "</Lport>");
             sb.AppendLine("<Icmp6>" + Icmp6.PrepareXmlValue() + "</Icmp6>");
-            // Edge has no element. Output moves straight from Icmp6 to Defer.
+            // Edge is written between Icmp6 and Defer.
+            sb.AppendLine("<Edge>" + Edge.PrepareXmlValue() + "</Edge>");
             sb.AppendLine("<Defer>" + Defer.PrepareXmlValue() + "</Defer>");
             sb.AppendLine("<Ttk2_28>" + Ttk2_28.PrepareXmlValue() + "</Ttk2_28>");
             sb.AppendLine("<Icmp4>" + Icmp4.PrepareXmlValue() + "</Icmp4>");
