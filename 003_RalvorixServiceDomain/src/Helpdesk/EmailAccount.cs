@@ -79,8 +79,8 @@ public class EmailAccount
 				return Array.Empty<string>();
 			}
 
-			// Splits on ';', so "Inbox;Support" yields two names. Empty segments are kept.
-			return InboxFoldersString.Split(';');
+			// Splits on "[:]", so "Inbox[:]Support" yields two names. Empty segments are kept.
+			return InboxFoldersString.Split(new[] { "[:]" }, StringSplitOptions.None);
 		}
 		// An empty collection stores null instead of an empty string. A null value throws, because
 		// Any is called on it.
