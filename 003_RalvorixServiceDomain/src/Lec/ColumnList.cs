@@ -28,8 +28,8 @@ public class ColumnList : List<string>
             }
         }
 
-        if (s.Length > 3)
-            s.Remove(s.Length - 2, 2); //remove the final ', '
+        if (s.Length > 0)
+            s.Remove(s.Length - 1, 1); //remove the final ','
 
         return s.ToString();
     }
