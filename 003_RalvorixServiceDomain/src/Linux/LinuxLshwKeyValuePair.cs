@@ -3,10 +3,10 @@ using Newtonsoft.Json;
 namespace Ralvorix.Service.Domain.Linux
 {
     /// <summary>
-    /// JsonArray makes Json.NET treat this type as a JSON array contract instead of an object with
+    /// JsonObject makes Json.NET treat this type as a JSON object contract with
     /// Name and Value properties.
     /// </summary>
-    [JsonArray]
+    [JsonObject]
     public class LinuxLshwKeyValuePair
     {
         public LinuxLshwKeyValuePair()
