@@ -73,7 +73,7 @@ namespace Ralvorix.Service.Domain.Linux
                 { LinuxScriptCategory.harddiskInfo, new List<LinuxScript>() { new LinuxScript() { Script = "/bin/df -Tk | /usr/bin/awk '{print $1\"|\"$2\"|\"$7}'" } } },
                 { LinuxScriptCategory.hostname, new List<LinuxScript>() { new LinuxScript() { Script = "/bin/uname -n" } } },
                 { LinuxScriptCategory.hardwareInfo, new List<LinuxScript>() { new LinuxScript() { Script = "/usr/sbin/dmidecode", UseSudo = true } } },
-                { LinuxScriptCategory.systemInfo, new List<LinuxScript>() { new LinuxScript() { Script = "/usr/bin/uname -a" } } }
+                { LinuxScriptCategory.systemInfo, new List<LinuxScript>() { new LinuxScript() { Script = "/bin/uname -a" } } }
             };
         }
 
