@@ -209,10 +209,8 @@ catch
 		/// </summary>
 		public static readonly string PowershellCheck =
 @"$commands.Clear()
-$commands.Add(""try{"")
-$commands.Add(""$PSVersionTable.PSVersion"")
+$commands.Add('try{$PSVersionTable.PSVersion}catch{}')
 $commands.Add(""" + Office365V2Scripts.RebootCheckCall + @""")
-$commands.Add(""}catch{}"")
 ";
 
 		/// <summary>
@@ -381,7 +379,7 @@ foreach ($role in $roles) {
 
 		public static readonly string Groups =
 @"$NoMembers = '(| (mailnickname=sharepointaccessgroup*)(mailnickname=sharing*)(mailnickname=yammer-network*)(mailnickname=runtimeprovisioneduniversalgroup*)(DisplayName=All Company)(DisplayName=a12258*)(DisplayName=All Ralvorix)(DisplayName=·)(DisplayName=○)(DisplayName=∙)(DisplayName=•)(DisplayName=◡)(DisplayName=ツ)(DisplayName=☺)(DisplayName=😊)(DisplayName=☻)(DisplayName=◊)(DisplayName=[)(DisplayName=^)(DisplayName=¨)(DisplayName=\[\])(Description=You have opted out of email to this group.)(Description=Enables the ability to access and edit files. Used only for DLP detection purposes.))'
-$filter = \""((resourceProvisioningOptions/Any(x:x eq 'Team')) or groupTypes/any(c:c eq 'Unified') or ((not(mailnickname eq 'modernNamingPolicy.blockedWords.dataFile')) and $NoMembers))\""
+$filter = ""((resourceProvisioningOptions/Any(x:x eq 'Team')) or groupTypes/any(c:c eq 'Unified') or ((not(mailnickname eq 'modernNamingPolicy.blockedWords.dataFile')) and $NoMembers))""
 $groups = Get-Groups -filter $filter
 
 $Splitter.Title = 'Groups'
@@ -464,9 +462,7 @@ function Resolve-NestedTeamGroups($groups)
 				{	
 					foreach($currentchild in $children)
 					{
-						$member | Add-Member -type NoteProperty -name groupId -value $currentchild
-						$member | Add-Member -type NoteProperty -name ParentOrChildRelationshipType -value 'Child'
-						$member | Add-Member -type NoteProperty -name parentGroupId -value $curgroup
+						$groupData.Add([PSCustomObject] @{ groupId = $currentchild; ParentOrChildRelationshipType = 'Child'; parentGroupId = $curgroup })
 					}
 				}
 				
@@ -476,9 +472,7 @@ function Resolve-NestedTeamGroups($groups)
 			   {
 					foreach($parent in $parents)
 					{
-						$member | Add-Member -type NoteProperty -name groupId -value $curgroup
-						$member | Add-Member -type NoteProperty -name ParentOrChildRelationshipType -value 'Parent'
-						$member | Add-Member -type NoteProperty -name parentGroupId -value $parent
+						$groupData.Add([PSCustomObject] @{ groupId = $curgroup; ParentOrChildRelationshipType = 'Parent'; parentGroupId = $parent })
 					}
 			   }
 
@@ -487,15 +481,12 @@ function Resolve-NestedTeamGroups($groups)
 				# Assign child and parent relationship per group
 				foreach ( $childsParent in $nestedGroups )
 				{
-					$member | Add-Member -type NoteProperty -name groupId -value $curgroup
-					$member | Add-Member -type NoteProperty -name ParentOrChildRelationshipType -value 'Child'
-					$member | Add-Member -type NoteProperty -name parentGroupId -value $childsParent
+					$groupData.Add([PSCustomObject] @{ groupId = $curgroup; ParentOrChildRelationshipType = 'Child'; parentGroupId = $childsParent })
 				}
 
 				if( $childsParent -ne $null -AND $childsParent.Length -gt 0)
 				{
-					$member | Add-Member -type NoteProperty -name ParentOrChildRelationshipType -value 'Parent'
-					$member | Add-Member -type NoteProperty -name parentGroupId -value $childsParent
+					$groupData.Add([PSCustomObject] @{ groupId = $curgroup; ParentOrChildRelationshipType = 'Parent'; parentGroupId = $childsParent })
 				} 
 
 				Resolve-NestedTeamGroups $additionalGroups
@@ -590,9 +581,9 @@ function DuplicateErrors
 
 		if($errortype -match ""DuplicateRecipientException"")
 		{
-			for($count=$errors.count-1;$count -ge 0;$count--)
+			for($count=$Error.count-1;$count -ge 0;$count--)
 			{
-				if($errors[$count].FullyQualifiedErrorId -match ""MessageSubmission"")
+				if($Error[$count].FullyQualifiedErrorId -match ""MessageSubmission"")
 				{
 					$Error.RemoveAt($count)
 				}

@@ -204,10 +204,8 @@ catch
 		/// </summary>
 		public static readonly string PowershellCheck =
 @"$commands.Clear()
-$commands.Add(""try{"")
-$commands.Add(""$PSVersionTable.PSVersion"")
+$commands.Add('try{$PSVersionTable.PSVersion}catch{}')
 $commands.Add(""" + RebootCheckCall + @""")
-$commands.Add(""}catch{}"")
 ";
 
 		/// <summary>
@@ -682,9 +680,9 @@ function DuplicateErrors
 
 		if($errortype -match ""DuplicateRecipientException"")
 		{
-			for($count=$errors.count-1;$count -ge 0;$count--)
+			for($count=$Error.count-1;$count -ge 0;$count--)
 			{
-				if($errors[$count].FullyQualifiedErrorId -match ""MessageSubmission"")
+				if($Error[$count].FullyQualifiedErrorId -match ""MessageSubmission"")
 				{
 					$Error.RemoveAt($count)
 				}
@@ -700,7 +698,7 @@ function Print-Error($item)
         Write-Host ():""$($item): Errors in get-all{0}: $($err)""
     }
 
-	for($count=$errors.count-1;$count -ge 0;$count--)
+	for($count=$Error.count-1;$count -ge 0;$count--)
     {
         $Error.RemoveAt($count)
     }
