@@ -386,7 +386,7 @@ function Create-GroupSearchingScopeFilter
 			    foreach($scopeGuid in $scopeGuids)
 			    {
 				    $scopeGuid = $scopeGuid.Trim()
-				    if($readScopes.Contains($scopeGuidy.Trim())){}
+				    if($readScopes.Contains($scopeGuid.Trim())){}
 				    if($stringBuilder.Length -gt 0) {[void]$stringBuilder.Append("" -or "")}
 
 				    #copied from the create-dynamic-distributionGroup powershell script. Uses identity and department instead of only department.
@@ -482,7 +482,7 @@ function MatchScope($object, $scopeObject)
 			{
 				foreach($scopeItemComponent in $scopeItems)
 				{
-					$scopeComponentValue = $scopeItemComponent.Split(""="", [StringSplitOptions]::RemoveEmptyEntries)($idx)
+					$scopeComponentValue = $scopeItemComponent.Split(""="", [StringSplitOptions]::RemoveEmptyEntries)[$idx]
 					if($scopeComponentValue.Length -gt 1)
 					{
                         if($scopeComponentValue.Trim() -ieq ""Department"")
@@ -531,8 +531,8 @@ function MatchScope($object, $scopeObject)
 
 				$scopeItem = $scopeItem.Replace($serverConnect, $scopeObjectGuid)
 
-				$itemValue = $scopeItem.Split(""="", [StringSplitOptions]::RemoveEmptyEntries)($idx)
-				$itemFilter = $scopeItem.Split(""="", [StringSplitOptions]::RemoveEmptyEntries)($idx+1)
+				$itemValue = $scopeItem.Split(""="", [StringSplitOptions]::RemoveEmptyEntries)[$idx]
+				$itemFilter = $scopeItem.Split(""="", [StringSplitOptions]::RemoveEmptyEntries)[$idx+1]
 				$match = $false
 
 				if($itemValue.Replace(""-ieq"", """").Trim() -ieq ""Department"")
@@ -559,7 +559,7 @@ function MatchScope($object, $scopeObject)
 
 				if($match)  
 				{
-					$scopeMatch =true
+					$scopeMatch =$true
 					break
 				}
 			}
@@ -605,10 +605,10 @@ function MatchScope($object, $scopeObject)
 				
                     if($property.Value.Contains(""CustomAttribute""))
                     {
-                        $customAttributeName = $property.Value.ToString().Trim().Split("""""""")(7)
+                        $customAttributeName = $property.Value.ToString().Trim().Split("""""""")[7]
                         $customAttributeValues = $property.Value.ToString().Split(""`${""+"")(1).Replace(""}"", ""'"").Replace(""-like"", ""=='*' + "").Replace(""-notlike"", ""!='*' + "").Trim().Split(""'"")(2)
                         
-                        $customValue = $(Invoke-Expression ""`$object.""+$customAttributeName.Trim()))
+                        $customValue = $(Invoke-Expression (""`$object.""+$customAttributeName.Trim()))
                         $customValue
 
                             if($customValue -ne $null)
@@ -616,7 +616,7 @@ function MatchScope($object, $scopeObject)
                                 foreach($customAttributeValue in $customAttributeValues)
                                 {
                                     $customAttributeValue = $customAttributeValue.Trim()
-                                    if(Invoke-Expression $customAttributeValue+"" '*'""))
+                                    if(Invoke-Expression ($customAttributeValue+"" '*'""))
                                     {
                                         $match = $false
                                         break;
@@ -630,7 +630,7 @@ function MatchScope($object, $scopeObject)
                                     $customAttributeValue = $customAttributeValue.Trim()
 
                                     #exclusion rather than inclusive
-                                    if(Invoke-Expression $customAttributeValue+"" '*'""))
+                                    if(Invoke-Expression ($customAttributeValue+"" '*'""))
                                     {
                                         $match = $false
                                         break;
@@ -640,15 +640,15 @@ function MatchScope($object, $scopeObject)
                     }
                     else
                     {
-                        $propertyValuesOperator = $property.Value.Replace(""-"", ""#"").Split(""#"")(1).Split("" "")(0)
+                        $propertyValuesOperator = $property.Value.Replace(""-"", ""#"").Split(""#"")[1].Split("" "")[0]
 
 						if($property.Value.Contains(""*""))
 						{
-							$propertyValueExpression = ""`$object.""+$property.Name+"" "" + $propertyValuesOperator + "" '""+$property.Value.Replace(""*"", """").Trim().Split(""#"")(1+$idx).Split("" "", 3)(2,3) + #This is shifted by one. 
+							$propertyValueExpression = ""`$object.""+$property.Name+"" "" + $propertyValuesOperator + "" '""+$property.Value.Replace(""*"", """").Trim().Split(""#"")[1+$idx].Split("" "", 3)[2,3] + ""'"" #This is shifted by one. 
 							}
 						else
 						{
-							$propertyValueExpression = ""`$object.""+$property.Name+"" "" + $propertyValuesOperator + "" "" +$property.Value.Replace(""*"", """").Trim().Split(""#"")(1+$idx).Split("" "", 3)(2,3) #This is shifted by one. 
+							$propertyValueExpression = ""`$object.""+$property.Name+"" "" + $propertyValuesOperator + "" "" +$property.Value.Replace(""*"", """").Trim().Split(""#"")[1+$idx].Split("" "", 3)[2,3] #This is shifted by one. 
 						}
 
 						$propertyValueResult = Invoke-Expression $propertyValueExpression
@@ -695,7 +695,7 @@ function Print-Error($item)
 {
     foreach ($err in $Error)
     {
-        Write-Host ():""$($item): Errors in get-all{0}: $($err)""
+        Write-Host ""$($item): Errors in get-all{0}: $($err)""
     }
 
 	for($count=$Error.count-1;$count -ge 0;$count--)
