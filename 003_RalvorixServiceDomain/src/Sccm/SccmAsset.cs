@@ -155,13 +155,13 @@ public class SccmAsset: IEntity
             return AssetTypes.Unknown;
         }
 
-        // Both words must appear somewhere in the text; it is checked before the "server" prefix,
-        // so a server-prefixed domain controller string still becomes Domain_Controllers.
+        // Both words must appear somewhere in the text; it is checked before the "server" test,
+        // so a domain controller string that mentions server still becomes Domain_Controllers.
         if (operatingSystemData.Contains("domain") && operatingSystemData.Contains("controller"))
         {
             assetType = AssetTypes.Domain_Controllers;
         }
-        else if (operatingSystemData.StartsWith("server"))
+        else if (operatingSystemData.Contains("server"))
         {
             assetType = AssetTypes.Member_Servers;
         }
