@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ralvorix.Service.Utilities.Strings;
@@ -71,8 +72,7 @@ public class SccmSite: IEntity
 
         if (obj is SccmSite site)
         {
-            // Text fields compare without case, but GetHashCode uses case-sensitive string hashes,
-            // so sites equal here can hash differently.
+            // Text fields compare without case, and GetHashCode hashes them without case too.
             return site.Id.Equals(Id) && site.Code.CaseInsensitiveEquals(Code) && site.Name.CaseInsensitiveEquals(Name) &&
                    site.Status.CaseInsensitiveEquals(Status) && site.Version.CaseInsensitiveEquals(Version) && site.BuildNumber.Equals(BuildNumber) && site.SccmServerId.Equals(SccmServerId);
         }
@@ -83,8 +83,8 @@ public class SccmSite: IEntity
     public override int GetHashCode()
     {
         // The 397 multiply-and-XOR folds every field into one value; a null string contributes 0.
-        return ((((((((Id * 397) ^ SccmServerId) * 397) ^ (Code != null ? Code.GetHashCode() : 0)) * 397) ^
-                 (Name != null ? Name.GetHashCode() : 0)) * 397 ^ (Version != null ? Version.GetHashCode() : 0)) * 397 ^
-               BuildNumber.GetHashCode()) * 397 ^ (Status != null ? Status.GetHashCode() : 0);
+        return ((((((((Id * 397) ^ SccmServerId) * 397) ^ (Code != null ? StringComparer.InvariantCultureIgnoreCase.GetHashCode(Code) : 0)) * 397) ^
+                 (Name != null ? StringComparer.InvariantCultureIgnoreCase.GetHashCode(Name) : 0)) * 397 ^ (Version != null ? StringComparer.InvariantCultureIgnoreCase.GetHashCode(Version) : 0)) * 397 ^
+               BuildNumber.GetHashCode()) * 397 ^ (Status != null ? StringComparer.InvariantCultureIgnoreCase.GetHashCode(Status) : 0);
     }
 }
