@@ -227,7 +227,7 @@ namespace Ralvorix.Service.Domain.VMwareWorkspaceOneUem
 
             var strippedAddress = NonHexCharacters.Replace(macAddress.ToUpperInvariant(), string.Empty);
             // An odd count of digits leaves a lone last digit, e.g. "ABC" becomes "AB:C".
-            return strippedAddress.Length == 0 ? string.Empty : ByteBoundaries.Replace(strippedAddress, ":");
+            return strippedAddress.Length == 0 ? string.Empty : ByteBoundaries.Replace(strippedAddress, "$1:");
         }
 
         /// <summary>
