@@ -57,6 +57,9 @@ namespace Ralvorix.Service.Domain.WindowsCluster
 		/// </summary>
 		public List<WindowsClusterLog> WindowsClusterNodeDestinationClusterLogs { get; set; }
 
+		[System.ThreadStatic]
+		private static bool _writingCluster;
+
 		/// <inheritdoc />
 		public string ToXml()
 		{
@@ -64,11 +67,19 @@ namespace Ralvorix.Service.Domain.WindowsCluster
 			// empty list still writes the opening and closing tags.
 			var sb = new StringBuilder("<WindowsClusterNode>");
 			sb.AppendLine();
-			if (WindowsCluster != null)
+			if (WindowsCluster != null && !_writingCluster)
 			{
-				// The parent cluster writes its own ClusterNodes again, so a node that is in its
-				// cluster's list recurses until the stack overflows.
-				sb.Append(WindowsCluster.ToXml());
+				// The parent cluster writes its own ClusterNodes again, so nodes written from
+				// within the cluster do not write the cluster a second time.
+				_writingCluster = true;
+				try
+				{
+					sb.Append(WindowsCluster.ToXml());
+				}
+				finally
+				{
+					_writingCluster = false;
+				}
 			}
 			if (WindowsClusterNodeScannedClusterLogs != null)
 			{
