@@ -26,6 +26,7 @@ namespace Ralvorix.PowerShell
         const string sOperationTimeout = "Computer\\Network\\PS Operation Timeout in seconds";
         const string sHttpsOperationTimeout = "Computer\\Network\\PS HTTPS Operation Timeout in seconds";
         const string sSkipCacheDisabledConnectionAttempt = "Computer\\Network\\Disable cached PS connection attempts";
+        const string sSkipPsCertificateChecks = "Computer\\Network\\Skip PS HTTPS certificate checks";
         const int DefaultPsOperationTimeout = 30000; //30 seconds
         const int DefaultPsHttpsOperationTimeout = 5000; //5 seconds
 
@@ -39,6 +40,8 @@ namespace Ralvorix.PowerShell
         static readonly TimeSpan connectionFailureCacheTimeSpan = TimeSpan.FromMinutes(5);
         static readonly TimeSpan connectionSuccessCacheTimeSpan = TimeSpan.FromHours(1);
         static readonly TimeSpan idleFailureCleanupCheck = TimeSpan.FromMinutes(1); //Check for idle failures at most every 60 seconds
+
+        static readonly bool skipPsCertificateChecks = ConfigurationReader.GetBooleanSetting(sSkipPsCertificateChecks, true, true, true);
 
         static readonly int psHttpsOperationTimeoutMilliseconds = ConfigurationReader.GetIntSetting(sHttpsOperationTimeout, DefaultPsHttpsOperationTimeout / 1000) * 1000;
 
@@ -356,6 +359,8 @@ namespace Ralvorix.PowerShell
 
                 using (var buffer = new PowerShellAsyncBuffer(ScriptResultsUpdated, psaResult))
                 {
+                    powerShell.Commands.Clear();
+                    powerShell.Streams.Error.Clear();
                     powerShell.AddScript("[Console]::OutputEncoding = [System.Text.Encoding]::Unicode;" + script, true);
                     Logger.LogSection(LogSection.PsRemote, LogLevel.Trace, "Starting asynchronous execution");
                     var asyncResult = powerShell.BeginInvoke<PSObject, PSObject>(null, buffer.Buffer);
@@ -401,10 +406,13 @@ namespace Ralvorix.PowerShell
                 var psaResult = new PsScriptResult(scriptNumber, PsTaskStatus.FailedDueToAnyReason);
                 psa.ScriptResults.Add(psaResult);
 
+                powerShell.Commands.Clear();
+                powerShell.Streams.Error.Clear();
                 powerShell.AddScript("[Console]::OutputEncoding = [System.Text.Encoding]::Unicode;" + script, true);
                 Logger.LogSection(LogSection.PsRemote, LogLevel.Trace, "Starting asynchronous execution");
                 var asyncResult = powerShell.BeginInvoke<PSObject, PSObject>(null, collection);
                 powerShell.EndInvoke(asyncResult);
+                psaResult.Status = PsTaskStatus.Success;
 
                 if (powerShell.Streams.Error.Count > 0)
                 {
@@ -466,8 +474,8 @@ namespace Ralvorix.PowerShell
 
             if (string.Equals(target, "localhost", StringComparison.InvariantCultureIgnoreCase) ||
                 string.Equals(target, ".", StringComparison.InvariantCultureIgnoreCase) ||
-                target.ToLowerInvariant().Contains(fqdnName.ToLowerInvariant()) ||
-                target.ToLowerInvariant().Contains(machineName.ToLowerInvariant()) ||
+                string.Equals(target, fqdnName, StringComparison.InvariantCultureIgnoreCase) ||
+                string.Equals(target, machineName, StringComparison.InvariantCultureIgnoreCase) ||
                 ipAddresses.Contains(target))
             {
                 Logger.LogSection(LogSection.PsRemote, LogLevel.Debug, @"PsRunner|Target is local=Yes");
@@ -700,9 +708,9 @@ namespace Ralvorix.PowerShell
                                      OperationTimeout = 120000,
                                      MaximumReceivedDataSizePerCommand = maximumReceivedDataSizePerCommand,
                                      MaximumReceivedObjectSize = maximumReceivedObjectSize,
-                                     SkipCACheck = true,
-                                     SkipCNCheck = true,
-                                     SkipRevocationCheck = true
+                                     SkipCACheck = skipPsCertificateChecks,
+                                     SkipCNCheck = skipPsCertificateChecks,
+                                     SkipRevocationCheck = skipPsCertificateChecks
                                  };
 
             var remote = RunspaceFactory.CreateRunspace(connectionInfo);
@@ -828,7 +836,7 @@ namespace Ralvorix.PowerShell
                     powerShell.AddParameter("ComputerName", "localhost");
                     powerShell.AddParameter("Credential", credential);
 
-                    powerShell.AddScript(remoteCredentialAdderScript);
+                    powerShell.AddParameter("ScriptBlock", ScriptBlock.Create(remoteCredentialAdderScript));
 
                     var results = powerShell.Invoke();
 

@@ -29,6 +29,11 @@ namespace System.Management.Automation
             DataAdded?.Invoke(this, new DataAddedEventArgs());
         }
 
+        public void Clear()
+        {
+            lock (items) items.Clear();
+        }
+
         /// <summary>Returns the items and removes them from the collection.</summary>
         public Collection<T> ReadAll()
         {

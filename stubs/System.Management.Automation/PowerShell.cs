@@ -19,6 +19,8 @@ namespace System.Management.Automation
 
         public PSDataStreams Streams { get; } = new PSDataStreams();
 
+        public PSCommand Commands => new PSCommand(commands);
+
         public static PowerShell Create() => new PowerShell();
 
         public PowerShell AddCommand(string command)
@@ -58,6 +60,28 @@ namespace System.Management.Automation
         {
             StandInHosts.Run(Runspace?.ConnectionInfo.ComputerName ?? StandInHosts.Local, commands, output, Streams.Error);
         }
+    }
+
+    /// <summary>The pipeline's commands, as PowerShell.Commands shows them.</summary>
+    public sealed class PSCommand
+    {
+        readonly List<string> commands;
+
+        internal PSCommand(List<string> commands) => this.commands = commands;
+
+        public void Clear() => commands.Clear();
+    }
+
+    /// <summary>A script's text, as ScriptBlock.Create takes it.</summary>
+    public sealed class ScriptBlock
+    {
+        readonly string script;
+
+        ScriptBlock(string script) => this.script = script;
+
+        public static ScriptBlock Create(string script) => new ScriptBlock(script);
+
+        public override string ToString() => script;
     }
 
     public sealed class PSDataStreams

@@ -22,6 +22,28 @@ namespace Ralvorix.Tests.PowerShell
         }
 
         [Fact]
+        public void FirstScriptsErrorDoesNotMarkTheNextScript()
+        {
+            StandInHosts.Returns(StandInHosts.Local, "Get-Missing", new System.InvalidOperationException("not found"));
+            StandInHosts.Returns(StandInHosts.Local, "Get-Disk", new { Name = "F" });
+            var failed = -1;
+
+            var result = PsRunner.ConnectAndExecute(new[] { "localhost" }, new[] { User() }, new[] { "Get-Missing", "Get-Disk" }, ref failed).Single();
+
+            Assert.Equal(PsTaskStatus.Success, result.ScriptResults[1].Status);
+        }
+
+        [Fact]
+        public void ScriptRunWithACallbackSucceeds()
+        {
+            StandInHosts.Returns(StandInHosts.Local, "Get-Printer", new { Name = "P" });
+
+            var result = PsRunner.ConnectAndExecute("localhost", new[] { User() }, "Get-Printer", (sender, e) => { });
+
+            Assert.Equal(PsTaskStatus.Success, result.Status);
+        }
+
+        [Fact]
         public void RemoteHostRefusingHttpsIsReachedOverHttp()
         {
             StandInHosts.Listen("winrm-http-only", 5985);
