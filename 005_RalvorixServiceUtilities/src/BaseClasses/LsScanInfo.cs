@@ -83,7 +83,7 @@ namespace Ralvorix.Service.Utilities.BaseClasses
                     var line = lines[3];
                     // Drops a fixed 23-character prefix from line 3, then cuts at the next quote.
                     ret = MyStrings.Mid(line, 23);
-                    ret = MyStrings.Mid(ret, ret.IndexOf("\""));
+                    ret = ret.Substring(0, ret.IndexOf("\""));
                 }
             }
             catch (Exception e)
