@@ -33,7 +33,7 @@ namespace Ralvorix.Service.Utilities
             using (var process = new Process())
             {
                 process.StartInfo.FileName = exePath;
-                // Stdin is redirected but nothing is ever written to it.
+                // Stdin is redirected and closed at the start, so a program that reads it sees its end.
                 process.StartInfo.RedirectStandardInput = true;
                 process.StartInfo.RedirectStandardOutput = true;
                 process.StartInfo.RedirectStandardError = true;
@@ -51,15 +51,22 @@ namespace Ralvorix.Service.Utilities
                     {
                         // Each line arrives with its line break removed, so AppendLine puts the
                         // break back. The final event carries null, which adds one empty line.
-                        sb.AppendLine(e.Data); //We need to use AppendLine, as this method will remove all newlines.
+                        lock (sb)
+                        {
+                            sb.AppendLine(e.Data); //We need to use AppendLine, as this method will remove all newlines.
+                        }
                     };
 
                     process.ErrorDataReceived += delegate (object sender, DataReceivedEventArgs e)
                     {
-                        sb.AppendLine(e.Data); //We need to use AppendLine, as this method will remove all newlines.
+                        lock (sb)
+                        {
+                            sb.AppendLine(e.Data); //We need to use AppendLine, as this method will remove all newlines.
+                        }
                     };
 
                     process.Start();
+                    process.StandardInput.Close();
 
                     // Asynchronously read the standard output of the spawned process.
                     // This raises OutputDataReceived events for each line of output.

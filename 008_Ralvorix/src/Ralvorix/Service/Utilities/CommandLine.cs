@@ -36,17 +36,24 @@ namespace Ralvorix.Service.Utilities
 				{
 					if (!string.IsNullOrEmpty(outLine.Data))
 					{
-						outputBuilder.AppendLine(outLine.Data);
+						lock (outputBuilder)
+						{
+							outputBuilder.AppendLine(outLine.Data);
+						}
 					}
 				};
 				process.ErrorDataReceived += delegate(object sendingProcess, DataReceivedEventArgs outLine)
 				{
 					if (!string.IsNullOrEmpty(outLine.Data))
 					{
-						outputBuilder.AppendLine(outLine.Data);
+						lock (outputBuilder)
+						{
+							outputBuilder.AppendLine(outLine.Data);
+						}
 					}
 				};
 				process.Start();
+				process.StandardInput.Close();
 				process.BeginOutputReadLine();
 				process.BeginErrorReadLine();
 				// Waits with no timeout. After the async reads have begun, this also waits for
