@@ -20,10 +20,10 @@ namespace Ralvorix.Service.Utilities
             return Regex.Replace(
                 Regex.Replace(
                     connectionString.Replace(';', '\n').Replace('§', '\''),
-                    "(.+)=(.+)=([^1]+)$",
+                    "(.+)=(.+)=([^1\n]+)$",
                     "$1='$2=$3'",
-                    RegexOptions.IgnoreCase,
-                    TimeSpan.FromMilliseconds(200)),
+                    RegexOptions.IgnoreCase | RegexOptions.Multiline,
+                    TimeSpan.FromMilliseconds(200)).Replace('\n', ';'),
                 "Integrated Security=SSPI",
                 @"Integrated Security=SSPI;MultipleActiveResultSets=true",
                 RegexOptions.IgnoreCase,
