@@ -32,14 +32,14 @@ namespace Ralvorix.Service.Utilities.Converters
                 if (index != -1)
                 {
                     values[1] = values[1].Remove(index - 1);
-                    minutes = Convert.ToInt32(values[1]);
+                    hours = Convert.ToInt32(values[1]);
                 }
 
                 index = values[1].IndexOf("Minutes");
                 if (index != -1)
                 {
                     values[1] = values[1].Remove(index - 1);
-                    seconds = Convert.ToInt32(values[1]);
+                    minutes = Convert.ToInt32(values[1]);
                 }
 
                 index = values[1].IndexOf(", Seconds");
@@ -55,13 +55,13 @@ namespace Ralvorix.Service.Utilities.Converters
                 index = input.IndexOf("Hours");
                 if (index != -1)
                 {
-                    minutes = Convert.ToInt32(input.Remove(index - 1));
+                    hours = Convert.ToInt32(input.Remove(index - 1));
                 }
 
                 index = input.IndexOf("Minutes");
                 if (index != -1)
                 {
-                    seconds = Convert.ToInt32(input.Remove(index - 1));
+                    minutes = Convert.ToInt32(input.Remove(index - 1));
                 }
 
                 index = input.IndexOf(", Seconds");
