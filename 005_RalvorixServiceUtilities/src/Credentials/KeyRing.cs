@@ -108,9 +108,8 @@ namespace Ralvorix.Service.Utilities.Credentials
                     CredentialFamily family = GetCredentialFamilyFromType(cred.Type);
                     if (family < 0)
                     {
-                        // This returns, not continues. The first unmapped credential stops the
-                        // loop, and every later credential in the list is skipped.
-                        return;
+                        // An unmapped credential is skipped, and the rest of the list is still added.
+                        continue;
                     }
                     if (!credList[family].Contains(cred))
                     {
