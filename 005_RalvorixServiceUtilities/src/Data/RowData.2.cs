@@ -86,13 +86,13 @@ public partial class RowData
                 // the LEC conversion.
                 if (!dataReader.IsDBNull(i))
                 {
-                    MyStrings.TrimDataTypes(fieldType, value.ToString());
+                    value = value is string text ? MyStrings.TrimDataTypes(fieldType, text) : value;
 
                     if (transformDateTimeColumns &&
                         fieldType != null            &&
                         fieldType.Name != null       &&
                         fieldType.Name.ToLowerInvariant().Equals("datetime")                &&
-                        DateTime.TryParse(value.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out var datetime))
+                        DateTime.TryParse(value.ToString(), CultureInfo.CurrentCulture, DateTimeStyles.None, out var datetime))
                     {
                         value = lec.ConvertForLec(datetime, rid, fieldName);
                     }

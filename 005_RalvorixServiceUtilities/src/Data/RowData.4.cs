@@ -48,7 +48,7 @@ namespace Ralvorix.Service.Utilities.Data
 
                     //A date value that must be converted to client timezone
                     //datetime of a SQL Server
-                    if (saveDateAsLec && (columnType != null && columnType.Name != null && (columnType.Name.ToLowerInvariant()).Equals("datetime")) && DateTime.TryParse(value.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime time))
+                    if (saveDateAsLec && (columnType != null && columnType.Name != null && (columnType.Name.ToLowerInvariant()).Equals("datetime")) && DateTime.TryParse(value.ToString(), CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime time))
                         value = MyDateTime.ConvertForLec(time, replyDbTimestamp, columnName);
 
                     // Use default column name if null

@@ -25,10 +25,10 @@ namespace Ralvorix.Service.Utilities.Data
                     Type columnType = reader.GetFieldType(index);
                     if (!reader.IsDBNull(index))
                     {
-                        MyStrings.TrimDataTypes(columnType, value.ToString());
+                        value = value is string text ? MyStrings.TrimDataTypes(columnType, text) : value;
                         // Only values whose column type is DateTime and that parse with the
-                        // invariant culture are shifted to asset local time.
-                        if (setDatesToAssetLocalTime && columnType != null && columnType.Name != null && columnType.Name.ToLowerInvariant().Equals("datetime") && DateTime.TryParse(value.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime result))
+                        // current culture are shifted to asset local time.
+                        if (setDatesToAssetLocalTime && columnType != null && columnType.Name != null && columnType.Name.ToLowerInvariant().Equals("datetime") && DateTime.TryParse(value.ToString(), CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime result))
                         {
                             value = ConvertForLec(result, offsetMinutes, columnName);
                         }

@@ -33,10 +33,10 @@ namespace Ralvorix.Service.Utilities.Data
 
                     if (!dr.IsDBNull(i))
                     {
-                        type.TrimDataTypes(value.ToString());
+                        value = value is string text ? type.TrimDataTypes(text) : value;
                         // Only non-null values whose field type is named "datetime" and that parse
-                        // as invariant-culture dates are converted. All other values stay as read.
-                        if (timesAreUtc && type != null && type.Name!= null && type.Name.ToLowerInvariant().Equals("datetime") && DateTime.TryParse(value.ToString(), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var date))
+                        // as current-culture dates are converted. All other values stay as read.
+                        if (timesAreUtc && type != null && type.Name!= null && type.Name.ToLowerInvariant().Equals("datetime") && DateTime.TryParse(value.ToString(), System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.None, out var date))
                         {
                             value = LicenserManagement.Manager.Accounting.TimeZones.ConvertForLec(date, table, columnName);
                         }

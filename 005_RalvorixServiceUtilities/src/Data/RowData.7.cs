@@ -48,14 +48,14 @@ namespace Ralvorix.Service.Utilities.Data
                     var type = dataReader.GetFieldType(i);
                     if (!dataReader.IsDBNull(i))
                     {
-                        type.TrimDataTypes(value.ToString());
+                        value = value is string text ? type.TrimDataTypes(text) : value;
                         // Only DateTime columns are converted, and only when forceConvertDate is
                         // set; dateConverter must then be non-null.
                         if (forceConvertDate &&
                             type != null &&
                             type.Name != null &&
                             type.Name.ToLowerInvariant().Equals("datetime") &&
-                            DateTime.TryParse(value.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None,
+                            DateTime.TryParse(value.ToString(), CultureInfo.CurrentCulture, DateTimeStyles.None,
                                 out var date))
                             value = dateConverter.ConvertForLec(date, current_timezone_offset, name);
                     }
