@@ -87,15 +87,15 @@ namespace Ralvorix.Service.Utilities.Data
                     // skipped.
                     if (!reader.IsDBNull(i))
                     {
-                        MyStrings.TrimDataTypes(fieldType, val.ToString()!);
+                        val = val is string text ? MyStrings.TrimDataTypes(fieldType, text) : val;
 
-                        // Only DateTime-typed columns that parse under the invariant culture are
+                        // Only DateTime-typed columns that parse under the current culture are
                         // converted; other values pass through unchanged.
                         if (hasTimeColumn && fieldType?.Name != null &&
                             fieldType.Name.ToLowerInvariant().Equals(nameof(DateTime).ToLowerInvariant()) &&
                             DateTime.TryParse(
                                             val.ToString(),
-                                            CultureInfo.InvariantCulture,
+                                            CultureInfo.CurrentCulture,
                                             DateTimeStyles.None,
                                             out DateTime time))
                         {
