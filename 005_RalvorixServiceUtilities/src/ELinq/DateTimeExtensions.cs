@@ -17,6 +17,7 @@ namespace Ralvorix.Service.Utilities.ELinq
         public static long ToUnixTimestamp(this DateTime input)
         {
             // The fraction is dropped toward zero. Dates before 1970 give negative values.
+            if (input.Kind == DateTimeKind.Local) input = input.ToUniversalTime();
             return (long)(input - UnixEpoch).TotalSeconds;
         }
 

@@ -5,12 +5,13 @@ namespace Ralvorix.Service.Utilities.ELinq
     public static class DateTimeExtensions
     {
         /// <summary>
-        /// The Kind is Unspecified, so inputs are subtracted without any time-zone conversion.
+        /// The Kind is Unspecified; ToUnixTimestamp turns a local input into UTC before subtracting.
         /// </summary>
         public static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1);
 
         public static long ToUnixTimestamp(this DateTime input)
         {
+            if (input.Kind == DateTimeKind.Local) input = input.ToUniversalTime();
             // The cast truncates fractions toward zero, so dates before 1970 round toward the
             // epoch.
             return (long)input.Subtract(UnixEpoch).TotalSeconds;
