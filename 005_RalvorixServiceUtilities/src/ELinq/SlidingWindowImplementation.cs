@@ -34,7 +34,7 @@ public class SlidingWindowImplementation<T> : IEnumerable<IEnumerable<T>>
 				list.Add(current);
 				if (list.Count == _subsetSize)
 				{
-					yield return list;
+					yield return new List<T>(list);
 					list.RemoveAt(0);
 				}
 			}
