@@ -7,10 +7,9 @@ namespace Ralvorix.Service.Utilities.ELinq
         }
 
         /// <summary>
-        /// Builds the range 0..n-1. With n = 0 the unsigned subtraction wraps, so End becomes
-        /// uint.MaxValue.
+        /// Builds the range 0..n-1. With n = 0 the range is empty (Start is 1 and End is 0).
         /// </summary>
-        public UintRange(uint numberOfElements) : base(0u, numberOfElements - 1u)
+        public UintRange(uint numberOfElements) : base(numberOfElements == 0u ? 1u : 0u, numberOfElements == 0u ? 0u : numberOfElements - 1u)
         {
         }
 
