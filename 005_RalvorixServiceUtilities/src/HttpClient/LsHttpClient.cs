@@ -104,7 +104,7 @@ namespace Ralvorix.Service.Utilities.HttpClient
 
         private static string GetUrlWithoutInvalidEnding(string url)
         {
-            return url.TrimEnd('/');
+            return url.TrimEnd('/') + "/";
         }
     }
 }
