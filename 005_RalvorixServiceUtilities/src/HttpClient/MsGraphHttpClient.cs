@@ -122,7 +122,12 @@ namespace Ralvorix.Service.Utilities.HttpClient
             return _client.PostAsync(uri, content);
         }
 
-        public Task<HttpResponseMessage> PutAsync(Uri uri, HttpContent content) => _client.PutAsync(uri, content);
+        public Task<HttpResponseMessage> PutAsync(Uri uri, HttpContent content)
+        {
+            CheckAndSetAuthenticationHeader();
+            return _client.PutAsync(uri, content);
+        }
+
         private void CheckAndSetAuthenticationHeader()
         {
             // The lock ensures only one thread fetches a token while the others wait and then
