@@ -281,8 +281,8 @@ namespace Ralvorix.Service.Utilities
                         var start_offset = IsBoundary(ref combineBuffer, start_of_remainder);
 
                         // The file gets the combined bytes before the boundary, minus the
-                        // separator length measured at start_of_remainder.
-                        file.Write(combineBuffer, 0, end - start_offset);
+                        // line break that precedes the boundary.
+                        file.Write(combineBuffer, 0, end - Encoding.GetBytes("\r\n").Length);
 
                         //Build remainder if there is one
                         start = end + read + offset;
@@ -329,10 +329,10 @@ namespace Ralvorix.Service.Utilities
             {
                 System.Text.StringBuilder valueBuilder = new System.Text.StringBuilder();
 
-                // Value lines are joined with no separator, so "a" and "b" become "ab".
+                // Value lines are joined with a CRLF line break between them.
                 string line = reader.ReadLine();
                 // Read until we reach the boundary
-                if (line != string.Empty)
+                if (line != mBoundary && line != mFinalBoundary)
                 {
                     while (line != mBoundary && line != mFinalBoundary)
                     {
@@ -341,6 +341,8 @@ namespace Ralvorix.Service.Utilities
 
                         valueBuilder.Append(line);
                         line = reader.ReadLine();
+                        if (line != mBoundary && line != mFinalBoundary)
+                            valueBuilder.Append("\r\n");
                     }
                 }
 
@@ -377,12 +379,12 @@ namespace Ralvorix.Service.Utilities
 
                     // Content headers is what we need because it holds the important data
                     var lineParts = line.Split(';').Select(s => s.Split('=')).ToDictionary(
-                            val => val[0].Trim(),
-                            val => val.Length > 1 ? val[1] : null
+                            val => val.Length > 1 ? val[0].Trim() : val[0].Split(':')[0].Trim(),
+                            val => val.Length > 1 ? val[1].Trim().Trim('"') : (val[0].Contains(':') ? val[0].Substring(val[0].IndexOf(':') + 1).Trim() : null)
                         );
-                    // Keys are trimmed but values are not. The line Content-Disposition:
-                    // form-data; name="a" gives the key "Content-Disposition: form-data" with a
-                    // null value, and the key "name" with the value "a" still in quotes.
+                    // Keys and values are trimmed and quotes are removed. The line
+                    // Content-Disposition: form-data; name="a" gives the key "Content-Disposition"
+                    // with the value "form-data", and the key "name" with the value a.
                     try
                     {
                         foreach (var item in lineParts)

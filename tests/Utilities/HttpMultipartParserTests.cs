@@ -18,11 +18,10 @@ namespace Ralvorix.Tests.Utilities
 
             var parser = new HttpMultipartParser.MultipartFormDataParser(new MemoryStream(Encoding.UTF8.GetBytes(body)), Encoding.UTF8, bufferSize);
 
-            // Header values keep their quotes (see ReadPart), so the names do too.
-            Assert.Equal("Enabled", parser.Parameters["\"currentAssetStatus\""].Data);
+            Assert.Equal("Enabled", parser.Parameters["currentAssetStatus"].Data);
             var file = Assert.Single(parser.Files);
-            Assert.Equal("\"configuration\"", file.Name);
-            Assert.Equal("\"config.xml\"", file.FileName);
+            Assert.Equal("configuration", file.Name);
+            Assert.Equal("config.xml", file.FileName);
             Assert.Equal("<config a=\"1\"/>\r\nline 2", new StreamReader(file.Data).ReadToEnd());
         }
     }
