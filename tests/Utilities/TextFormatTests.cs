@@ -31,6 +31,15 @@ namespace Ralvorix.Tests.Utilities
         }
 
         [Fact]
+        public void IniValuesKeepEqualsSignsAndDropCarriageReturns()
+        {
+            var ini = new IniReader("[General]\r\nVersion=10.4.2\r\nConnection=Server=db;Port=5\r\n");
+
+            Assert.Equal("10.4.2", ini.GetValue("version"));
+            Assert.Equal("Server=db;Port=5", ini.GetValue("connection"));
+        }
+
+        [Fact]
         public void PlistNamesBecomeLaunchDaemonPaths()
         {
             var plist = new PlistHelper();

@@ -19,16 +19,16 @@ namespace Ralvorix.Service.Utilities.Ini
 		private Dictionary<string, string> ParseContent(string iniContent)
 		{
 			Dictionary<string, string> result = new Dictionary<string, string>();
-			// Only '\n' splits lines, so on CRLF text each value keeps a trailing '\r'.
-			List<string> list = iniContent.TrimEnd('\n').Split('\n').ToList();
+			// CRLF line endings are normalised to '\n' before lines are split.
+			List<string> list = iniContent.Replace("\r\n", "\n").TrimEnd('\n').Split('\n').ToList();
 			foreach (string item in list)
 			{
 				if (item.Contains('='))
 				{
-					// With several '=' the value is the last piece, so "a=b=c" maps "a" to "c".
-					List<string> list2 = item.Split('=').ToList();
-					// Keys are lowercased and not trimmed; a repeated key throws on Add.
-					result.Add(list2.First().ToLowerInvariant(), list2.Last());
+					// Only the first '=' splits, so "a=b=c" maps "a" to "b=c".
+					List<string> list2 = item.Split(new[] { '=' }, 2).ToList();
+					// Keys are trimmed and lowercased; a repeated key throws on Add.
+					result.Add(list2.First().Trim().ToLowerInvariant(), list2.Last());
 				}
 			}
 			return result;
