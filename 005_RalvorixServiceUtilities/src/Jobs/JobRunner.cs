@@ -163,16 +163,15 @@ namespace Ralvorix.Service.Utilities.Jobs
             JobRunner.Holder holder;
             if (this.jobs.TryGetValue(e.StartExistingJobName, out holder))
             {
-              // A named target with no timer is a one-shot job. This branch re-runs the calling
-              // job, not the target.
+              // A named target with no timer is a one-shot job. This branch runs the target now.
               if (holder.TimerForThisJob == null)
               {
                 JobExecutionResultEventArgs jobExecutionResultEventArgs = new JobExecutionResultEventArgs()
                 {
                   ReturnStatus = JobReturnStatus.Continue
                 };
-                job.OnExecute((object) timer, jobExecutionResultEventArgs);
-                this.CheckStatusAndExecute(job, jobExecutionResultEventArgs, timer);
+                holder.ThisJobDefinition.OnExecute((object) holder.TimerForThisJob, jobExecutionResultEventArgs);
+                this.CheckStatusAndExecute(holder.ThisJobDefinition, jobExecutionResultEventArgs, holder.TimerForThisJob);
               }
               else
               {
@@ -214,10 +213,11 @@ namespace Ralvorix.Service.Utilities.Jobs
                   ReturnStatus = JobReturnStatus.Continue
                 };
                 // Runs the target immediately with its timer held. Its result is then applied to
-                // the calling job and its timer.
+                // the target and its timer.
                 holder.ThisJobDefinition.OnExecute((object) holder.TimerForThisJob, e1);
-                this.CheckStatusAndExecute(job, e1, timer);
-                holder.TimerForThisJob.Start();
+                this.CheckStatusAndExecute(holder.ThisJobDefinition, e1, holder.TimerForThisJob);
+                if (!holder.ThisJobDefinition.IsDisposed && (e1.ReturnStatus & JobReturnStatus.Pause) != JobReturnStatus.Pause)
+                  holder.TimerForThisJob.Start();
               }
             }
           }
