@@ -91,10 +91,11 @@ namespace Ralvorix.Service.Utilities.PowerShell
                         Logger.LogSection(_logSection.Value, LogLevel.Error, msg);
                     }
                     _powerShell.Stop();
-                    break;
+                    return output.ReadAll();
                 }
             }
 
+            _powerShell.EndInvoke(result);
             return output.ReadAll();
         }
 
@@ -139,6 +140,7 @@ namespace Ralvorix.Service.Utilities.PowerShell
         /// </summary>
         public void Dispose()
         {
+            _powerShell.Commands.Clear();
             _powerShell.AddScript("GC.WaitForPendingFinalizers()");
             _powerShell.Invoke();
             _powerShell.Dispose();
