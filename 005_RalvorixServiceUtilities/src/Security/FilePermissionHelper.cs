@@ -46,6 +46,12 @@ namespace Ralvorix.Service.Utilities.Security
             // Remove every inherited ACE.
             security.SetAccessRuleProtection(true, false);
 
+            // Remove every explicit ACE so only the rules below remain.
+            foreach (FileSystemAccessRule rule in security.GetAccessRules(true, false, typeof(SecurityIdentifier)))
+            {
+                security.RemoveAccessRuleSpecific(rule);
+            }
+
             // The rules pass down to subfolders and files below this directory.
             const InheritanceFlags Inheritance = InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit;
 
