@@ -420,12 +420,14 @@ public static class MyStrings
         SendFeedback($"{em.arv(815499460)}{softwareName}{em.arv(815499431)}{softwareVersion}{em.arv(815512141)}", progressCallback);
         if (string.IsNullOrWhiteSpace(softwareName)) { return softwareName; }
         // When the version matches both patterns, a name ending in the full version loses it plus
-        // one separator char; otherwise the version's last segment is dropped.
+        // one trailing separator char, if any; otherwise the version's last segment is dropped.
         if (!string.IsNullOrWhiteSpace(softwareVersion) && Regex.IsMatch(softwareVersion, em.arv(815499422), RegexOptions.None, TimeSpan.FromMilliseconds(100.0)) && Regex.IsMatch(softwareVersion, em.arv(815499406), RegexOptions.None, TimeSpan.FromMilliseconds(100.0)))
         {
-            if (softwareName.Trim().EndsWith(softwareVersion))
+            var trimmedName = softwareName.Trim();
+            if (trimmedName.EndsWith(softwareVersion) && trimmedName.Length > softwareVersion.Length)
             {
-                return softwareName.Trim().Substring(0, softwareName.Length - softwareVersion.Length - 1).Trim();
+                var cut = trimmedName.Substring(0, trimmedName.Length - softwareVersion.Length);
+                return (char.IsLetterOrDigit(cut[^1]) ? cut : cut[..^1]).Trim();
             }
             softwareVersion = softwareVersion.Substring(0, softwareVersion.LastIndexOf(em.arv(815503628)));
         }
@@ -484,9 +486,9 @@ public static class MyStrings
         StringBuilder stringBuilder = new ();
         XmlDocument xmlDocument = new ();
         xmlDocument.LoadXml(xml);
-        // Only attributes of the first node are converted; values are JSON-escaped and lose
+        // Only attributes of the root element are converted; values are JSON-escaped and lose
         // trailing NUL, CR and LF.
-        foreach (XmlAttribute attribute in xmlDocument.FirstChild!.Attributes!)
+        foreach (XmlAttribute attribute in xmlDocument.DocumentElement!.Attributes)
         {
             stringBuilder.Append($"{em.arv(815508558)}{attribute.Name}{em.arv(815499162)}{JsonConvert.SerializeObject(attribute.Value?.TrimEnd('\0', '\r', '\n'))}{em.arv(815508773)}");
         }

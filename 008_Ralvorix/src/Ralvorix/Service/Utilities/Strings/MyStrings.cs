@@ -459,7 +459,9 @@ namespace Ralvorix.Service.Utilities.Strings
                 {
                     // Easy case: the trailing part of name has same value as version
                     var trimmedName = softwareName.Trim();
-                    return trimmedName.Substring(0, Math.Max(0, trimmedName.Length - softwareVersion.Length - 1)).Trim();
+                    // One trailing separator char, if any, goes with the version.
+                    var cut = trimmedName.Substring(0, Math.Max(0, trimmedName.Length - softwareVersion.Length));
+                    return (cut.Length > 0 && !char.IsLetterOrDigit(cut[cut.Length - 1]) ? cut.Substring(0, cut.Length - 1) : cut).Trim();
                 }
 
                 // Less easy case: strip the 'final exp' part off the version string to see if it still matches part of the name
