@@ -4,6 +4,7 @@ using Ralvorix.Service.Utilities.Converters.Dates;
 using Ralvorix.Service.Utilities.Converters.Strings;
 using Ralvorix.Service.Utilities.Ini;
 using Ralvorix.Service.Utilities.Plist;
+using Ralvorix.Service.Utilities.Strings;
 using Ralvorix.Service.Utilities.X500;
 using Xunit;
 
@@ -37,6 +38,12 @@ namespace Ralvorix.Tests.Utilities
 
             Assert.Equal("10.4.2", ini.GetValue("version"));
             Assert.Equal("Server=db;Port=5", ini.GetValue("connection"));
+        }
+
+        [Fact]
+        public void BashEscapingKeepsBackticksLiteral()
+        {
+            Assert.Equal("pa\\`ss", "pa`ss".EscapeBashString());
         }
 
         [Fact]

@@ -14,7 +14,7 @@ public static class StringHelpers
     /// The first alternative catches numeric versions such as "6.0.6002.18005"; the others catch
     /// edition words. A match taking longer than 200 ms throws.
     /// </summary>
-    private static readonly Regex WindowsMatchPattern = new Regex(@"\d{2,4}(.\d)*|((?:-)client(ent.case?|)-?[^ -]{0,6}|(?:-)ultimate-?|(?:-)professional-?|(?: )pro(?:fessional)?|(?:-)core(?:ntdevice)-?|(?: )vista|(?:-)(xp|x|) ?home ?(edition)?(-)?|(?:-(xp|x|)(p|)-)|(?: )(xp|x)|(?:-)hpc)", // "6.0.6002.18005"
+    private static readonly Regex WindowsMatchPattern = new Regex(@"\d{1,4}(\.\d+)*|((?:-)client(ent.case?|)-?[^ -]{0,6}|(?:-)ultimate-?|(?:-)professional-?|(?: )pro(?:fessional)?|(?:-)core(?:ntdevice)-?|(?: )vista|(?:-)(xp|x|) ?home ?(edition)?(-)?|(?:-(xp|x|)(p|)-)|(?: )(xp|x)|(?:-)hpc)", // "6.0.6002.18005"
         RegexOptions.Compiled, TimeSpan.FromMilliseconds(200));
 
     public static string EscapeBashString(this string s)
@@ -22,9 +22,9 @@ public static class StringHelpers
         var sb = new StringBuilder();
         foreach (var c in s)
         {
-            // Only these three characters are escaped, which fits text placed inside double quotes
+            // Only these four characters are escaped, which fits text placed inside double quotes
             // in bash.
-            if (c is '"' or '$' or '\\')
+            if (c is '"' or '$' or '\\' or '`')
             {
                 sb.Append('\\');
             }
@@ -140,6 +140,7 @@ public static class StringHelpers
         adsi = adsi.Replace("///", "/");
         adsi = adsi.Replace("////", "/");
         adsi = adsi.Replace("///", "//");
+        adsi = adsi.Replace("ldap:/", "ldap://");
         adsi = adsi.Replace("ldap/", "ldap://");
         adsi = adsi.Replace("://", "::");
         adsi = adsi.Replace("::", "://");

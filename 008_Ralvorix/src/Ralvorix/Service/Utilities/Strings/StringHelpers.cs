@@ -30,6 +30,7 @@ namespace Ralvorix.Service.Utilities.Strings
                     case '"':
                     case '$':
                     case '\\':
+                    case '`':
                         flag = true;
                         break;
 
