@@ -10,10 +10,9 @@ namespace Ralvorix.Service.Utilities.Strings
         {
             try
             {
-                // The offset of 8 skips past Name=" plus the character after it, and the trailing
-                // character is dropped; a missing marker gives index 7 and a shifted slice rather
-                // than an exception.
-                int splitIndex = Convert.ToInt32(wmiValue.IndexOf(@"Name=""", StringComparison.CurrentCulture) + 8);
+                // The offset of 6 skips past Name=", and the trailing quote is dropped; a missing
+                // marker gives index 5 and a shifted slice rather than an exception.
+                int splitIndex = Convert.ToInt32(wmiValue.IndexOf(@"Name=""", StringComparison.CurrentCulture) + 6);
                 return wmiValue.Substring(splitIndex, wmiValue.Length - splitIndex - 1);
             }
             catch
@@ -26,12 +25,10 @@ namespace Ralvorix.Service.Utilities.Strings
         {
             try
             {
-                // The lowercase check is case-insensitive but the offset comes from a
-                // case-sensitive search for domain=", so a capitalized Domain=" gives index 8.
-                int splitIndexStart = wmiValue.ToLower().IndexOf(@"Domain=""".ToLower(), StringComparison.CurrentCulture) + 1 != 0 ? Convert.ToInt32(wmiValue.IndexOf(@"domain=""", StringComparison.CurrentCulture) + 9) : 1;
-                // The end is the first quote in the string, so the slice assumes Domain is the
-                // first quoted value.
-                int splitIndexEnd = wmiValue.IndexOf(@"""", StringComparison.Ordinal);
+                // Both the lowercase check and the offset search for Domain=" ignore case.
+                int splitIndexStart = wmiValue.ToLower().IndexOf(@"Domain=""".ToLower(), StringComparison.CurrentCulture) + 1 != 0 ? Convert.ToInt32(wmiValue.IndexOf(@"Domain=""", StringComparison.OrdinalIgnoreCase) + 8) : 1;
+                // The end is the first quote after the start of the Domain value.
+                int splitIndexEnd = wmiValue.IndexOf(@"""", splitIndexStart, StringComparison.Ordinal);
                 return wmiValue.Substring(splitIndexStart, splitIndexEnd - splitIndexStart);
             }
             catch
@@ -44,7 +41,7 @@ namespace Ralvorix.Service.Utilities.Strings
         {
             try
             {
-                int splitIndex = Convert.ToInt32(wmiValue.IndexOf(@"Name=""", StringComparison.CurrentCulture) + 8);
+                int splitIndex = Convert.ToInt32(wmiValue.IndexOf(@"Name=""", StringComparison.CurrentCulture) + 6);
                 return wmiValue.Substring(splitIndex, wmiValue.Length - splitIndex - 1);
             }
             catch
