@@ -82,10 +82,10 @@ namespace Ralvorix.Service.Utilities.Threading
                 // A signal is released only when EnQueue accepts the item; a rejected item wakes
                 // no worker.
                 _workEvent.Release();
+                return true;
             }
 
-            // This returns false even when the item was queued, so callers cannot tell success
-            // from failure.
+            // This returns false only when EnQueue rejected the item.
             return false;
         }
 
@@ -139,14 +139,17 @@ namespace Ralvorix.Service.Utilities.Threading
         }
 
         /// <summary>
-        /// Round-robin is tried first and least-busy ordering second; the locker argument is never
-        /// used.
+        /// Round-robin is tried first and least-busy ordering second; the round-robin pass runs
+        /// under the locker.
         /// </summary>
         private QueueItem GetWork(List<ThreadContent<Object>> buffer, ref int sequence, object sLocker)
         {
             QueueItem returnValue = null;
 
-            returnValue = Getwork(buffer, ref sequence);
+            lock (sLocker)
+            {
+                returnValue = Getwork(buffer, ref sequence);
+            }
 
             if (returnValue != null)
             {
