@@ -7,10 +7,10 @@ namespace Ralvorix.Service.Utilities;
 public static class TimeZoneInfo
 {
     /// <summary>
-    /// Only the keys are kept, so the set holds the time-zone names on the left, not the
-    /// abbreviations.
+    /// Only the values are kept, so the set holds the abbreviations on the right, not the
+    /// time-zone names.
     /// </summary>
-    private static readonly HashSet<string> TimeZoneAbbreviations = new(TimeZoneMapping().Keys.ToHashSet());
+    private static readonly HashSet<string> TimeZoneAbbreviations = new(TimeZoneMapping().Values.ToHashSet());
 
     private static Dictionary<string, string> TimeZoneMapping()
     {
