@@ -122,9 +122,9 @@ public static class Utils
 
             if (o is string strValue)
             {
-                // Strings are parsed as int, so a numeric string outside the int range falls into
+                // Strings are parsed as long, so a numeric string outside the long range falls into
                 // the catch and yields 0.
-                return string.IsNullOrWhiteSpace(strValue) ? 0 : int.Parse(strValue);
+                return string.IsNullOrWhiteSpace(strValue) ? 0 : long.Parse(strValue);
             }
 
             // An unboxing cast only succeeds for a boxed long; other numeric types such as decimal
@@ -187,7 +187,7 @@ public static class Utils
                     : (long?)null;
             }
 
-            return (long?)o;
+            return o is int intValue ? intValue : (long?)o;
         }
         catch (Exception)
         {
@@ -333,7 +333,7 @@ public static class Utils
     {
         var sb = new StringBuilder();
 
-        // Each backslash, dollar sign or double quote gets a preceding backslash, e.g. a"$b
+        // Each backslash, dollar sign, backtick or double quote gets a preceding backslash, e.g. a"$b
         // becomes a\"\$b.
         foreach (var c in s)
         {
@@ -341,6 +341,7 @@ public static class Utils
             {
                 case '\\':
                 case '$':
+                case '`':
                 case '\"':
                     sb.Append('\\');
                     break;
