@@ -13,7 +13,7 @@ public static class WindowsService
             return;
         }
 
-        // The start only runs if sc stop succeeds, because of the && between them.
-        CommandLine.ExecuteCommandOutOfProcess("sc", "stop " + serviceName + " && sc start " + serviceName);
+        // The start only runs if net stop succeeds, because of the && between them.
+        CommandLine.ExecuteCommandOutOfProcess("cmd", "/c net stop " + serviceName + " && net start " + serviceName);
     }
 }
