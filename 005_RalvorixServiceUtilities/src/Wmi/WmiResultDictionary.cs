@@ -44,9 +44,9 @@ public class WmiResultDictionary : IDictionary<string, object>
                     continue;
                 }
 
-                // Any property whose name contains "install" is parsed as a management date; a
-                // null value there throws and ends the loop.
-                if (key.CaseInsensitiveContains("install"))
+                // Any text property whose name contains "install" is parsed as a management date;
+                // other values, including null, are stored as they are.
+                if (key.CaseInsensitiveContains("install") && originalObject[key] is string)
                 {
                     _dictWmi.Add(key, WmiDateToDate(originalObject[key].ToString())!);
                 }
