@@ -433,11 +433,11 @@ public static class WmiUtils
     {
         try
         {
-            // Skips the 6 chars of Name=" plus 2 more, and the length drops one trailing quote.
-            // E.g. for `Domain="D",Name="bob"`, IndexOf returns 11, so num is 20 and Substring(19,
-            // 2) gives "ob". An absent marker gives index 8.
+            // Skips the 6 chars of Name=", and the length drops one trailing quote.
+            // E.g. for `Domain="D",Name="bob"`, IndexOf returns 11, so num is 18 and Substring(17,
+            // 3) gives "bob". An absent marker gives start index 5.
             var num = Convert.ToInt32(
-                wmiValue.IndexOf("Name=\"", StringComparison.InvariantCultureIgnoreCase) + 8 + 1);
+                wmiValue.IndexOf("Name=\"", StringComparison.InvariantCultureIgnoreCase) + 6 + 1);
             return wmiValue.Substring(num - 1, wmiValue.Length - num);
         }
         catch
@@ -455,15 +455,15 @@ public static class WmiUtils
     {
         try
         {
-            // Starts 10 characters past the Domain=" match, or at 0 when absent; the length runs
-            // up to the Name=" match. E.g. for `Domain="CORP",Name="x"`, num1 is 10 and num2 is
-            // 15, so Substring(9, 6) gives `ORP",N`. Out-of-range results are caught and return
-            // empty.
+            // Starts 8 characters past the Domain=" match, or at 0 when absent; the length stops
+            // before the closing quote and comma ahead of the Name=" match. E.g. for
+            // `Domain="CORP",Name="x"`, num1 is 9 and num2 is 14, so Substring(8, 4) gives `CORP`.
+            // Out-of-range results are caught and return empty.
             var num1 = wmiValue.CaseInsensitiveContains("Domain=\"")
-                ? wmiValue.IndexOf("Domain=\"", StringComparison.InvariantCultureIgnoreCase) + 9 + 1
+                ? wmiValue.IndexOf("Domain=\"", StringComparison.InvariantCultureIgnoreCase) + 8 + 1
                 : 1;
             var num2 = wmiValue.IndexOf("Name=\"", StringComparison.InvariantCultureIgnoreCase);
-            return wmiValue.Substring(num1 - 1, num2 - num1 + 1);
+            return wmiValue.Substring(num1 - 1, num2 - num1 - 1);
         }
         catch
         {
@@ -481,7 +481,7 @@ public static class WmiUtils
         try
         {
             var num = Convert.ToInt32(
-                wmiValue.IndexOf("Name=\"", StringComparison.InvariantCultureIgnoreCase) + 8 + 1);
+                wmiValue.IndexOf("Name=\"", StringComparison.InvariantCultureIgnoreCase) + 6 + 1);
             return wmiValue.Substring(num - 1, wmiValue.Length - num);
         }
         catch
