@@ -121,12 +121,12 @@ public static class XmlUtils
         {
             // Booleans are tried first, then integers; an int is converted to the target type,
             // e.g. "5" to a double gives 5.0.
-            if (bool.TryParse(text, out var result))
+            if (type != typeof(string) && bool.TryParse(text, out var result))
                 obj = result;
             else if (int.TryParse(text, out var result2))
                 obj = Convert.ChangeType(result2, type);
             else
-                obj = Convert.ChangeType(text, type);
+                obj = Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
         return obj;

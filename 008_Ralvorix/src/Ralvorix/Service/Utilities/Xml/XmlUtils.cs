@@ -127,12 +127,12 @@ namespace Ralvorix.Service.Utilities.Xml
                 return Enum.ToObject(underlyingType, int.Parse(value));
 
             // The value is tried as a bool, then as an int, before the general conversion.
-            if (Boolean.TryParse(value, out bool boolVal))
+            if (underlyingType != typeof(string) && Boolean.TryParse(value, out bool boolVal))
                 return boolVal;
             if (int.TryParse(value, out int intVal))
                 return Convert.ChangeType(intVal, underlyingType);
 
-            return Convert.ChangeType(value, underlyingType);
+            return Convert.ChangeType(value, underlyingType, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
