@@ -46,7 +46,7 @@ namespace Ralvorix.Echo.Client.BL
         public List<LsAgentConfigItem> FromXml(string xml)
         {
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(List<LsAgentConfigItem>));
-            using var textReader = new MemoryStream(Encoding.UTF8.GetBytes(xml));
+            using var textReader = new MemoryStream(GetBufferByEncoding(xml));
 
             return (List<LsAgentConfigItem>)xmlSerializer.Deserialize(textReader);
         }
