@@ -162,8 +162,8 @@ namespace Ralvorix.Echo.Client.BL
                 try
                 {
                     var restored = RestoreBackup();
-                    // RestoreBackup rewrites the main file, so this second load reads the restored
-                    // contents.
+                    // RestoreBackup rewrites the main file when a backup exists, so this second
+                    // load reads the restored contents.
                     return (LoadConfig(), restored);
                 }
                 catch (Exception backupEx)
@@ -185,6 +185,14 @@ namespace Ralvorix.Echo.Client.BL
                 var iniData = LoadIniNode(_path);
                 Update("Server", iniData.Get("Server"));
                 Update("Port", iniData.Get("Port"));
+                if (iniData.Get("Sudo") != null)
+                {
+                    Update("Sudo", iniData.Get("Sudo"));
+                }
+                if (iniData.Get("SudoPass") != null)
+                {
+                    Update("SudoPass", iniData.Get("SudoPass"));
+                }
                 Update("AgentKey", settings.AgentKey != Guid.Empty ? settings.AgentKey.ToString() : string.Empty);
                 Update("Enabled", settings.Enabled ? "1" : "0");
                 Update("AssetId", settings.AssetId.ToString());
@@ -193,32 +201,14 @@ namespace Ralvorix.Echo.Client.BL
                 Update("LastSent", settings.LastSent.HasValue ? settings.LastSent.Value.Ticks.ToString(CultureInfo.InvariantCulture) : string.Empty);
                 Update("Status", settings.Status.ToString());
                 Update("Version", settings.Version);
-                // Flags are only written when set; a false flag keeps whatever value _iniData
-                // already holds for it.
-                if (settings.SslNoFallback)
-                {
-                    Update("SslNoFallback", "1");
-                }
-                if (settings.ForceScan)
-                {
-                    Update("ForceScan", "1");
-                }
-                if (settings.WriteScanToFile)
-                {
-                    Update("WriteScanToFile", "1");
-                }
-                if (settings.UseRelayAccUrl)
-                {
-                    Update("UseRelayAccUrl", "1");
-                }
-                if (settings.UseRelayPrd2Url)
-                {
-                    Update("UseRelayPrd2Url", "1");
-                }
-                if (!string.IsNullOrWhiteSpace(settings.OverrideRelayUrl))
-                {
-                    Update("OverrideRelayUrl", settings.OverrideRelayUrl);
-                }
+                // Flags are always written, as "1" when set and "0" otherwise.
+                Update("SslNoFallback", settings.SslNoFallback ? "1" : "0");
+                Update("ForceScan", settings.ForceScan ? "1" : "0");
+                Update("WriteScanToFile", settings.WriteScanToFile ? "1" : "0");
+                Update("UseRelayAccUrl", settings.UseRelayAccUrl ? "1" : "0");
+                Update("UseRelayPrd2Url", settings.UseRelayPrd2Url ? "1" : "0");
+                // Written also when empty, so a removed override does not come back from memory.
+                Update("OverrideRelayUrl", settings.OverrideRelayUrl);
 
                 Save();
             }
@@ -261,12 +251,15 @@ namespace Ralvorix.Echo.Client.BL
             Logger.Info("Restoring ini file from backup.");
             var restored = false;
             var settings = new IniSettings();
-            // LoadIniNode creates an empty file when none exists, so a missing backup shows up as
-            // a null node rather than an exception.
-            var iniBackup = LoadIniNode(_path + ".bak");
+            // A missing backup is not loaded, since LoadIniNode would create an empty one; it
+            // shows up as a null node rather than an exception.
+            var iniBackup = File.Exists(_path + ".bak") ? LoadIniNode(_path + ".bak") : null;
             if (iniBackup == null)
             {
                 Logger.Warn("No valid backup file found.");
+                // Without a backup the main file is left as it is, not rewritten disabled with no
+                // server.
+                return restored;
             }
             else
             {
@@ -278,8 +271,6 @@ namespace Ralvorix.Echo.Client.BL
                 settings.Version = iniBackup.Get("Version");
                 UpdateSettingsWithBackup(iniBackup, settings);
             }
-            // Runs whether or not a backup was found, so the main file is always rewritten, with
-            // default values when there was none.
             Update("Server", settings.Server);
             Update("Port", settings.Port != default(int) ? settings.Port.ToString() : string.Empty);
             Update("AgentKey", settings.AgentKey != Guid.Empty ? settings.AgentKey.ToString() : string.Empty);
@@ -374,9 +365,9 @@ namespace Ralvorix.Echo.Client.BL
                         }
                         else
                         {
-                            // A line with more than one '=' is skipped, so values cannot contain
+                            // Only the first '=' separates key and value, so values may contain
                             // '='.
-                            var parts = line.Split('=');
+                            var parts = line.Split(new[] { '=' }, 2);
                             if (parts.Length != 2)
                                 continue;
                             // Key/value lines before the first section header are dropped.

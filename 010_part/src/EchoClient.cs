@@ -148,7 +148,7 @@ namespace Ralvorix.Echo.Client.BL
                 }
 
                 ScanAndSend(sender, iniSettings, operatingSystem, agentVersion);
-                // ForceScan asks for one scan; SaveIniSettings leaves an unset flag out of the file.
+                // ForceScan asks for one scan; SaveIniSettings writes the unset flag as 0.
                 iniSettings.ForceScan = false;
                 iniSettings.Status = LsAgentStatus.Running;
                 _iniFileManager.SaveIniSettings(iniSettings);

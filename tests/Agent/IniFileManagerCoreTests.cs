@@ -38,6 +38,43 @@ namespace Ralvorix.Tests.Agent
         }
 
         [Fact]
+        public void TheSudoAccountSurvivesASave()
+        {
+            File.WriteAllText(PathOf(_name), "[default]\nServer=srv\nSudo=admin\nSudoPass=pa=ss\n");
+            var manager = new IniFileManagerCore(_name);
+            var (settings, _) = manager.GetConfig();
+            manager.SaveIniSettings(settings);
+            var (again, _) = new IniFileManagerCore(_name).GetConfig();
+
+            Assert.Equal(("admin", "pa=ss"), (again.Sudo, again.SudoPass));
+        }
+
+        [Fact]
+        public void AForcedScanSavedOnceCanBeTurnedOff()
+        {
+            File.WriteAllText(PathOf(_name), "[default]\nServer=srv\n");
+            var manager = new IniFileManagerCore(_name);
+            var (settings, _) = manager.GetConfig();
+            settings.ForceScan = true;
+            manager.SaveIniSettings(settings);
+            settings.ForceScan = false;
+            manager.SaveIniSettings(settings);
+
+            Assert.False(new IniFileManagerCore(_name).GetConfig().settings.ForceScan);
+        }
+
+        [Fact]
+        public void WithoutABackupABrokenFileIsLeftAsItIs()
+        {
+            File.WriteAllText(PathOf(_name), "Server=srv\n");
+
+            var (_, restored) = new IniFileManagerCore(_name).GetConfig();
+
+            Assert.False(restored);
+            Assert.Equal("Server=srv\n", File.ReadAllText(PathOf(_name)));
+        }
+
+        [Fact]
         public void AFileWithoutItsSectionIsRestoredFromTheBackup()
         {
             File.WriteAllText(PathOf(_name), "[default]\nServer=srv\nPort=1234\n");
