@@ -42,9 +42,9 @@ namespace Ralvorix.Echo.Client.BL.Scanning
                         return false;
                     }
 
-                    // Stdout is read to the end before waiting; waiting first can deadlock once
-                    // the output pipe buffer fills.
-                    var stdout = process.StandardOutput.ReadToEnd();
+                    // Stdout is read asynchronously while waiting; waiting without reading can deadlock
+                    // once the output pipe buffer fills.
+                    var stdoutTask = process.StandardOutput.ReadToEndAsync();
 
                     if (!process.WaitForExit(TimeoutMilliseconds))
                     {
@@ -56,6 +56,7 @@ namespace Ralvorix.Echo.Client.BL.Scanning
 
                     // Any output other than "Installed", including an empty string or an error,
                     // means not installed.
+                    var stdout = stdoutTask.Result;
                     return string.Equals(stdout?.Trim(), "Installed", StringComparison.OrdinalIgnoreCase);
                 }
             }
