@@ -102,7 +102,7 @@ public class MacAsset : IMac, IScanningAsset, IHasLoggingDescription
     /// The AssetId of the asset as an integer. <br/>
     /// If you want to get the string representation as is, use <see cref="AssetID"/>
     /// </summary>
-    public int AssetIdNumeric { get; }
+    public int AssetIdNumeric => int.TryParse(AssetID, out var id) ? id : 0;
 
     #endregion
 
