@@ -214,7 +214,7 @@ namespace Ralvorix.Echo.Client.BL.Scanning
 
             try
             {
-                return DateTime.ParseExact(key.GetValue(valueName).ToString(), "yyyy-MM-dd hh:mm:ss", CultureInfo.InvariantCulture);
+                return DateTime.ParseExact(key.GetValue(valueName).ToString(), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -248,7 +248,7 @@ namespace Ralvorix.Echo.Client.BL.Scanning
                 {
                     try
                     {
-                        key.SetValue(valueName, dateTime.ToString("yyyy-MM-dd hh:mm:ss", CultureInfo.InvariantCulture));
+                        key.SetValue(valueName, dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
                     }
                     catch { }
                 }
