@@ -307,9 +307,9 @@ namespace Ralvorix.Echo.Client.BL.Scanning
                                 spLevel = 0;
                             }
                             // These keys are mixed-case ("spLevel", "skuName") and spLevel is
-                            // stored as an int. The final mapping reads lower-case keys through
-                            // string casts, so these entries do not carry into SqlServerInfo the
-                            // way the first source's entries do.
+                            // stored as an int. The final mapping looks keys up case-insensitively
+                            // and converts values to strings, so these entries carry into
+                            // SqlServerInfo as well.
                             instanceInfo2["spLevel"] = spLevel;
 
                             instanceInfo2["skuName"] = processedVersionStr[3].Remove(processedVersionStr[3].IndexOf('(')).Trimm();
@@ -353,23 +353,22 @@ namespace Ralvorix.Echo.Client.BL.Scanning
 
 
 
-                // Each instance map is projected into SqlServerInfo. A missing key or a non-string
-                // value throws here and ends the whole loop in the outer catch, which drops every
-                // instance that follows.
+                // Each instance map is projected into SqlServerInfo. Keys are matched
+                // case-insensitively and a missing key gives null.
                 foreach (Dictionary<string, object> instanceData in instancesInfo)
                 {
                     SqlServerInfo tmpinfo = new SqlServerInfo
                     {
-                        DataPath = (string)instanceData["datapath"],
-                        FileVersion = (string)instanceData["fileversion"],
-                        InstallPath = (string)instanceData["installpath"],
-                        isWow64 = (string)instanceData["iswow64"],
-                        Language = (string)instanceData["language"],
-                        SkuName = (string)instanceData["skuname"],
-                        SpLevel = (string)instanceData["splevel"],
-                        Version = (string)instanceData["version"],
-                        DisplayVersion = (string)instanceData["displayVersion"],
-                        ServiceName = (string)instanceData["serviceName"]
+                        DataPath = GetStringValue(instanceData, "datapath"),
+                        FileVersion = GetStringValue(instanceData, "fileversion"),
+                        InstallPath = GetStringValue(instanceData, "installpath"),
+                        isWow64 = GetStringValue(instanceData, "iswow64"),
+                        Language = GetStringValue(instanceData, "language"),
+                        SkuName = GetStringValue(instanceData, "skuname"),
+                        SpLevel = GetStringValue(instanceData, "splevel"),
+                        Version = GetStringValue(instanceData, "version"),
+                        DisplayVersion = GetStringValue(instanceData, "displayVersion"),
+                        ServiceName = GetStringValue(instanceData, "serviceName")
                     };
                     foreach (Dictionary<string, object> databasedata in databaseInfos)
                     {
@@ -379,10 +378,10 @@ namespace Ralvorix.Echo.Client.BL.Scanning
                         {
                             SqlDatbaseInfo instancedb = new SqlDatbaseInfo
                             {
-                                DataFilesSizeKb = databasedata["DataFilesSizeKB"].ToString(),
-                                LogFilesSizeKb = databasedata["LogFilesSizeKB"].ToString(),
-                                LogFilesUsedSizeKb = databasedata["LogFilesUsedSizeKB"].ToString(),
-                                Name = (string)databasedata["Name"],
+                                DataFilesSizeKb = GetStringValue(databasedata, "DataFilesSizeKB"),
+                                LogFilesSizeKb = GetStringValue(databasedata, "LogFilesSizeKB"),
+                                LogFilesUsedSizeKb = GetStringValue(databasedata, "LogFilesUsedSizeKB"),
+                                Name = GetStringValue(databasedata, "Name"),
                             };
                             tmpinfo.Databases.Add(instancedb);
                         }
@@ -429,6 +428,18 @@ namespace Ralvorix.Echo.Client.BL.Scanning
                 return text;
             }
             return text.Substring(0, pos) + replace + text.Substring(pos + search.Length);
+        }
+
+        private static string GetStringValue(Dictionary<string, object> data, string key)
+        {
+            foreach (KeyValuePair<string, object> pair in data)
+            {
+                if (string.Equals(pair.Key, key, StringComparison.OrdinalIgnoreCase))
+                {
+                    return pair.Value?.ToString();
+                }
+            }
+            return null;
         }
 
         private static string EscapeWql(string value)
@@ -1260,8 +1271,8 @@ namespace Ralvorix.Echo.Client.BL.Scanning
 
             // The result is clamped to the SQL Server datetime range, so values such as year 1 are
             // stored as the SQL minimum instead of failing on insert.
-            if (date < SqlDateTime.MinValue) date = SqlDateTime.MinValue.Value;
-            if (date > SqlDateTime.MaxValue) date = SqlDateTime.MaxValue.Value;
+            if (date < SqlDateTime.MinValue.Value) date = SqlDateTime.MinValue.Value;
+            if (date > SqlDateTime.MaxValue.Value) date = SqlDateTime.MaxValue.Value;
 
             return date;
 
