@@ -148,7 +148,7 @@ namespace Ralvorix.Echo.Client.BL.Scanning
         [DllImport("netapi32.dll", ExactSpelling = true)]
         public static extern int NetApiBufferFree(IntPtr buffer);
 
-        [DllImport("advapi32.dll", ExactSpelling = true, SetLastError = true, CharSet = CharSet.Auto, EntryPoint = "RegOpenKeyEx")]
+        [DllImport("advapi32.dll", ExactSpelling = false, SetLastError = true, CharSet = CharSet.Auto, EntryPoint = "RegOpenKeyEx")]
         public static extern int RegOpenKeyEx(IntPtr hKey, string lpSubKey, uint ulOptions,
             [In] int samDesired, out int phkResult);
 
