@@ -55,6 +55,19 @@ namespace Ralvorix.Tests.AgentServer
             }
         }
 
+        [Fact]
+        public void EachRelayAddressIsCalledAtThatAddress()
+        {
+            using (StandIn("--direct", "", "--relay", "https://localhost:19525/EchoService.svc", "--status", "AssetDoesNotExist"))
+            {
+                var nowhere = new RelayCommunicationSender(new WcfAssetServiceAgent("https://localhost:19526/EchoService.svc"), Guid.NewGuid(), Guid.NewGuid(), OperatingSystemFamily.Linux);
+                var sender = new RelayCommunicationSender(new WcfAssetServiceAgent("https://localhost:19525/EchoService.svc"), Guid.NewGuid(), Guid.NewGuid(), OperatingSystemFamily.Linux);
+
+                Assert.IsNotType<EchoClientException>(Record.Exception(() => nowhere.GetAssetStatus()));
+                Assert.Equal(EchoClientException.AssetNotFound().Message, Assert.Throws<EchoClientException>(() => sender.GetAssetStatus()).Message);
+            }
+        }
+
         /// <summary>
         /// Starts the stand-in built beside this test build and waits until it listens.
         /// </summary>

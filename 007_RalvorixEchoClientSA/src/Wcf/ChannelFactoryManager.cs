@@ -102,9 +102,10 @@ namespace Ralvorix.Echo.Client.SA.Wcf
 		private static bool IsValidCertificate(CertificateInfo certificate)
 		{
 			var allowedCertificates = new[] { RalvorixCertificate, AzureCertificate };
-			// The subject is lowercased before matching, so "CN=API.Ralvorix.COM" still contains
-			// ".ralvorix.com".
-			return Array.Exists(allowedCertificates, c => certificate.Subject.ToLowerInvariant().Contains(c));
+			// Only the subject's common name is matched, lowercased, so "CN=API.Ralvorix.COM, O=Ralvorix"
+			// still ends with ".ralvorix.com".
+			var commonName = Array.Find(certificate.Subject.ToLowerInvariant().Split(','), p => p.Trim().StartsWith("cn=")) ?? string.Empty;
+			return Array.Exists(allowedCertificates, c => commonName.Trim().EndsWith(c));
 		}
 
 		/// <summary>
@@ -156,11 +157,10 @@ namespace Ralvorix.Echo.Client.SA.Wcf
 		protected virtual ChannelFactory<T> GetFactory<T>(string endpointConfigurationName, string endpointAddress) where T : class
 		{
 			// Unique high performant way without boxing
-			var hash = typeof(T).GetHashCode();
+			var hash = unchecked((((typeof(T).GetHashCode() * 397) ^ (endpointConfigurationName ?? string.Empty).GetHashCode()) * 397) ^ (endpointAddress ?? string.Empty).GetHashCode());
 
-			// The cache is keyed only by the contract type's hash and is static. The endpoint name
-			// and address from the first call for a given T apply to every later call with that T,
-			// across all manager instances.
+			// The cache is keyed by the contract type, endpoint name and address and is static,
+			// so it is shared across all manager instances.
 			lock (SyncRoot) // ensure that no concurrency errors can occur
 			{
 				ChannelFactory factory;
@@ -234,7 +234,7 @@ namespace Ralvorix.Echo.Client.SA.Wcf
 				channel.Abort();
 			}
 
-			throw new ChannelFaultedException("Exc_ChannelFailure");
+			Logger.Warn("Exc_ChannelFailure");
 		}
 
 		/// <summary>
@@ -256,16 +256,21 @@ namespace Ralvorix.Echo.Client.SA.Wcf
 
 			// Remove the faulted factory from the pool
 			var genericArgs = factory.GetType().GetGenericArguments();
-			// The key is recomputed from the factory's single generic argument, matching the
-			// typeof(T) hash used when it was cached.
+			// The entry is found by reference, since the key also depends on the endpoint name
+			// and address used when it was cached.
 			if (genericArgs.Length == 1)
 			{
-				var hash = genericArgs[0].GetHashCode();
-				if (Factories.ContainsKey(hash))
-					Factories.Remove(hash);
+				foreach (var entry in Factories)
+				{
+					if (ReferenceEquals(entry.Value, factory))
+					{
+						Factories.Remove(entry.Key);
+						break;
+					}
+				}
 			}
 
-			throw new ChannelFactoryFaultedException("Exc_ChannelFactoryFailure");
+			Logger.Warn("Exc_ChannelFactoryFailure");
 		}
 
 		#region IDisposable
