@@ -19,13 +19,13 @@ namespace Ralvorix.Service.Utilities.Converters.Dates
         }
 
         /// <summary>
-        /// The nullable overload passes the value through unclamped; use Verify to null
+        /// The nullable overload clamps non-null values like the non-nullable one; use Verify to null
         /// out-of-range dates.
         /// </summary>
         public DateTime? Convert(DateTime? obj)
         {
             if (obj == null) return null;
-            return obj.Value;
+            return Convert(obj.Value);
         }
 
         /// <summary>
