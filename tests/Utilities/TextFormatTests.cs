@@ -58,6 +58,8 @@ namespace Ralvorix.Tests.Utilities
         [Theory]
         [InlineData("3 days,  4:05", 273900)]
         [InlineData("2:10", 7800)]
+        [InlineData("3 hrs", 10800)]
+        [InlineData("2 days, 5 mins", 173100)]
         public void UptimeTextBecomesSeconds(string uptime, long seconds)
         {
             Assert.Equal(seconds, UptimeConverter.ConvertUptime(uptime));

@@ -28,14 +28,14 @@ namespace Ralvorix.Service.Utilities.Converters
                 if (hour != -1)
                 {
                     dayTimeArray[1] = dayTimeArray[1].Remove(hour - 1);
-                    minutes = Convert.ToInt32(dayTimeArray[1]);
+                    hours = Convert.ToInt32(dayTimeArray[1]);
                 }
 
                 var min = dayTimeArray[1].IndexOf("min");
                 if (min != -1)
                 {
                     dayTimeArray[1] = dayTimeArray[1].Remove(min - 1);
-                    seconds = Convert.ToInt32(dayTimeArray[1]);
+                    minutes = Convert.ToInt32(dayTimeArray[1]);
                 }
 
                 var time = dayTimeArray[1].IndexOf(":");
@@ -52,13 +52,13 @@ namespace Ralvorix.Service.Utilities.Converters
                 var hour = input.IndexOf("h");
                 if (hour != -1)
                 {
-                    minutes = Convert.ToInt32(input.Remove(hour - 1));
+                    hours = Convert.ToInt32(input.Remove(hour - 1));
                 }
 
                 var min = input.IndexOf("min");
                 if (min != -1)
                 {
-                    seconds = Convert.ToInt32(input.Remove(min - 1));
+                    minutes = Convert.ToInt32(input.Remove(min - 1));
                 }
 
                 var time = input.IndexOf(":");
