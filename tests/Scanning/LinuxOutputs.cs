@@ -53,8 +53,8 @@ namespace Ralvorix.Tests.Scanning
 
         public override string ExecuteCommand(string command)
         {
-            // RunCommand appends ";echo $?" so that the exit code is the last line.
-            command = command.Substring(0, command.Length - ";echo $?".Length);
+            // RunCommand appends ";printf "\n%d\n" $?" so that the exit code is the last line.
+            command = command.Substring(0, command.Length - ";printf \"\\n%d\\n\" $?".Length);
             return _outputs.TryGetValue(command, out var output) ? output + "\n0" : "sh: 1: " + command + ": not found\n127";
         }
     }

@@ -55,6 +55,13 @@ namespace Ralvorix.Tests.Ssh
         }
 
         [Fact]
+        public void RunCommandKeepsALastLineWithoutNewline()
+        {
+            var result = new ShellDataSource("", Environment.UserName, "localhost").RunCommand("printf a");
+            Assert.Equal(("a", (int?)0), (result.Output, result.StatusCode));
+        }
+
+        [Fact]
         public void RunCommandWithSudoPipesThePasswordToSudo()
         {
             using (var ssh = Login())

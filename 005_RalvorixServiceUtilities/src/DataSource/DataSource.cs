@@ -40,9 +40,10 @@ namespace Ralvorix.Service.Utilities.DataSource
             }
 
             var lastCharacter = command.LastOrDefault();
-            // "echo $?" is added so that the last line of output is the exit code. A ';' is added
-            // only when the command does not already end with one.
-            var result = this.ExecuteCommand(command + (lastCharacter == ';' ? string.Empty : ";") + "echo $?")?.Trim('\n');
+            // The exit code is printed on a line of its own, also after output that does not end
+            // with a newline, so it is the last line. A ';' is added only when the command does not
+            // already end with one.
+            var result = this.ExecuteCommand(command + (lastCharacter == ';' ? string.Empty : ";") + "printf \"\\n%d\\n\" $?")?.Trim('\n');
 
             int? statusCode = null;
             var actualOutput = string.Empty;

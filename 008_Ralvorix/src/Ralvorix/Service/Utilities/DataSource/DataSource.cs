@@ -57,7 +57,7 @@ namespace Ralvorix.Service.Utilities.DataSource
             var delimiter = finalChar == ';' ? string.Empty : ";";
             // The exit status is appended as the last output line and then split off, so Output
             // never contains it.
-            var output = ExecuteCommand(command+delimiter+ @"echo $?")?.Trim('\n');
+            var output = ExecuteCommand(command+delimiter+ @"printf ""\n%d\n"" $?")?.Trim('\n');
 
             int? returnCode = null;
             var result = string.Empty;
