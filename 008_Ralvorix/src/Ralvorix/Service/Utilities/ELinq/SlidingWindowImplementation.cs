@@ -31,7 +31,7 @@ namespace Ralvorix.Service.Utilities.ELinq
                     subset.Add(current);
                     if (subset.Count == _subsetSize)
                     {
-                        yield return subset;
+                        yield return new List<T>(subset);
 
                         subset.RemoveAt(0);
                     }
