@@ -58,6 +58,18 @@ namespace Ralvorix.Service.Utilities.ELinq
 
         public bool TryGetValue(TKey key, out TValue item)
         {
+            if (key == null)
+            {
+                if (_itemWithNullKey.Count > 0)
+                {
+                    item = _itemWithNullKey[0];
+                    return true;
+                }
+
+                item = default(TValue);
+                return false;
+            }
+
             return _dict.TryGetValue(key, out item);
         }
     }
