@@ -20,9 +20,10 @@ namespace Ralvorix.Service.Utilities.Ini
         {
             Dictionary<string, string> result = new Dictionary<string, string>();
 
-            // Only lines containing '=' are kept; comments and headers without '=' drop out, and a
-            // trailing '\r' from CRLF input stays on the value.
+            // Only lines containing '=' are kept; comments and headers without '=' drop out. CRLF
+            // line endings are normalised to '\n' before lines are split.
             List<string> lines = iniContent
+                .Replace("\r\n", "\n")
                 .TrimEnd('\n')
                 .Split('\n')
                 .ToList()
@@ -31,12 +32,12 @@ namespace Ralvorix.Service.Utilities.Ini
 
             foreach (string line in lines)
             {
-                // For "a=b=c" the key is "a" and the value "c", since First and Last skip the
-                // middle parts.
-                List<string> setting = line.Split('=').ToList();
-                // Keys are lowercased for case-insensitive lookup; a repeated key makes Add throw
-                // and the constructor fail.
-                result.Add(setting.First().ToLowerInvariant(), setting.Last());
+                // For "a=b=c" the key is "a" and the value "b=c", since only the first '=' splits
+                // the line.
+                List<string> setting = line.Split(new[] { '=' }, 2).ToList();
+                // Keys are trimmed and lowercased for case-insensitive lookup; a repeated key makes
+                // Add throw and the constructor fail.
+                result.Add(setting.First().Trim().ToLowerInvariant(), setting.Last());
             }
 
             return result;
