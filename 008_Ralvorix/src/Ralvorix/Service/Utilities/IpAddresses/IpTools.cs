@@ -333,7 +333,7 @@ namespace Ralvorix.Service.Utilities.IpAddresses
                 {
                     byte val = 0xFF;
                     // A shift of 8 or more gives 0, so the whole byte is set in the mask.
-                    val >>= o;
+                    val >>= Math.Min(o, 8);
                     o = o <= 8 ? 0 : o - 8;
                     subbytes[i] = (byte)~val;
                 }
