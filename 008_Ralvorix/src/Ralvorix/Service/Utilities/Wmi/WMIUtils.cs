@@ -446,7 +446,7 @@ namespace Ralvorix.Service.Utilities.Wmi
                 var startingChar = wmiValue!.CaseInsensitiveContains("domain name")
                     ? wmiValue.IndexOf("domain name", StringComparison.InvariantCultureIgnoreCase) + 9 + 1
                     : 1;
-                var endingChar = wmiValue.IndexOf("Domain", StringComparison.InvariantCultureIgnoreCase);
+                var endingChar = wmiValue.IndexOf("Domain", startingChar - 1, StringComparison.InvariantCultureIgnoreCase);
                 return wmiValue.Substring(startingChar - 1, endingChar - startingChar + 1);
             }
             catch
