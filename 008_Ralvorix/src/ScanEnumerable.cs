@@ -24,11 +24,12 @@ internal sealed class ScanEnumerable<TSource, TResult> : IEnumerable<TResult>
 	}
 	public IEnumerator<TResult> GetEnumerator()
 	{
-		// _index is a field, so a second enumeration carries on from where the first ended. With
-		// start 5 and three items, the first pass gives 5, 6, 7 and the second gives 8, 9, 10.
+		// Each enumeration keeps its own index, starting from the start index. With
+		// start 5 and three items, every pass gives 5, 6, 7.
+		long index = _index;
 		foreach (TSource item in _source)
 		{
-			yield return _selector(_index++, item);
+			yield return _selector(index++, item);
 		}
 	}
 	IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
