@@ -193,7 +193,7 @@ namespace Ralvorix.Scanning.Linux.Commands
             // This builds the same name-plus-';' layout as the pkg info variant and adds a Comment
             // line after ";+;". Both variants are parsed by ParseSoftwareFromPkgInfoForBsd, so
             // they must keep a compatible layout.
-            const string command = "pkg info | awk '{ print $1 }' | xargs -I{} sh -c 'echo {}\\; `pkg_info -r {} | awk -f simon.awk` \\;+\\; `pkg_info {} | egrep '^Comment'` >> all'";
+            const string command = "pkg_info | awk '{ print $1 }' | xargs -I{} sh -c 'echo {}\\; `pkg_info -r {} | awk -f simon.awk` \\;+\\; `pkg_info {} | egrep '^Comment'` >> all'";
             Logger.LogSection(LogSection.LinuxScanningCommand, LogLevel.Trace, $"GetSoftwareWithPkgUnderscoreInfo()", LoggingType.WTS);
 
             try
@@ -224,7 +224,7 @@ namespace Ralvorix.Scanning.Linux.Commands
         {
             // Each package is printed with ';' and its qlist entries joined by '='. The rev | cut
             // -c2- | rev step drops the trailing '=' that tr leaves behind.
-            const string command = "equery -qC list | awk '{ print $1 }' | xargs -I{} sh -c 'echo {}\\; `qlist-C -I {} | tr '\\n' '=' | rev | cut -c2- | rev` >> all'"; // Removes last '=' to prevent missing last result
+            const string command = "equery -qC list | awk '{ print $1 }' | xargs -I{} sh -c 'echo {}\\; `qlist -C -I {} | tr '\\n' '=' | rev | cut -c2- | rev` >> all'"; // Removes last '=' to prevent missing last result
             Logger.LogSection(LogSection.LinuxScanningCommand, LogLevel.Trace, $"GetSoftwareWithEquery()", LoggingType.WTS);
 
             try
