@@ -181,7 +181,7 @@ namespace Ralvorix.Scanning.Linux.Commands
 				// single line to xargs -I, so {} in the grep pattern is replaced by the whole
 				// space-joined list, and lshal runs once for it.
 				string hallFindByPropertyCommand =
-					@"cat /etc/mtab | cut -d ' ' -f2 | tr '\n' ' ' | xargs -I {} lshal -m -Tr | grep -e '.*99.*{}.*' | grep org | sed 's|.*\(org.*\)|\1|' | awk '{print $1}'";
+					@"cat /etc/mtab | cut -d ' ' -f2 | tr '\n' ' ' | xargs -I {} sh -c ""lshal -m -Tr | grep -e '.*99.*{}.*'"" | grep org | sed 's|.*\(org.*\)|\1|' | awk '{print $1}'";
 				string result = CommandHelper.CleanCommandResult(dataSource.RunCommand(hallFindByPropertyCommand, false).Output);
 
 				CommandHelper.ValidateResult(result);
@@ -261,9 +261,9 @@ namespace Ralvorix.Scanning.Linux.Commands
 			try
 			{
 				// Braces are doubled because of the interpolated string: awk receives '{print
-				// $1}', so only the first block_size value survives when several lines match.
+				// $1}', so only the first size value survives when several lines match.
 				string getVolumeSizeCommand =
-					$"lshal -m -Trs {QuoteShellArgument(volumeName)} | grep volume.block_size | cut -d'=' -f2 | tr '\\n' ' ' | awk '{{print $1}}'";
+					$"lshal -m -Trs {QuoteShellArgument(volumeName)} | grep volume.size | cut -d'=' -f2 | tr '\\n' ' ' | awk '{{print $1}}'";
 				string result = CommandHelper.CleanCommandResult(dataSource.RunCommand(getVolumeSizeCommand, false).Output);
 
 				CommandHelper.ValidateResult(result);
@@ -300,7 +300,7 @@ namespace Ralvorix.Scanning.Linux.Commands
 				LoggingType.Remote);
 			try
 			{
-				string getVolumeMountedCommand = $"lshal -m -Trs {QuoteShellArgument(volumeName)} | grep block.is_volume";
+				string getVolumeMountedCommand = $"lshal -m -Trs {QuoteShellArgument(volumeName)} | grep volume.is_mounted";
 				string result = CommandHelper.CleanCommandResult(dataSource.RunCommand(getVolumeMountedCommand, false).Output);
 
 				CommandHelper.ValidateResult(result);
