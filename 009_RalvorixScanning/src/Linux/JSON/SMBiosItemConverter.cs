@@ -29,7 +29,12 @@ namespace Ralvorix.Scanning.Linux.JSON
         public override object ReadJson(JsonReader reader, System.Type objectType, object existingValue,
             JsonSerializer serializer)
         {
-            // No JsonToken.Null check here, so a null item makes JObject.Load throw.
+            // A null item deserializes to null.
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return null;
+            }
+
             JObject jObject = JObject.Load(reader);
             SMBiosItem item = Create(objectType);
 
