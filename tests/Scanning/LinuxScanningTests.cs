@@ -79,6 +79,16 @@ namespace Ralvorix.Tests.Scanning
         }
 
         [Fact]
+        public void AnAixHostWithoutSmbiosToolsIsStillScanned()
+        {
+            var shell = new ScriptedShell(new Dictionary<string, string> { ["uname -n"] = "aixhost" });
+            var result = NewLinuxScanning().ScanLinuxLocal(shell, new TestLinuxAsset { IsAix = true }, null, ScanType.Regular, Enumerable.Empty<string>());
+
+            Assert.Equal("aixhost", result.AssetName);
+            Assert.Null(result.Bios.Vendor);
+        }
+
+        [Fact]
         public void ValidatorsTurnShellAndSudoMessagesIntoTheirExceptions()
         {
             var common = new CommonCommandsValidator();

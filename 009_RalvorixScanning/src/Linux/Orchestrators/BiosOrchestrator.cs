@@ -31,7 +31,7 @@ namespace Ralvorix.Scanning.Linux.Orchestrators
             Logger.LogSection(LogSection.Supplemental, LogLevel.Low, "Linux BIOS orchestrator", LoggingType.ReportOnly);
 
             // A null command info is tolerated only on AIX; then the section is still timed and
-            // recorded, but the internal call reads smbiosCommandsInfo unguarded.
+            // recorded, and the internal call returns no BIOS data.
             if (smbiosCommandsInfo == null && !isAix)
             {
                 return null;
@@ -55,6 +55,11 @@ namespace Ralvorix.Scanning.Linux.Orchestrators
         private LinuxBios GetBiosInfoInternal(IDataSource dataSource, bool isSolaris, SmbiosCommandsInfo smbiosCommandsInfo)
         {
             LinuxBios biosInfo;
+            if (smbiosCommandsInfo == null)
+            {
+                return null;
+            }
+
             // Solaris uses the smbios path; every other platform uses dmidecode, so each branch
             // needs its own path set on the command info.
             if (isSolaris)
