@@ -91,8 +91,8 @@ namespace Ralvorix.Scanning.Linux.Orchestrators
         /// <returns>The deduplicated list</returns>
         public List<LinuxHardDisk> DeduplicateRecords(List<LinuxHardDisk> diskList)
         {
-            // Local disks are all kept first, then one record per name and type group is added, so
-            // a local disk can appear twice: once here and once as its group's pick.
+            // Local disks are all kept first, then one record per name and type group is added
+            // unless that record is already in the list.
             var deduplicatedRecords = diskList.Where(hardDisk => hardDisk.IsLocal).ToList();
 
             // Any name containing tmpfs is dropped from grouping, though a local tmpfs still
@@ -106,7 +106,10 @@ namespace Ralvorix.Scanning.Linux.Orchestrators
                 // The smallest size wins within each group; OrderBy is stable, so ties keep the
                 // first record in input order. A null Name throws in Contains.
                 var first = group.OrderBy(i => i.SizeInBytes).First();
-                deduplicatedRecords.Add(first);
+                if (!deduplicatedRecords.Contains(first))
+                {
+                    deduplicatedRecords.Add(first);
+                }
             }
 
             return deduplicatedRecords;
