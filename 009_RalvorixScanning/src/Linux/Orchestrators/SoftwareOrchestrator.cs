@@ -287,9 +287,9 @@ namespace Ralvorix.Scanning.Linux.Orchestrators
                 {
                     var pathToTest = path + "/" + subPath;
 
-                    // The ignore check compares full paths such as /opt/x, built here as path plus
-                    // "/" plus the name.
-                    if (!foldersToIgnore.Contains(pathToTest))
+                    // The ignore check compares both the bare folder name and the full path such as
+                    // /opt/x, built here as path plus "/" plus the name.
+                    if (!foldersToIgnore.Contains(subPath) && !foldersToIgnore.Contains(pathToTest))
                     {
                         software.AddRange(DetectSoftwareBasedOnFolderContent(dataSource, pathToTest, foldersToIgnore, recursionDepth + 1, withUnixFind));
                     }
