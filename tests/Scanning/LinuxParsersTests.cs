@@ -34,6 +34,13 @@ namespace Ralvorix.Tests.Scanning
         }
 
         [Fact]
+        public void DmidecodeChassisGivesTypeAndSecurityStatusCodes()
+        {
+            var enclosure = new EnclosureParser().ParseEnclosureFromDemidecode(LinuxOutputs.DmidecodeChassis);
+            Assert.Equal((10, 3), (enclosure.ChassisTypes, enclosure.SecurityStatus));
+        }
+
+        [Fact]
         public void DfAndLsblkGiveFilesystemsAndDisks()
         {
             var parser = new HardDiskParser();

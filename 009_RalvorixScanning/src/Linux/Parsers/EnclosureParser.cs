@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ralvorix.IScanning.Linux.Parsers;
@@ -9,7 +10,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
 {
     /// <summary>
     /// Builds enclosure records from dmidecode or smbios output. Chassis type and security status
-    /// become numeric codes, and 0 means the text had no exact match.
+    /// become numeric codes, and 0 means the text had no match, ignoring case.
     /// </summary>
     public class EnclosureParser : IEnclosureParser
     {
@@ -18,7 +19,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
         /// This is a best case dictionary since there are multiple possible presentations of the output against which
         /// this dictionary cannot be used without a considerable amount of non-trivial regex work
         /// </summary>
-        private readonly Dictionary<string, int> _enclosureChassisTypeDictionary = new Dictionary<string, int>
+        private readonly Dictionary<string, int> _enclosureChassisTypeDictionary = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase)
         {
             {"other", 1},
             {"unknown", 2},
@@ -54,7 +55,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
         /// This dictionary represents the possible security statuses that come from the parsed DMIDECODE command.
         /// Similarly to the chassis type dictionary, this is a bestcase dictionary that only works partially
         /// </summary>
-        private readonly Dictionary<string, int> _enclosureSecurityStatusDictionary = new Dictionary<string, int>
+        private readonly Dictionary<string, int> _enclosureSecurityStatusDictionary = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase)
         {
             {"other", 1},
             {"unknown", 2},
