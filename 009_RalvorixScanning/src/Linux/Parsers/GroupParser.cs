@@ -12,7 +12,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
 
         /// <summary>
         /// Each line must have at least four colon-separated fields and a numeric GroupId; if not,
-        /// an exception is thrown. A trailing empty line would throw as well.
+        /// an exception is thrown. Empty lines are skipped.
         /// </summary>
         public List<LinuxGroup> ParseGroupsFromGetentGroup(string groupsCommandResult)
         {
@@ -20,6 +20,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
             var lines = groupsCommandResult.Split('\n').ToList();
             // This marker line means there was no group data, and it is removed before parsing.
             lines.RemoveAll(e => e == "NO_ETC_GROUP");
+            lines.RemoveAll(e => string.IsNullOrWhiteSpace(e));
             var groups = new List<LinuxGroup>();
 
             foreach (var line in lines)
