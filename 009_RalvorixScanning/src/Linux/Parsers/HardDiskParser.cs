@@ -233,19 +233,21 @@ namespace Ralvorix.Scanning.Linux.Parsers
                     linuxHardDisk.Filesystem = splittedLine[0] ?? string.Empty;
                 }
 
-                float size, used, available;
+                decimal size, used, available;
                 var sizeString = splittedLine[1 + indexOffset];
 
-                // TryParse ignores failure, so a value that cannot be read becomes 0. It uses the
-                // current culture, not the invariant one. A float keeps about 7 significant
-                // digits, so large byte counts are rounded.
-                float.TryParse(sizeString, out size);
+                // The values are parsed as decimals with the invariant culture, so large byte
+                // counts keep every digit. A line whose values cannot be read is logged and skipped.
+                if (!decimal.TryParse(sizeString, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out size) ||
+                    !decimal.TryParse(splittedLine[2 + indexOffset], NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out used) ||
+                    !decimal.TryParse(splittedLine[3 + indexOffset], NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out available))
+                {
+                    Logger.LogSection(LogSection.SCAN, LogLevel.HIDDEN, "Unparsable size values. Skipping line '" + line + "'", LoggingType.BOTH);
+                    continue;
+                }
+
                 size *= megaByteToByteMultiplier;
-
-                float.TryParse(splittedLine[2 + indexOffset], out used);
                 used *= megaByteToByteMultiplier;
-
-                float.TryParse(splittedLine[3 + indexOffset], out available);
                 available *= megaByteToByteMultiplier;
 
                 linuxHardDisk.Size = size.ToString(CultureInfo.InvariantCulture);
