@@ -22,7 +22,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
             // line sits.
             memoryController.SupportedInterleave = commandResultAsLines.FindValue("Supported Interleave", ':');
             memoryController.CurrentInterleave = commandResultAsLines.FindValue("Current Interleave", ':');
-            memoryController.MaxMemoryModuleSize = commandResultAsLines.FindValue("Max Memory Module Size", ':');
+            memoryController.MaxMemoryModuleSize = commandResultAsLines.FindValue("Maximum Memory Module Size", ':');
             memoryController.MaxTotalMemorySize = commandResultAsLines.FindValue("Maximum Total Memory Size", ':');
             memoryController.MemoryModuleVoltage = commandResultAsLines.FindValue("Memory Module Voltage", ':');
             memoryController.NumberOfSlots = commandResultAsLines.FindValue("Number Of Memory Devices", ':');
