@@ -41,6 +41,13 @@ namespace Ralvorix.Tests.Scanning
         }
 
         [Fact]
+        public void DmidecodeMemoryModulesLeaveOutEmptySlots()
+        {
+            var modules = new MemoryModuleParser().ParseMemoryModulesFromAnySmbiosCommands(LinuxOutputs.DmidecodeMemoryModules, new SmbiosCommandsInfo().DmidecodeCommandSplitPattern);
+            Assert.Equal(new[] { "A1" }, modules.Where(m => !string.IsNullOrEmpty(m.Socket)).Select(m => m.Socket));
+        }
+
+        [Fact]
         public void DfAndLsblkGiveFilesystemsAndDisks()
         {
             var parser = new HardDiskParser();

@@ -36,9 +36,9 @@ namespace Ralvorix.Scanning.Linux.Parsers
                 memoryModules.Add(memoryModule);
             }
 
-            // Empty slots are filtered on Socket, not on Size as in MemoryDeviceParser. Blocks
-            // with any other Socket value are kept.
-            memoryModules.RemoveAll(e => e.Socket.EqualsOrdinalIgnoreCase("No Module Installed"));
+            // Empty slots are filtered on InstalledSize, which dmidecode prints as "Not Installed"
+            // for them. Blocks with any other InstalledSize value are kept.
+            memoryModules.RemoveAll(e => e.InstalledSize.EqualsOrdinalIgnoreCase("Not Installed"));
 
             return memoryModules;
         }
