@@ -377,7 +377,7 @@ public class SoftwareParser : ISoftwareParser
         var result = new List<LinuxSoftware>();
         try
         {
-            foreach (var line in Regex.Split(commandResult, "\n", RegexOptions.None, TimeSpan.FromMilliseconds(200)).ToList())
+            foreach (var line in Regex.Split(commandResult, @"\n\s*\n", RegexOptions.None, TimeSpan.FromMilliseconds(200)).ToList())
             {
                 try
                 {
