@@ -103,8 +103,7 @@ namespace Ralvorix.Scanning.Linux.Parsers
         /// </summary>
         private static bool OsReleaseHasVersionOrIsEmpty(string osRelease)
         {
-            bool hasVersion = osRelease.Any(char.IsDigit);
-            return string.IsNullOrWhiteSpace(osRelease) || hasVersion;
+            return string.IsNullOrWhiteSpace(osRelease) || osRelease.Any(char.IsDigit);
         }
 
         private static string FallBackUpdateVersionFromCatVersionInReleaseProduct(string osRelease, string versionFromCatEtcVersion)
@@ -313,14 +312,14 @@ namespace Ralvorix.Scanning.Linux.Parsers
 
             try
             {
-                // When the tag is missing, IndexOf gives -1 and -1 + 3 = 2. The "> 2" test below
-                // therefore means the tag was found.
-                int llStart = commandResult.IndexOf("oeem.1.tag", StringComparison.InvariantCultureIgnoreCase) + 3;
+                // When the tag is missing, IndexOf gives -1 and the start lands just below the tag
+                // length. The length test below therefore means the tag was found.
+                int llStart = commandResult.IndexOf("oeem.1.tag", StringComparison.InvariantCultureIgnoreCase) + "oeem.1.tag".Length;
                 int llStop = commandResult.IndexOf("</int>", StringComparison.InvariantCultureIgnoreCase);
 
                 // The value runs up to the first "</int>" anywhere in the text, so that closing
                 // tag has to come after the tag's position.
-                if ((llStart > 2) && (llStop > llStart))
+                if ((llStart >= "oeem.1.tag".Length) && (llStop > llStart))
                 {
                     return commandResult.Substring(llStart, llStop - llStart).Trim();
                 }
