@@ -45,6 +45,15 @@ namespace Ralvorix.Tests.Mac
         }
 
         [Fact]
+        public void TheProfilerCheckRefusesOnlyOutputNotApplicableToThisMac()
+        {
+            var validators = new MacCommandValidators();
+
+            validators.ValidateSystemProfilerDataTypeCommand("<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<plist version=\"1.0\"><array/></plist>", "SPHardwareDataType");
+            Assert.Throws<MacException>(() => validators.ValidateSystemProfilerDataTypeCommand("Not applicable to this Mac", "SPParallelSCSIDataType"));
+        }
+
+        [Fact]
         public void GetResourceBundleSkipsCommentsAndKeepsTheEntriesBeforeABadLine()
         {
             var shell = new ScriptedShell(new Dictionary<string, string>
