@@ -39,7 +39,7 @@ namespace Ralvorix.Scanning.Mac
 			{
 				// Each line is expected in the form "key" = "value"; and lines starting with "/"
 				// are dropped as comments.
-				var bundleInformation = source.RunCommand(@"cat /System/Library/PrivateFrameworks/SPSupport.framework/Resources/" + datatype + @".bundle/" + language + @".lproj/Localizable.strings", false).Output.Split('\n').Where(s => !s.StartsWith("/")).ToArray();
+				var bundleInformation = source.RunCommand(@"cat /System/Library/PrivateFrameworks/SPSupport.framework/Resources/" + datatype + @".bundle/" + language + @".lproj/Localizable.strings", false).Output.Split('\n').Where(s => !string.IsNullOrWhiteSpace(s) && !s.StartsWith("/")).ToArray();
 				foreach (var s in bundleInformation)
 				{
 					// Cuts off the space before '='. For "A" = "B"; this gives the quoted key "A".
