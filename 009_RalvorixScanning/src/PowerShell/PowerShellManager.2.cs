@@ -88,9 +88,9 @@ namespace Ralvorix.Scanning.PowerShell
 
             if (results == null)
             {
-                // This dereferences credential.Name, so it assumes a non-null credential even
-                // though RetrieveCredentials allows null.
-                this.wcErrorList.Add($"Could not determine Powershell status from node: {clusterNode}. Make sure powershell can connect to this node and that you are using the correct credentials related to the task. (use the id of this item to check for more information in the trace:{credential.Name})");
+                // The credential name is empty here when no credential was given, as
+                // RetrieveCredentials allows null.
+                this.wcErrorList.Add($"Could not determine Powershell status from node: {clusterNode}. Make sure powershell can connect to this node and that you are using the correct credentials related to the task. (use the id of this item to check for more information in the trace:{credential?.Name})");
                 yield break;
             }
 
@@ -166,7 +166,7 @@ namespace Ralvorix.Scanning.PowerShell
 
             if (results == null)
             {
-                this.hyperVErrorList.Add($"Could not determine Powershell status from node:{this.LocalHost.Name} . Make sure powershell can connect to this node and that you are using the correct credentials related to the task. (use the id of this item to check for more information in the trace:{credential.Name})");
+                this.hyperVErrorList.Add($"Could not determine Powershell status from node:{this.LocalHost.Name} . Make sure powershell can connect to this node and that you are using the correct credentials related to the task. (use the id of this item to check for more information in the trace:{credential?.Name})");
                 yield break;
             }
 
