@@ -263,6 +263,11 @@ namespace Ralvorix.Scanning.Windows.CertificateScanning
                     certificates.Add(cert);
                 }
             }
+
+            if (store != null)
+            {
+                toReturn.Add(new X509StoreWrapper(store, new X509Certificate2Collection(certificates.ToArray())));
+            }
         }
 
 
@@ -332,7 +337,8 @@ namespace Ralvorix.Scanning.Windows.CertificateScanning
                 {
                     newCertificate.Template = extension.Format(false);
                 }
-                else if (extension.Oid.FriendlyName.CaseInsensitiveEquals("ISubject Alternative Name"))
+                else if (extension.Oid.FriendlyName.CaseInsensitiveEquals("ISubject Alternative Name")
+                    || extension.Oid.FriendlyName.CaseInsensitiveEquals("Subject Alternative Name"))
                 {
                     newCertificate.SubjectAlternativeName = new AsnEncodedData(extension.Oid, extension.RawData).Format(false);
                 }
