@@ -73,6 +73,32 @@ namespace Ralvorix.Tests.Wmi
         }
 
         [Fact]
+        public void ACertificateInTwoStoresIsOneEntryWithBothLocations()
+        {
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(folder, "stubs"))) folder = Path.GetDirectoryName(folder);
+            StandInMachine.Clear();
+            StandInMachine.AddClass(@"root\cimv2", "Win32_ComputerSystem");
+            var certificate = new X509Certificate2(Path.Combine(folder, "stubs", "System.Management", "try-certificate.cer"));
+            foreach (var name in new[] { "WmiMergeStoreA", "WmiMergeStoreB" })
+            {
+                Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\SystemCertificates\" + name).Close();
+                var store = new X509Store(@"\\" + Environment.MachineName + @"\" + name.ToLowerInvariant(), StoreLocation.LocalMachine);
+                store.Open(OpenFlags.ReadWrite);
+                store.Add(certificate);
+                store.Close();
+            }
+
+            var result = Scan(new WindowsScan { Computername = Environment.MachineName, IsVistaOrHigher = true }, WaitTimeType.WindowsCertificates);
+
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\SystemCertificates\WmiMergeStoreA");
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\SystemCertificates\WmiMergeStoreB");
+            var found = Assert.Single(result.WindowsCertificates, x => x.Thumbprint == certificate.Thumbprint);
+            Assert.Contains(found.Locations, x => x.Store.EndsWith("wmimergestorea", StringComparison.OrdinalIgnoreCase));
+            Assert.Contains(found.Locations, x => x.Store.EndsWith("wmimergestoreb", StringComparison.OrdinalIgnoreCase));
+        }
+
+        [Fact]
         public void WmiValuesBecomeScanRecords()
         {
             StandInMachine.Clear();

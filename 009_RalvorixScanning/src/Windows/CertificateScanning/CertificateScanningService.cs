@@ -38,10 +38,10 @@ namespace Ralvorix.Scanning.Windows.CertificateScanning
             foreach (var wmiKey in wmiKeys)
             {
                 var list = ScanCertificatesFromStore(scanDestination, credential, wmiKey, ref fictiveConnections);
-                results.AddRange(ConvertCertificats(list));
+                results.AddRange(list);
             }
 
-            return results;
+            return ConvertCertificats(results);
         }
 
         public List<Certificate> ScanViaPowerShell(string scanDestination, ICredential credential)
