@@ -139,5 +139,23 @@ namespace Ralvorix.Tests.Wmi
             // A class this machine lacks gives an empty section, not a failed scan.
             Assert.Empty(result.WmiData[Section.TAPE]);
         }
+
+        [Fact]
+        public void APrinterDriverIsCompletedFromTheRegistryKeyOfItsWholeName()
+        {
+            StandInMachine.Clear();
+            StandInMachine.AddInstance(@"root\cimv2", "Win32_PrinterDriver", new Dictionary<string, object>
+            {
+                ["Name"] = "Microsoft Print To PDF,4,Windows x64", ["SupportedPlatform"] = "Windows x64", ["Version"] = 4u
+            });
+            const string driverKey = @"SYSTEM\CurrentControlSet\Control\Print\Environments\Windows x64\Drivers\Version-4\Microsoft Print To PDF";
+            using (var key = Registry.LocalMachine.CreateSubKey(driverKey))
+                key.SetValue("DriverVersion", "10.0.19041.1");
+
+            var result = Scan(new WindowsScan { IsVistaOrHigher = true }, WaitTimeType.PrinterDriver);
+
+            Registry.LocalMachine.DeleteSubKeyTree(driverKey);
+            Assert.Equal("10.0.19041.1", Value(result, Section.PRINTERDRIVER, "DriverVersion"));
+        }
     }
 }

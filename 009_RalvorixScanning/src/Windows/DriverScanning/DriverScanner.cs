@@ -163,10 +163,10 @@ namespace Ralvorix.Scanning.Windows.DriverScanning
 			// Mutates each driver in place and returns the same list instance.
 			foreach (PrinterDriver driver in printerDataList)
 			{
-				// The key name is the driver name up to the first space, e.g. "HP Universal
-				// Printing" gives "HP"; a name without spaces is used whole. A null Name throws
+				// The key name is the driver name up to the first comma, e.g. "HP Universal
+				// Printing,3,Windows x64" gives "HP Universal Printing"; a name without commas is used whole. A null Name throws
 				// and aborts the whole loop.
-				int firstSpaceIndex = driver.PrinterDriverUni.Name.IndexOf(" ", StringComparison.InvariantCultureIgnoreCase);
+				int firstSpaceIndex = driver.PrinterDriverUni.Name.IndexOf(",", StringComparison.InvariantCultureIgnoreCase);
 				string eventSourcePrintCompleteString = firstSpaceIndex < 0
 					? driver.PrinterDriverUni.Name
 					: driver.PrinterDriverUni.Name.Substring(0, firstSpaceIndex);
@@ -175,17 +175,17 @@ namespace Ralvorix.Scanning.Windows.DriverScanning
 				Logger.LogSection(LogSection.StacktracePrinterScanning, LogLevel.Debug, $"Getting registry data for printer driver named {driver.PrinterDriverUni.Name}." +
 					$" Opening key: {registryPath}");
 
-				// Each value is a separate remote registry read; a missing value yields null and
-				// overwrites whatever WMI supplied, including Manufacturer and Provider.
+				// Each value is a separate remote registry read; a missing value yields null,
+				// except that Manufacturer and Provider keep what WMI supplied.
 				driver.DriverVersion = GetRegistryValueWithWmi(registryPath, "DriverVersion", scope, connectionOptions);
 				string driverDateString = GetRegistryValueWithWmi(registryPath, "DriverDate", scope, connectionOptions);
 				driver.DriverDate = GetDateTimeFromString(driverDateString);
 				driver.HardwareId = GetRegistryValueWithWmi(registryPath, "HardwareID", scope, connectionOptions);
 				driver.InfPath = GetRegistryValueWithWmi(registryPath, "InfPath", scope, connectionOptions);
-				driver.PrinterDriverUni.Manufacturer = GetRegistryValueWithWmi(registryPath, "Manufacturer", scope, connectionOptions);
+				driver.PrinterDriverUni.Manufacturer = GetRegistryValueWithWmi(registryPath, "Manufacturer", scope, connectionOptions) ?? driver.PrinterDriverUni.Manufacturer;
 				driver.PrinterEnvironment = GetRegistryValueWithWmi(registryPath, "Printer Environment", scope, connectionOptions);
 				driver.PrintProcessor = GetRegistryValueWithWmi(registryPath, "Print Processor", scope, connectionOptions);
-				driver.PrinterDriverUni.Provider = GetRegistryValueWithWmi(registryPath, "Provider", scope, connectionOptions);
+				driver.PrinterDriverUni.Provider = GetRegistryValueWithWmi(registryPath, "Provider", scope, connectionOptions) ?? driver.PrinterDriverUni.Provider;
 
 				Logger.LogSection(LogSection.StacktracePrinterScanning, LogLevel.Debug, $"Got registry data for printer driver named {driver.PrinterDriverUni.Name}: {driver.RegistryScannedDataString()}");
 			}
