@@ -127,8 +127,8 @@ namespace Ralvorix.Scanning.Windows.HyperVScanning
             if (startDate == null)
                 startDate = currentDate.AddDays(-30);
             // The start date is put into the script text as a literal in the format MM/dd/yyyy
-            // HH:mm: ss.fff.
-            var psCommand = PsQueries.HyperVLogsForInformation.Replace("[REPLACEPARAM1]", startDate.Value.ToString("MM/dd/yyyy HH:mm: ss.fff"));
+            // HH:mm:ss.fff, using the invariant culture.
+            var psCommand = PsQueries.HyperVLogsForInformation.Replace("[REPLACEPARAM1]", startDate.Value.ToString("MM/dd/yyyy HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture));
 
             psReturn = RequestHyperVLogs(scanServerName, domainCredenials, logs, psCommand);
 
