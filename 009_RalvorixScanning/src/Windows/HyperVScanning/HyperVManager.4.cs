@@ -107,10 +107,10 @@ namespace Ralvorix.Scanning.Windows.HyperVScanning
                 lastRun = scanTime.AddDays(-30);
             }
 
-            // The start time is written into the script text as year-day-month, e.g. 5 March 2024
-            // 14:00 becomes "2024-05-03 14:00:00".
+            // The start time is written into the script text as year-month-day, e.g. 5 March 2024
+            // 14:00 becomes "2024-03-05 14:00:00".
             string script = "Get-WinEvent -FilterHashtable @{ LogName = 'Microsoft-Windows-Hyper-V-VMMS-Admin'; StartTime = '[StartTime]' }"
-                .Replace("[StartTime]", lastRun.Value.ToString("yyyy-dd-MM HH:mm:ss"));
+                .Replace("[StartTime]", lastRun.Value.ToString("yyyy-MM-dd HH:mm:ss"));
 
             PsScriptResult psScriptResult = RunHyperVLogScript(computerName, windowsClient, error, script);
 
