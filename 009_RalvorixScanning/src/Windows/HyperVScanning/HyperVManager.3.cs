@@ -32,7 +32,7 @@ namespace Ralvorix.Scanning.Windows.HyperVScanning
             {
                 // This runs lazily, so the message is added only once the caller starts
                 // enumerating.
-                exceptions.Add($"Null Data Received for target - {hostname} using credential {credential.Name} - PS Result is null so we can't process it.");
+                exceptions.Add($"Null Data Received for target - {hostname} using credential {credential?.Name} - PS Result is null so we can't process it.");
                 yield break;
             }
 
@@ -98,7 +98,7 @@ Select-Object -Property TimeCreated, Id, LevelDisplayName, Message";
 
             if (psScriptResult == null)
             {
-                exceptions.Add($"Null Data Received for target using credential {credential.Name} - PS Result is null so we can't process it.");
+                exceptions.Add($"Null Data Received for target using credential {credential?.Name} - PS Result is null so we can't process it.");
                 yield break;
             }
 

@@ -33,7 +33,7 @@ namespace Ralvorix.Scanning.Windows.HyperVScanning
 
             if (psScriptResult is null)
             {
-                error.Add("Scanning FAILED: No results of Powershell script for asset " + assetName + " with credential " + windowsCredential.Name + ".");
+                error.Add("Scanning FAILED: No results of Powershell script for asset " + assetName + " with credential " + windowsCredential?.Name + ".");
                 yield break;
             }
 

@@ -85,7 +85,7 @@ namespace Ralvorix.Scanning.Windows.HyperVScanning
             creds.ForEach(x => x.Dispose());
             if (result == null)
             {
-                errors.Add("(HyperVManager) Got NULL result from ConnectAndExecute() for system:" + systemCredential.Name + ". This scanning target will be skipped temporarily.");
+                errors.Add("(HyperVManager) Got NULL result from ConnectAndExecute() for system:" + systemCredential?.Name + ". This scanning target will be skipped temporarily.");
             }
             else
                 switch (result.Status)
@@ -172,7 +172,7 @@ namespace Ralvorix.Scanning.Windows.HyperVScanning
 
             if (result == null)
             {
-                errors.Add("[HyperVManager] Powershell task failed to run on host:" + ipAddress + " system:" + systemCredential.Name + ". This scanning target will be skipped temporarily.");
+                errors.Add("[HyperVManager] Powershell task failed to run on host:" + ipAddress + " system:" + systemCredential?.Name + ". This scanning target will be skipped temporarily.");
             }
             else
                 switch (result.Status)

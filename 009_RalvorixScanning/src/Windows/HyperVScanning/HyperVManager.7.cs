@@ -63,7 +63,7 @@ namespace Ralvorix.Scanning.Windows.HyperVScanning
             if (result == null)
             {
                 errorMessages.Add("Command is not valid for credential: " +
-                           systemCredential.Name + ". There was no result.");
+                           systemCredential?.Name + ". There was no result.");
                 yield break;
             }
             else if (result.Items != null && (result.Status == PsTaskStatus.OK || (result.Status == PsTaskStatus.InternalError && (result.ErrorMessage.ToLowerInvariant().Contains("without any messages"))))) // for this type of scan, the 'no messages' error means there are no logs
@@ -160,7 +160,7 @@ namespace Ralvorix.Scanning.Windows.HyperVScanning
             if (result == null)
             {
                 errorMessages.Add("Command is not valid for asset: " +
-                           assetName + ", for credential: " + systemCredential.Name +
+                           assetName + ", for credential: " + systemCredential?.Name +
                            ". There was no result.");
                 yield break;
             }
