@@ -113,7 +113,7 @@ namespace Ralvorix.Scanning.Windows.HyperVScanning
 
       // Same filter as GetEvents but on the cluster log; this catch block keeps only the first log
       // line of the Hyper-V version.
-      var command = $@"Import-Module CimCmdlets | Get-WinEvent -FilterHashtable @{{LogName=""cluster""; Level=1,2,3; StartTime=""{lastScanned.Value.ToString("yyyy-MM-ddTHH:mm:ss")}""}} -ErrorAction Ignore";
+      var command = $@"Import-Module CimCmdlets; Get-WinEvent -FilterHashtable @{{LogName=""cluster""; Level=1,2,3; StartTime=""{lastScanned.Value.ToString("yyyy-MM-ddTHH:mm:ss")}""}} -ErrorAction Ignore";
 
       var psRunner = new PsRunner();
       PsScriptResult result = null;
