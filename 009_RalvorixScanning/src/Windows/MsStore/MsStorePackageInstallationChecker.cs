@@ -73,7 +73,7 @@ namespace Ralvorix.Scanning.Windows.MsStore
 
             const string ftaRoot = @"Software\Microsoft\Windows\CurrentVersion\Appx\PackageFullName";
             RegistryKeyLookup ftaRootLoad = _registry.EnumKeys(ftaRoot);
-            if (ftaRootLoad.Status != RegistryLookupStatus.Success)
+            if (ftaRootLoad.Status != RegistryLookupStatus.Found)
             {
                 return null;
             }
@@ -93,7 +93,7 @@ namespace Ralvorix.Scanning.Windows.MsStore
             RegistryKeyLookup allUserAgent = _registry.EnumKeys(allUserStateRoot);
             // An empty AllUserInstallAgent list is treated as a failed read, not as zero
             // applications.
-            if (allUserAgent.Status != RegistryLookupStatus.Success || allUserAgent.SubKeys.Count == 0)
+            if (allUserAgent.Status != RegistryLookupStatus.Found || allUserAgent.SubKeys.Count == 0)
             {
                 return null;
             }
@@ -105,7 +105,7 @@ namespace Ralvorix.Scanning.Windows.MsStore
         {
             const string subscriptionKey = @"SYSTEM\CurrentControlSet\Control\ServiceGroupOrder";
             RegistryKeyLookup subscriptionLookup = _registry.EnumKeys(subscriptionKey);
-            if (subscriptionLookup.Status != RegistryLookupStatus.Success)
+            if (subscriptionLookup.Status != RegistryLookupStatus.Found)
             {
                 return null;
             }
@@ -117,7 +117,7 @@ namespace Ralvorix.Scanning.Windows.MsStore
                 RegistryKeyLookup defender = _registry.EnumKeys(subscriptionParametersKey + "\\" + setting);
                 // One missing or empty container key voids all tokens, so a partial token list is
                 // never returned.
-                if (defender.Status != RegistryLookupStatus.Success || defender.SubKeys.Count == 0)
+                if (defender.Status != RegistryLookupStatus.Found || defender.SubKeys.Count == 0)
                 {
                     return null;
                 }
