@@ -418,7 +418,7 @@ namespace Ralvorix.Scanning.Windows.MsStore
             if (string.IsNullOrWhiteSpace(name))
                 name = appPublishers.Where(kvp => kvp.Key.CaseInsensitiveEquals(packageId)).Select(kvp => kvp.Value).FirstOrDefault();
 
-            if (string.IsNullOrWhiteSpace(name) && productRegistryPublisher.Contains("CN="))
+            if (string.IsNullOrWhiteSpace(name) && productRegistryPublisher != null && productRegistryPublisher.Contains("CN="))
                 name = "CN=";
 
             return name;
@@ -509,10 +509,9 @@ namespace Ralvorix.Scanning.Windows.MsStore
 
                             if (value == RegistryConstants.NameMsStoreAppsPackageIsFramework)
                             {
-                                // Framework status comes from the value existing, not from its
-                                // data, so a value present with 0 still marks the package as a
-                                // framework.
-                                isFramework = true;
+                                // Framework status comes from the value's data, so a value
+                                // present with 0 does not mark the package as a framework.
+                                isFramework = store != null && Convert.ToInt64(store) != 0;
                             }
                         }
                     }
@@ -641,7 +640,8 @@ namespace Ralvorix.Scanning.Windows.MsStore
                             // The stored value is a Windows FILETIME. It is converted to local
                             // time and then cut to the date, so the time of day is dropped.
                             var installedDate = DateTime.FromFileTime(Convert.ToInt64(data)).Date;
-                            installTimes.Add(userAppResult, installedDate);
+                            if (!installTimes.ContainsKey(userAppResult))
+                                installTimes.Add(userAppResult, installedDate);
                         }
                     }
                 }

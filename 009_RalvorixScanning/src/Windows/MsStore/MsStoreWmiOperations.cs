@@ -77,7 +77,7 @@ namespace Ralvorix.Scanning.Windows.MsStore {
         /// </summary>
         /// <summary>
         /// One entry per package key under the path; the display name, install location and
-        /// framework flag come from the key's values (the flag from the value being present).
+        /// framework flag come from the key's values (the flag from the value's data being non-zero).
         /// </summary>
         public List<MsStoreAppPackageDetails> GetStoreAppPackageDetails(string registryPath, RegHive hive) {
             return SafeExecute(() => {
@@ -93,7 +93,7 @@ namespace Ralvorix.Scanning.Windows.MsStore {
                         ApplicationName = string.Empty,
                         DisplayName = valueNames.Contains(RegistryConstants.NameMsStoreAppsDisplayName) ? GetValue(packagePath, RegistryConstants.NameMsStoreAppsDisplayName, hive) as string : string.Empty,
                         InstallLocation = valueNames.Contains(RegistryConstants.NameMsStoreAppsPackageInstallLocation) ? GetValue(packagePath, RegistryConstants.NameMsStoreAppsPackageInstallLocation, hive) as string : string.Empty,
-                        IsFramework = valueNames.Contains(RegistryConstants.NameMsStoreAppsPackageIsFramework)
+                        IsFramework = valueNames.Contains(RegistryConstants.NameMsStoreAppsPackageIsFramework) && Convert.ToInt64(GetValue(packagePath, RegistryConstants.NameMsStoreAppsPackageIsFramework, hive)) != 0
                     });
                 }
                 return packages;
