@@ -572,12 +572,12 @@ namespace Ralvorix.Scanning.Windows.UserScanning
                     var antecendent = managementBaseObject["Antecedent"]?.ToString();
                     var dependent = managementBaseObject["Dependent"]?.ToString();
 
-                    // The lazy capture takes the text between `Userdomain="` and the next quote.
-                    // For example, `Username="user1",x="y"` gives `user1`. A failed match gives an
+                    // The lazy capture takes the text between `Domain="` and the next quote.
+                    // For example, `Name="user1",x="y"` gives `user1`. A failed match gives an
                     // empty string, not null, so such an entry is still kept as long as its
                     // LogonId was found.
-                    var userdomain = antecendent != null ? Regex.Match(antecendent, $@"(?<={nameof(WmiUserLogon.Userdomain)}="")(.*?)(?="")", RegexOptions.None, TimeSpan.FromMilliseconds(200)).Groups[0].Value : null;
-                    var username = antecendent != null ? Regex.Match(antecendent, $@"(?<={nameof(WmiUserLogon.Username)}="")(.*?)(?="")", RegexOptions.None, TimeSpan.FromMilliseconds(200)).Groups[0].Value : null;
+                    var userdomain = antecendent != null ? Regex.Match(antecendent, @"(?<=Domain="")(.*?)(?="")", RegexOptions.None, TimeSpan.FromMilliseconds(200)).Groups[0].Value : null;
+                    var username = antecendent != null ? Regex.Match(antecendent, @"(?<=Name="")(.*?)(?="")", RegexOptions.None, TimeSpan.FromMilliseconds(200)).Groups[0].Value : null;
                     var logonId = dependent != null ? Regex.Match(dependent, $@"(?<={nameof(WmiUserLogon.LogonId)}="")(.*?)(?="")", RegexOptions.None, TimeSpan.FromMilliseconds(200)).Groups[0].Value : null;
 
                     var userlogon = new WmiUserLogon
