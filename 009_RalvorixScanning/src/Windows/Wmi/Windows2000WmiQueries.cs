@@ -63,8 +63,8 @@ namespace Ralvorix.Scanning.Windows.Wmi
 
         public override List<ScanCollection> GetOs()
         {
-            // Only operating system entries whose Type contains "Windows" are kept.
-            return WmiScanner.GetWmiToScanCollection(WmiSubKeys.CimV2, "Select * From Win32_OperatingSystem Where Type LIKE '%Windows%'", WmiSection.OS, true);
+            // All operating system entries are returned.
+            return WmiScanner.GetWmiToScanCollection(WmiSubKeys.CimV2, "Select * From Win32_OperatingSystem", WmiSection.OS, true);
         }
 
         public override List<ScanCollection> GetSqlServerServices()
