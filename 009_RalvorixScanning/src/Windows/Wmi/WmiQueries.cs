@@ -255,8 +255,8 @@ namespace Ralvorix.Scanning.Windows.Wmi
         }
         public virtual List<ScanCollection> GetGroups(string computerName)
         {
-            // Same query text as GetUsers; only the section tag differs.
-            return WmiScanner.GetWmiToScanCollection(WmiSubKeys.CimV2, @"SELECT * FROM Win32_SystemUsers WHERE systemname='" + computerName.EscapeWqlString() + @"'", WmiSection.GROUPS, true);
+            // Reads the groups whose Domain is the given computer name, that is its local groups.
+            return WmiScanner.GetWmiToScanCollection(WmiSubKeys.CimV2, @"SELECT * FROM Win32_Group WHERE Domain='" + computerName.EscapeWqlString() + @"'", WmiSection.GROUPS, true);
         }
 
         public virtual List<ScanCollection> GetLocalAccountGroups(string computerName)
