@@ -212,10 +212,10 @@ namespace Ralvorix.Scanning.Windows.Wmi
                                 continue;
                             }
 
-                            // Any property whose name contains "time" in any letter case is parsed
-                            // as a management date string, so a non-date value or a null here
-                            // throws and drops the whole object.
-                            if (keyName.CaseInsensitiveContains("time"))
+                            // Any non-null property whose name contains "time" in any letter case is
+                            // parsed as a management date string, so a non-date value here throws
+                            // and drops the whole object; a null one is recorded below.
+                            if (keyName.CaseInsensitiveContains("time") && obj != null)
                             {
                                 scanCollection.Add(new ScanRecord()
                                 {
@@ -237,12 +237,11 @@ namespace Ralvorix.Scanning.Windows.Wmi
                                 continue;
                             }
 
-                            // A null property value throws here, which drops the whole object
-                            // through the catch below.
+                            // A null property value is recorded with a null value.
                             scanCollection.Add(new ScanRecord()
                             {
                                 Key = keyName,
-                                Value = wmiObj[keyName].ToString()
+                                Value = wmiObj[keyName]?.ToString()
                             });
                         }
 
