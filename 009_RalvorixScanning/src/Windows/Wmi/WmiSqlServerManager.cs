@@ -82,13 +82,13 @@ namespace Ralvorix.Scanning.Windows.Wmi
         string path = (string) null;
         foreach (string str in strArray)
         {
-          if (WmiUtils.GetRegistryKeysWithWmi(str, scope, connectionOptions, RegHive.HKEY_LOCAL_MACHINE, false) != null)
+          if (WmiUtils.GetRegistryKeysWithWmi(str + "\\" + instanceId + "\\MSSQLServer", scope, connectionOptions, RegHive.HKEY_LOCAL_MACHINE, false) != null)
           {
             path = str;
             break;
           }
         }
-        // The first hive path that exists wins, the WOW6432Node path before the native one; if
+        // The first hive path holding the instance key wins, the WOW6432Node path before the native one; if
         // neither exists, path stays null and the key becomes "\<instanceId>\MSSQLServer". A
         // LoginMode of 0 maps to Windows-only authentication, and any other value maps to mixed
         // mode.
@@ -227,12 +227,11 @@ namespace Ralvorix.Scanning.Windows.Wmi
                         sqlServer2.Language = nullable1;
                         newSqlServer.FileVersion = SimpleUtils.GetValueOrNull<string>(serviceData, "FileVersion");
                         newSqlServer.SkuName = SimpleUtils.GetValueOrNull<string>(serviceData, "SKUNAME");
-                        // This block reads "Language" again, not a separate WOW64 property, so
-                        // IsWow64 always equals Language.
+                        // This block reads the separate WOW64 property.
                         SqlServer sqlServer3 = newSqlServer;
                         int? wow64Value;
-                        if (SimpleUtils.GetValueOrNull<string>(serviceData, "Language") != null)
-                          wow64Value = new int?(int.Parse(SimpleUtils.GetValueOrNull<string>(serviceData, "Language")));
+                        if (SimpleUtils.GetValueOrNull<string>(serviceData, "WOW64") != null)
+                          wow64Value = new int?(int.Parse(SimpleUtils.GetValueOrNull<string>(serviceData, "WOW64")));
                         else
                           wow64Value = new int?();
                         sqlServer3.IsWow64 = wow64Value;
@@ -272,7 +271,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
                         // "MSSQLSERVER" is dropped from the suffix, so "MSSQLSERVER" gives
                         // "MSSQLMSSQLSERVER$\ComputerManagement".
                         string ns = str3.Contains<char>('\\') ? "MSSQL" + str3.Replace("\\", string.Empty) + "$" + str3.Replace("\\", string.Empty) + "\\ComputerManagement" : "MSSQL" + str3 + "$" + StringHelpers.ReplaceFirstOccurrence(str3, "MSSQLSERVER", string.Empty) + "\\ComputerManagement";
-                        // IsWow64 is filled from the Language value, so this flag is true only
+                        // IsWow64 is filled from the WOW64 value, so this flag is true only
                         // when that value parses to 1.
                         bool isWow64 = newSqlServer.IsWow64.GetValueOrDefault() == 1;
                         Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "get logfilesize");
