@@ -26,7 +26,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
         /// </summary>
         public static readonly string MicrosoftTPM = CimV2 + @"\Microsoft\TPM";
         
-        public static readonly string MicrosoftVolumeEncryption = CimV2 + @"\Microsoft\Volume";
+        public static readonly string MicrosoftVolumeEncryption = CimV2 + @"\Security\MicrosoftVolumeEncryption";
 
         public static readonly string Virtualization = @"root\Virtualization";
 
