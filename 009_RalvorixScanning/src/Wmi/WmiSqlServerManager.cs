@@ -154,10 +154,10 @@ namespace Ralvorix.Scanning.Wmi
                                 var sqlServices = new List<SqlServerService>();
                                 var cluserInstances = new List<string>();
                                 Logging.LogSection(LogSection.SqlServer, LogLevel.Debug, "Getting the list of SQL Server services");
-                                // The selected columns do not include IsClustered, yet it is read
+                                // The selected columns include IsClustered, which is read
                                 // below. A cast failure there aborts the whole service through the
                                 // outer catch.
-                                var sqlServiceDetails = WmiUtils.GetForwardOnlyObjectCollection("SELECT StartMode,Name,State,DisplayName FROM Win32_Service WHERE DisplayName LIKE 'SQL Server (%'", namespaceExtendedScope, true);
+                                var sqlServiceDetails = WmiUtils.GetForwardOnlyObjectCollection("SELECT StartMode,Name,State,DisplayName,IsClustered FROM Win32_Service WHERE DisplayName LIKE 'SQL Server (%'", namespaceExtendedScope, true);
                                 using (sqlServiceDetails)
                                 {
                                     Logging.LogSection(LogSection.SqlServer, LogLevel.Debug, "Querying for available SQL Server Instance Names");
