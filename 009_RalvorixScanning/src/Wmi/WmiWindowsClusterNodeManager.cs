@@ -52,7 +52,7 @@ namespace Ralvorix.Scanning.Wmi
                 // Each query is given a value of 15 and read into a list right away, so later
                 // steps can walk the results more than once without repeating the query.
                 clusters = WmiUtils.GetForwardOnlyObjectCollection(@"select * from mscluster_cluster", nameSpaceScope, false, 15).OfType<ManagementObject>().ToList();
-                ipResources = WmiUtils.GetForwardOnlyObjectCollection(@"SELECT IPAddress, Address FROM MSCluster_Resource WHERE Type = 'IP Address'", nameSpaceScope, false, 15).OfType<ManagementObject>().ToList();
+                ipResources = WmiUtils.GetForwardOnlyObjectCollection(@"SELECT Name, IPAddress, Address FROM MSCluster_Resource WHERE Type = 'IP Address'", nameSpaceScope, false, 15).OfType<ManagementObject>().ToList();
                 nodes = WmiUtils.GetForwardOnlyObjectCollection(@"SELECT Name FROM mscluster_node", nameSpaceScope, false, 15).OfType<ManagementObject>().ToList();
             }
             catch (Exception exception)
@@ -108,9 +108,9 @@ namespace Ralvorix.Scanning.Wmi
             {
                 foreach (var resourceObject in ipResources)
                 {
-                    // Only the resource named NodeAndDiskMajority supplies the cluster IP. If none
+                    // Only the resource named Cluster IP Address supplies the cluster IP. If none
                     // has that name, IpAddress stays unset.
-                    if (string.Equals(resourceObject[@"Name"].ToString(), "NodeAndDiskMajority", StringComparison.InvariantCultureIgnoreCase))
+                    if (string.Equals(resourceObject[@"Name"].ToString(), "Cluster IP Address", StringComparison.InvariantCultureIgnoreCase))
                     {
                         // The ipaddress property holds an embedded object, and its Address
                         // property gives the address string.
