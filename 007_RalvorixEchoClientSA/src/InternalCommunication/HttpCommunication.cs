@@ -11,7 +11,7 @@ namespace Ralvorix.Echo.Server.Domain.Model.ProtoMessage
     /// <summary>
     /// One multipart/form-data POST to the agent's server: the action and the parameters as form
     /// fields, the files as file parts. The answer is multipart too and is read by
-    /// HttpMultipartParser, so its part names are taken as written (no quotes), and so are ours.
+    /// HttpMultipartParser, which takes the quotes off part names; ours are written without them.
     /// </summary>
     public static class HttpCommunication
     {
