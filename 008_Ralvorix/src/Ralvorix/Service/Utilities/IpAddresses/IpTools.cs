@@ -218,8 +218,8 @@ namespace Ralvorix.Service.Utilities.IpAddresses
         public static bool IsIpInIpRange(string ipAddress, string ipStart, string ipEnd)
         {
             // An unparsable bound becomes 0, so a bad start accepts everything up to the end.
-            uint checkAddy = IpAddressToNumber(ipAddress);
-            return IpAddressToNumber(ipStart) <= checkAddy && checkAddy <= IpAddressToNumber(ipEnd);
+            uint address = IpAddressToNumber(ipAddress);
+            return IpAddressToNumber(ipStart) <= address && address <= IpAddressToNumber(ipEnd);
         }
 
         /// <summary>
@@ -261,49 +261,49 @@ namespace Ralvorix.Service.Utilities.IpAddresses
                     subnet = splitWhen[1];
                 }
 
-                IPAddress threeSubnet = null;
+                IPAddress subnetMask = null;
 
-                IPAddress broadcast;
-                if (!IPAddress.TryParse(ip, out broadcast))
+                IPAddress address;
+                if (!IPAddress.TryParse(ip, out address))
                 {
                     return null;
                 }
 
                 // Loopback and these IPv6 kinds have no meaningful broadcast, so null is returned.
-                if (broadcast.IsIPv6LinkLocal
-                    || broadcast.IsIPv6Multicast
-                    || broadcast.IsIPv6SiteLocal
-                    || broadcast.IsIPv6Teredo
-                    || (broadcast.AddressFamily == AddressFamily.InterNetwork && broadcast.GetAddressBytes()[0] == 0x7f))
+                if (address.IsIPv6LinkLocal
+                    || address.IsIPv6Multicast
+                    || address.IsIPv6SiteLocal
+                    || address.IsIPv6Teredo
+                    || (address.AddressFamily == AddressFamily.InterNetwork && address.GetAddressBytes()[0] == 0x7f))
                 {
                     return null;
                 }
 
-                // If there's no subnet input pass back the subnetted threeSubnet value.  It assumes we are doing an AND against absolutely everything.
+                // If there's no subnet input pass back the subnetted subnetMask value.  It assumes we are doing an AND against absolutely everything.
                 if (string.IsNullOrWhiteSpace(subnet))
                 {
-                    if (broadcast.AddressFamily != AddressFamily.InterNetwork) //threeSubnet *only* works on x.x.x.x address values
+                    if (address.AddressFamily != AddressFamily.InterNetwork) //subnetMask *only* works on x.x.x.x address values
                     {
                         return null;
                     }
 
-                    threeSubnet = new IPAddress(0xFFFFFF); //no need for more specificity
+                    subnetMask = new IPAddress(0xFFFFFF); //no need for more specificity
                 }
 
-                // Each step runs only while threeSubnet is still null: prefix length, then hex,
+                // Each step runs only while subnetMask is still null: prefix length, then hex,
                 // then dotted text.
-                threeSubnet = ConvertThreebyteSubnetToAddress(subnet, threeSubnet, broadcast);
+                subnetMask = ConvertPrefixLengthToMask(subnet, subnetMask, address);
 
-                ConvertHexStringSubnetToIp(ref subnet, ref threeSubnet, broadcast);
+                ConvertHexStringSubnetToIp(ref subnet, ref subnetMask, address);
 
                 // If nothing matched, the subnet must parse as a plain address.
-                if (null == threeSubnet && !IPAddress.TryParse(subnet, out threeSubnet))
+                if (null == subnetMask && !IPAddress.TryParse(subnet, out subnetMask))
                 {
                     return null;
                 }
 
                 // An address and mask of different families give null here.
-                return CalculateBroadcastAddress(threeSubnet, broadcast);
+                return CalculateBroadcastAddress(subnetMask, address);
             }
             catch (Exception ex)
             {
@@ -316,16 +316,16 @@ namespace Ralvorix.Service.Utilities.IpAddresses
         /// Does a conversion from numbers like 8, 16, 24 to subnets
         /// </summary>
         /// <param name="subnet"></param>
-        /// <param name="threeSubnet"></param>
-        /// <param name="broadcast"></param>
+        /// <param name="subnetMask"></param>
+        /// <param name="address"></param>
         /// <returns></returns>
-        private static IPAddress ConvertThreebyteSubnetToAddress(string subnet, IPAddress threeSubnet, IPAddress broadcast)
+        private static IPAddress ConvertPrefixLengthToMask(string subnet, IPAddress subnetMask, IPAddress address)
         {
-            IPAddress ipAddress = threeSubnet;
+            IPAddress ipAddress = subnetMask;
             //support 0.0.0.0 and 0.255.255.255 as subnets for test
             if (null == ipAddress && int.TryParse(subnet, out int result))
             {
-                byte[] subbytes = broadcast.GetAddressBytes();
+                byte[] subbytes = address.GetAddressBytes();
                 int o = result;
                 // For prefix 20 on IPv4: 0xFF>>20 is 0, so ~0 gives 255, twice; then 0xFF>>4 gives
                 // 15, so ~15 gives 240; the last byte is 0; result 255.255.240.0.
@@ -347,14 +347,14 @@ namespace Ralvorix.Service.Utilities.IpAddresses
         /// Convert hex strings like FF.FF.FF or FFFFFF to subnet strings like 255.255.255.0
         /// </summary>
         /// <param name="subnet"></param>
-        /// <param name="threeSubnet"></param>
-        /// <param name="broadcast"></param>
+        /// <param name="subnetMask"></param>
+        /// <param name="address"></param>
         /// <returns></returns>
-        private static void ConvertHexStringSubnetToIp(ref string subnet, ref IPAddress threeSubnet, IPAddress broadcast)
+        private static void ConvertHexStringSubnetToIp(ref string subnet, ref IPAddress subnetMask, IPAddress address)
         {
-            if (null == threeSubnet)
+            if (null == subnetMask)
             {   //hex string to network conversion
-                byte[] out_subnetBytes = broadcast.GetAddressBytes();
+                byte[] out_subnetBytes = address.GetAddressBytes();
                 if (subnet.StartsWith("0x") || subnet.StartsWith("0X"))
                 {
                     subnet = subnet.Substring(2);
@@ -371,7 +371,7 @@ namespace Ralvorix.Service.Utilities.IpAddresses
                             out_subnetBytes[i] = byte.Parse(subnet.Substring(i * 2, 2), NumberStyles.HexNumber);
                         }
 
-                        threeSubnet = new IPAddress(out_subnetBytes);
+                        subnetMask = new IPAddress(out_subnetBytes);
                     }
                 }
             }
@@ -380,25 +380,25 @@ namespace Ralvorix.Service.Utilities.IpAddresses
         /// <summary>
         /// Calculate the broadcast or network address from the subnet value
         /// </summary>
-        /// <param name="threeSubnet"></param>
-        /// <param name="broadcast"></param>
+        /// <param name="subnetMask"></param>
+        /// <param name="address"></param>
         /// <returns></returns>
-        private static IPAddress CalculateBroadcastAddress(IPAddress threeSubnet, IPAddress broadcast)
+        private static IPAddress CalculateBroadcastAddress(IPAddress subnetMask, IPAddress address)
         {
-            byte[] subnetBytes = broadcast.GetAddressBytes();
-            byte[] hollWantsMoreMoney = threeSubnet.GetAddressBytes();
+            byte[] addressBytes = address.GetAddressBytes();
+            byte[] maskBytes = subnetMask.GetAddressBytes();
 
-            if (subnetBytes.Length != hollWantsMoreMoney.Length)
+            if (addressBytes.Length != maskBytes.Length)
             {
                 return null;
             }
 
-            for (int i = 0; i < subnetBytes.Length; i++)
+            for (int i = 0; i < addressBytes.Length; i++)
             {
-                subnetBytes[i] = (byte)(subnetBytes[i] | ~(hollWantsMoreMoney[i]));
+                addressBytes[i] = (byte)(addressBytes[i] | ~(maskBytes[i]));
             }
 
-            return new IPAddress(subnetBytes);
+            return new IPAddress(addressBytes);
         }
 
         /// <summary>
