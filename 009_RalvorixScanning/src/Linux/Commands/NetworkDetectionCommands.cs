@@ -256,14 +256,14 @@ namespace Ralvorix.Scanning.Linux.Commands
 
             try
             {
-                var lanScaniOutut =
+                var lanscanAiOutput =
                     CommandHelper.CleanCommandResult(dataSource.RunCommand(@"lanscan -ai", false)
                         .Output);
-                CommandHelper.ValidateResult(lanScaniOutut);
+                CommandHelper.ValidateResult(lanscanAiOutput);
 
-                Logger.LogSection(LogSection.OSScan, LogLevel.FileAppenderOnly, @"Result: " + lanScaniOutut);
+                Logger.LogSection(LogSection.OSScan, LogLevel.FileAppenderOnly, @"Result: " + lanscanAiOutput);
 
-                return _networkDetectionParser.ParseLanscanMacInfo(lanScaniOutut);
+                return _networkDetectionParser.ParseLanscanMacInfo(lanscanAiOutput);
             }
             catch (LinuxException ex)
             {

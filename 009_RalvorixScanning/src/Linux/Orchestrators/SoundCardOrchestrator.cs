@@ -32,7 +32,7 @@ namespace Ralvorix.Scanning.Linux.Orchestrators
             var chronometer = new ExecutionChronometer();
             // The chronometer covers every fallback command, so the recorded time includes any
             // sources that came back empty.
-            var ssc = chronometer.MeasureExecutionDuration(() => GetSoundCards(dataSource));
+            var soundCards = chronometer.MeasureExecutionDuration(() => GetSoundCards(dataSource));
 
             // The section is marked scanned even when no card was found; an empty or null list is
             // still returned as is.
@@ -41,7 +41,7 @@ namespace Ralvorix.Scanning.Linux.Orchestrators
             // A null sectionInfos is allowed and simply skips recording the timing.
             sectionInfos?.Add(linuxSectionInfo);
 
-            return ssc;
+            return soundCards;
         }
 
         /// <summary>

@@ -26,13 +26,13 @@ namespace Ralvorix.Scanning.Linux.Orchestrators
             // The users section also uses the extended wait time type.
             var linuxSectionInfo = new LinuxSectionInfo(LinuxSection.Users, Service.Domain.Enums.WaitTimeType.Extended);
             var chronometer = new ExecutionChronometer();
-            var sun = chronometer.MeasureExecutionDuration(() => GetUsers(dataSource));
+            var users = chronometer.MeasureExecutionDuration(() => GetUsers(dataSource));
 
             linuxSectionInfo.SectionScanned = true;
             linuxSectionInfo.SectionScanTime = chronometer.GetElapsedTimeInSeconds();
             sectionInfos?.Add(linuxSectionInfo);
 
-            return sun;
+            return users;
         }
 
         private List<LinuxUser> GetUsers(IDataSource ds)

@@ -74,8 +74,8 @@ namespace Ralvorix.Scanning.Linux.Parsers.Common
                 var lastPossibleCharacterOfJsonObject = leftTrimmedCommandResult.LastIndexOf('}');
                 // Counts the characters after the last '}', e.g. length 10 with '}' at index 7
                 // removes 2 characters.
-                var lastNUmberOfCharactersFromCommandResult = leftTrimmedCommandResult.Length - 1 - lastPossibleCharacterOfJsonObject;
-                var trimmedCommandResult = leftTrimmedCommandResult.Remove(lastPossibleCharacterOfJsonObject + 1, lastNUmberOfCharactersFromCommandResult);
+                var trailingCharacterCount = leftTrimmedCommandResult.Length - 1 - lastPossibleCharacterOfJsonObject;
+                var trimmedCommandResult = leftTrimmedCommandResult.Remove(lastPossibleCharacterOfJsonObject + 1, trailingCharacterCount);
 
                 // Test if JSON
                 JToken.Parse(trimmedCommandResult);
