@@ -270,10 +270,10 @@ namespace Ralvorix.Echo.Client.BL.Scanning
 
                 try
                 {
-                    ManagementScope serwers = new ManagementScope(@"root\microsoftsqlserver", new ConnectionOptions() { Locale = "MS_409" });
+                    ManagementScope sqlServerScope = new ManagementScope(@"root\microsoftsqlserver", new ConnectionOptions() { Locale = "MS_409" });
 
                     ManagementObjectCollection objectCollectionInstance2 =
-                    getObjectCollection("select Name, VersionString from MSSQL_SQLServer", serwers);
+                    getObjectCollection("select Name, VersionString from MSSQL_SQLServer", sqlServerScope);
                     foreach (ManagementBaseObject itareratorHolder in objectCollectionInstance2)
                     {
                         try
@@ -320,7 +320,7 @@ namespace Ralvorix.Echo.Client.BL.Scanning
                     }
 
                     ManagementObjectCollection objectCollectionDatabases2 =
-    getObjectCollection("select Name, SQLServerName, Size from MSSQL_Database", serwers);
+    getObjectCollection("select Name, SQLServerName, Size from MSSQL_Database", sqlServerScope);
                     foreach (ManagementBaseObject itareratorHolder2 in objectCollectionDatabases2)
                     {
                         try
@@ -408,16 +408,16 @@ namespace Ralvorix.Echo.Client.BL.Scanning
         /// </summary>
         public static ManagementObjectCollection getObjectCollection(string querystr, ManagementScope scope)
         {
-            ManagementObjectCollection result2 = null;
+            ManagementObjectCollection result = null;
             using (ManagementObjectSearcher wmiQuerySearcherInstance = new ManagementObjectSearcher(scope, new ObjectQuery(querystr)))
             {
                 wmiQuerySearcherInstance.Options.ReturnImmediately = true;
                 wmiQuerySearcherInstance.Options.Rewindable = false;
                 wmiQuerySearcherInstance.Options.Timeout = new TimeSpan(0, 15, 0);
 
-                result2 = wmiQuerySearcherInstance.Get();
+                result = wmiQuerySearcherInstance.Get();
             }
-            return result2;
+            return result;
         }
 
         private static string ReplaceFirst(string text, string search, string replace)
