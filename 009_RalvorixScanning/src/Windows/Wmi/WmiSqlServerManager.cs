@@ -167,19 +167,19 @@ namespace Ralvorix.Scanning.Windows.Wmi
                   Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "foreach c_serviceCollection.");
                   foreach (WmiResultDictionary resultsCollection1 in objectCollection1)
                   {
-                    string str1 = resultsCollection1["Name"].ToString();
-                    Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "         thisService = " + serviceName + " : relatedService = " + str1);
-                    Dictionary<string, string> serviceData = this.GetAdvancedSqlServiceData(serviceName, str1, scope, connectionOptions);
+                    string relatedServiceName = resultsCollection1["Name"].ToString();
+                    Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "         thisService = " + serviceName + " : relatedService = " + relatedServiceName);
+                    Dictionary<string, string> serviceData = this.GetAdvancedSqlServiceData(serviceName, relatedServiceName, scope, connectionOptions);
                     Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, string.Format("             Count = '{0}'", (object) serviceData.Count));
                     // Only related services that return advanced settings become SqlServerService
                     // entries. InstanceId is looked up directly and throws if that key is absent,
                     // which skips the rest of this instance.
                     if (serviceData.Count > 0)
                     {
-                      Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "             add SqlServerService '" + str1 + "' to list");
+                      Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "             add SqlServerService '" + relatedServiceName + "' to list");
                       SqlServerService sqlServerService = new SqlServerService()
                       {
-                        Name = str1,
+                        Name = relatedServiceName,
                         StartupType = new ServiceStartupType?((ServiceStartupType) int.Parse(resultsCollection1["StartMode"].ToString())),
                         State = new ServiceState?((ServiceState) int.Parse(resultsCollection1["State"].ToString())),
                         InstanceId = serviceData["InstanceID"]
@@ -190,23 +190,23 @@ namespace Ralvorix.Scanning.Windows.Wmi
                     // below.
                     if (resultsCollection1.Get<uint>("SERVICE_TYPE") == 1U)
                     {
-                      Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "             relatedService '" + str1 + "' RequireRegistryUpdate and Adding relatedService to listFalse");
-                      stringList.Add(str1);
+                      Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "             relatedService '" + relatedServiceName + "' RequireRegistryUpdate and Adding relatedService to listFalse");
+                      stringList.Add(relatedServiceName);
                     }
                   }
                   Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "             # Check logging cors");
                   Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, string.Format("             Count = '{0}'", (object) stringList.Count));
                   Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "             ## loop thru services whose registry needs updating ##");
-                  foreach (string str2 in stringList)
+                  foreach (string relatedServiceName in stringList)
                   {
                     SqlServer newSqlServer = new SqlServer();
-                    if (!sqlServerList.Any<SqlServer>((Func<SqlServer, bool>) (sp => sp.ServiceName == str2)))
+                    if (!sqlServerList.Any<SqlServer>((Func<SqlServer, bool>) (sp => sp.ServiceName == relatedServiceName)))
                     {
                       try
                       {
-                        newSqlServer.ServiceName = str2;
-                        Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "         thisService = " + serviceName + " : relatedService = " + str2);
-                        Dictionary<string, string> serviceData = this.GetAdvancedSqlServiceData(serviceName, str2, scope, connectionOptions);
+                        newSqlServer.ServiceName = relatedServiceName;
+                        Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "         thisService = " + serviceName + " : relatedService = " + relatedServiceName);
+                        Dictionary<string, string> serviceData = this.GetAdvancedSqlServiceData(serviceName, relatedServiceName, scope, connectionOptions);
                         Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "create new SqlServer (Domain)");
                         newSqlServer.Version = SimpleUtils.GetValueOrNull<string>(serviceData, "ProductVersion");
                         newSqlServer.DataPath = SimpleUtils.GetValueOrNull<string>(serviceData, "SQLDataRoot");
@@ -264,13 +264,13 @@ namespace Ralvorix.Scanning.Windows.Wmi
                               newSqlServer.SpLevel = new int?(int.Parse(spLevelForSqlServer2016));
                           }
                         }
-                        string str3 = str2.Replace("$", string.Empty);
+                        string serviceNameWithoutDollar = relatedServiceName.Replace("$", string.Empty);
                         // Builds the per-instance ComputerManagement namespace from the service
                         // name with "$" removed. A name containing a backslash has each backslash
                         // stripped and the result used on both sides of "$". Otherwise the first
                         // "MSSQLSERVER" is dropped from the suffix, so "MSSQLSERVER" gives
                         // "MSSQLMSSQLSERVER$\ComputerManagement".
-                        string ns = str3.Contains<char>('\\') ? "MSSQL" + str3.Replace("\\", string.Empty) + "$" + str3.Replace("\\", string.Empty) + "\\ComputerManagement" : "MSSQL" + str3 + "$" + StringHelpers.ReplaceFirstOccurrence(str3, "MSSQLSERVER", string.Empty) + "\\ComputerManagement";
+                        string ns = serviceNameWithoutDollar.Contains<char>('\\') ? "MSSQL" + serviceNameWithoutDollar.Replace("\\", string.Empty) + "$" + serviceNameWithoutDollar.Replace("\\", string.Empty) + "\\ComputerManagement" : "MSSQL" + serviceNameWithoutDollar + "$" + StringHelpers.ReplaceFirstOccurrence(serviceNameWithoutDollar, "MSSQLSERVER", string.Empty) + "\\ComputerManagement";
                         // IsWow64 is filled from the WOW64 value, so this flag is true only
                         // when that value parses to 1.
                         bool isWow64 = newSqlServer.IsWow64.GetValueOrDefault() == 1;
