@@ -29,8 +29,8 @@ namespace Ralvorix.Scanning.Windows.Wmi
       using (ManagementScopeDisposer scopeDisposer = new ManagementScopeDisposer(StringUtils.GetRootCimV2Path(), scope, connectionOptions, true, false))
       {
         if (scopeDisposer.Error)
-          return (SqlServerCluster) null;
-        WmiResultDictionary clusterResult = WmiUtils.GetForwardOnlyObjectCollection("select * from MSCluster_Cluster", scopeDisposer.Scope, false, new double?(), (string) null).FirstOrDefault<WmiResultDictionary>();
+          return null;
+        WmiResultDictionary clusterResult = WmiUtils.GetForwardOnlyObjectCollection("select * from MSCluster_Cluster", scopeDisposer.Scope, false, null, null).FirstOrDefault<WmiResultDictionary>();
         List<SqlServerClusterNode> clusterNodes = this.GetSqlClusterNodes(scopeDisposer.Scope, connectionOptions);
         // Cluster nodes are queried even when no cluster object is found; the result is then
         // discarded.
@@ -40,7 +40,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
             Name = clusterResult["Name"].ToString(),
             ClusterNodes = clusterNodes
           };
-        return (SqlServerCluster) null;
+        return null;
       }
     }
 
@@ -53,11 +53,11 @@ namespace Ralvorix.Scanning.Windows.Wmi
       {
         if (scopeDisposer.Error)
           return serverClusterNodeList;
-        List<WmiResultDictionary> objectCollection = WmiUtils.GetForwardOnlyObjectCollection("select * from MSCluster_Node", scopeDisposer.Scope, false, new double?(), (string) null);
+        List<WmiResultDictionary> objectCollection = WmiUtils.GetForwardOnlyObjectCollection("select * from MSCluster_Node", scopeDisposer.Scope, false, null, null);
         // A null query result returns null instead of an empty list, while a scope error returns
         // an empty list.
         if (objectCollection == null)
-          return (List<SqlServerClusterNode>) null;
+          return null;
         foreach (WmiResultDictionary resultsCollection in objectCollection)
           serverClusterNodeList.Add(new SqlServerClusterNode()
           {
@@ -79,7 +79,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
           "SOFTWARE\\WOW6432Node\\Microsoft\\Microsoft SQL Server",
           "SOFTWARE\\Microsoft\\Microsoft SQL Server"
         };
-        string path = (string) null;
+        string path = null;
         foreach (string str in strArray)
         {
           if (WmiUtils.GetRegistryKeysWithWmi(str + "\\" + instanceId + "\\MSSQLServer", scope, connectionOptions, RegHive.HKEY_LOCAL_MACHINE, false) != null)
@@ -107,14 +107,14 @@ namespace Ralvorix.Scanning.Windows.Wmi
       ManagementScope scope,
       ConnectionOptions connectionOptions)
     {
-      Dictionary<string, string> dictionary = new Dictionary<string, string>((IEqualityComparer<string>) StringComparer.InvariantCultureIgnoreCase);
+      Dictionary<string, string> dictionary = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
       using (ManagementScopeDisposer scopeDisposer = new ManagementScopeDisposer("root\\Microsoft\\SqlServer\\" + _namespace, scope, connectionOptions, true, false))
       {
         if (scopeDisposer.Error)
           return dictionary;
         // Results are filtered to the one related service; the name is escaped before it goes into
         // the WQL literal.
-        foreach (WmiResultDictionary resultsCollection in WmiUtils.GetForwardOnlyObjectCollection("Select SDDLName, AdvToString, SecurityMask from ServerSettingsGeneralFlag where ServiceName = '" + WmiUtils.EscapeWqlString(serviceName) + "'", scopeDisposer.Scope, false, new double?(), (string) null))
+        foreach (WmiResultDictionary resultsCollection in WmiUtils.GetForwardOnlyObjectCollection("Select SDDLName, AdvToString, SecurityMask from ServerSettingsGeneralFlag where ServiceName = '" + WmiUtils.EscapeWqlString(serviceName) + "'", scopeDisposer.Scope, false, null, null))
         {
           // A non-zero SecurityMask selects AdvToString as the value and zero selects SDDLName.
           // int.Parse throws on a missing or non-numeric mask, which aborts the whole method.
@@ -130,7 +130,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
 
     public List<SqlServer> ScanSqlServers(ManagementScope scope, ConnectionOptions connectionOptions)
     {
-      Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, string.Format("START ScanSqlServers for Scope: '{0}' with ConnectionOptions.Username '{1}' (Windows WMI sql server scan)", (object) scope.Path, (object) connectionOptions.Username));
+      Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, string.Format("START ScanSqlServers for Scope: '{0}' with ConnectionOptions.Username '{1}' (Windows WMI sql server scan)", scope.Path, connectionOptions.Username));
       List<SqlServer> sqlServerList = new List<SqlServer>();
       try
       {
@@ -140,7 +140,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
           if (scopeDisposer.Error)
             return sqlServerList;
           Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "get services information");
-          List<WmiResultDictionary> objectCollection = WmiUtils.GetForwardOnlyObjectCollection("select * from Win32_Service where NAME like \"MSSQL%\" or NAME like \"SQLAgent%\" or NAME like \"ReportServer%\"", scopeDisposer.Scope, false, new double?(), "root\\cimv2");
+          List<WmiResultDictionary> objectCollection = WmiUtils.GetForwardOnlyObjectCollection("select * from Win32_Service where NAME like \"MSSQL%\" or NAME like \"SQLAgent%\" or NAME like \"ReportServer%\"", scopeDisposer.Scope, false, null, "root\\cimv2");
           Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "??? loop through sql services ???");
           if (objectCollection != null)
           {
@@ -163,14 +163,14 @@ namespace Ralvorix.Scanning.Windows.Wmi
                   Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "## get associated services ##");
                   // The associators query's results are enumerated without a null check, so a null
                   // result fails this whole entry.
-                  List<WmiResultDictionary> objectCollection1 = WmiUtils.GetForwardOnlyObjectCollection("Associators of {Win32_Service} where ResultClass = Win32_Service", scopeDisposer1.Scope, true, new double?(), (string) null);
+                  List<WmiResultDictionary> objectCollection1 = WmiUtils.GetForwardOnlyObjectCollection("Associators of {Win32_Service} where ResultClass = Win32_Service", scopeDisposer1.Scope, true, null, null);
                   Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "foreach c_serviceCollection.");
                   foreach (WmiResultDictionary resultsCollection1 in objectCollection1)
                   {
                     string relatedServiceName = resultsCollection1["Name"].ToString();
                     Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "         thisService = " + serviceName + " : relatedService = " + relatedServiceName);
                     Dictionary<string, string> serviceData = this.GetAdvancedSqlServiceData(serviceName, relatedServiceName, scope, connectionOptions);
-                    Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, string.Format("             Count = '{0}'", (object) serviceData.Count));
+                    Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, string.Format("             Count = '{0}'", serviceData.Count));
                     // Only related services that return advanced settings become SqlServerService
                     // entries. InstanceId is looked up directly and throws if that key is absent,
                     // which skips the rest of this instance.
@@ -195,12 +195,12 @@ namespace Ralvorix.Scanning.Windows.Wmi
                     }
                   }
                   Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "             # Check logging cors");
-                  Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, string.Format("             Count = '{0}'", (object) stringList.Count));
+                  Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, string.Format("             Count = '{0}'", stringList.Count));
                   Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "             ## loop thru services whose registry needs updating ##");
                   foreach (string relatedServiceName in stringList)
                   {
                     SqlServer newSqlServer = new SqlServer();
-                    if (!sqlServerList.Any<SqlServer>((Func<SqlServer, bool>) (sp => sp.ServiceName == relatedServiceName)))
+                    if (!sqlServerList.Any(sp => sp.ServiceName == relatedServiceName))
                     {
                       try
                       {
@@ -210,37 +210,34 @@ namespace Ralvorix.Scanning.Windows.Wmi
                         Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "create new SqlServer (Domain)");
                         newSqlServer.Version = SimpleUtils.GetValueOrNull<string>(serviceData, "ProductVersion");
                         newSqlServer.DataPath = SimpleUtils.GetValueOrNull<string>(serviceData, "SQLDataRoot");
-                        SqlServer sqlServer1 = newSqlServer;
                         int? nullable;
                         if (SimpleUtils.GetValueOrNull<string>(serviceData, "SPLEVEL") != null)
                           nullable = new int?(int.Parse(SimpleUtils.GetValueOrNull<string>(serviceData, "SPLEVEL")));
                         else
                           nullable = new int?();
-                        sqlServer1.SpLevel = nullable;
+                        newSqlServer.SpLevel = nullable;
                         newSqlServer.InstallPath = SimpleUtils.GetValueOrNull<string>(serviceData, "InstallPath");
-                        SqlServer sqlServer2 = newSqlServer;
                         int? nullable1;
                         if (SimpleUtils.GetValueOrNull<string>(serviceData, "Language") != null)
                           nullable1 = new int?(int.Parse(SimpleUtils.GetValueOrNull<string>(serviceData, "Language")));
                         else
                           nullable1 = new int?();
-                        sqlServer2.Language = nullable1;
+                        newSqlServer.Language = nullable1;
                         newSqlServer.FileVersion = SimpleUtils.GetValueOrNull<string>(serviceData, "FileVersion");
                         newSqlServer.SkuName = SimpleUtils.GetValueOrNull<string>(serviceData, "SKUNAME");
                         // This block reads the separate WOW64 property.
-                        SqlServer sqlServer3 = newSqlServer;
                         int? wow64Value;
                         if (SimpleUtils.GetValueOrNull<string>(serviceData, "WOW64") != null)
                           wow64Value = new int?(int.Parse(SimpleUtils.GetValueOrNull<string>(serviceData, "WOW64")));
                         else
                           wow64Value = new int?();
-                        sqlServer3.IsWow64 = wow64Value;
+                        newSqlServer.IsWow64 = wow64Value;
                         newSqlServer.IsClustered = SimpleUtils.GetValueOrNull<string>(serviceData, "IsClustered") != null && int.Parse(SimpleUtils.GetValueOrNull<string>(serviceData, "IsClustered")) == 1;
                         newSqlServer.InstanceId = SimpleUtils.GetValueOrNull<string>(serviceData, "InstanceID");
                         newSqlServer.InstanceName = SimpleUtils.GetValueOrNull<string>(serviceData, "InstanceName");
                         // Services whose name matches this server's service name, ignoring case,
                         // are attached to it.
-                        newSqlServer.Services = sqlServerServiceList.Where<SqlServerService>((Func<SqlServerService, bool>) (x => x.Name.Equals(newSqlServer.ServiceName, StringComparison.OrdinalIgnoreCase))).ToList<SqlServerService>();
+                        newSqlServer.Services = sqlServerServiceList.Where(x => x.Name.Equals(newSqlServer.ServiceName, StringComparison.OrdinalIgnoreCase)).ToList();
                         Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "SqlAuthenticationMode");
                         newSqlServer.SqlAuthenticationMode = this.GetSqlAuthenticationMode(newSqlServer.InstanceId, scope, connectionOptions);
                         // Unrecognized or missing versions show as "Unknown".
@@ -270,14 +267,14 @@ namespace Ralvorix.Scanning.Windows.Wmi
                         // stripped and the result used on both sides of "$". Otherwise the first
                         // "MSSQLSERVER" is dropped from the suffix, so "MSSQLSERVER" gives
                         // "MSSQLMSSQLSERVER$\ComputerManagement".
-                        string ns = serviceNameWithoutDollar.Contains<char>('\\') ? "MSSQL" + serviceNameWithoutDollar.Replace("\\", string.Empty) + "$" + serviceNameWithoutDollar.Replace("\\", string.Empty) + "\\ComputerManagement" : "MSSQL" + serviceNameWithoutDollar + "$" + StringHelpers.ReplaceFirstOccurrence(serviceNameWithoutDollar, "MSSQLSERVER", string.Empty) + "\\ComputerManagement";
+                        string ns = serviceNameWithoutDollar.Contains('\\') ? "MSSQL" + serviceNameWithoutDollar.Replace("\\", string.Empty) + "$" + serviceNameWithoutDollar.Replace("\\", string.Empty) + "\\ComputerManagement" : "MSSQL" + serviceNameWithoutDollar + "$" + StringHelpers.ReplaceFirstOccurrence(serviceNameWithoutDollar, "MSSQLSERVER", string.Empty) + "\\ComputerManagement";
                         // IsWow64 is filled from the WOW64 value, so this flag is true only
                         // when that value parses to 1.
                         bool isWow64 = newSqlServer.IsWow64.GetValueOrDefault() == 1;
                         Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "get logfilesize");
                         // This query runs against the caller's scope, not a scope disposer, with
                         // the namespace given as a prefix of the class name.
-                        List<WmiResultDictionary> objectCollection2 = WmiUtils.GetForwardOnlyObjectCollection("select * from " + ns + ".SqlLogInfo", scope, isWow64, new double?(), (string) null);
+                        List<WmiResultDictionary> objectCollection2 = WmiUtils.GetForwardOnlyObjectCollection("select * from " + ns + ".SqlLogInfo", scope, isWow64, null, null);
                         Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "loop through results");
                         foreach (WmiResultDictionary resultsCollection2 in objectCollection2)
                         {
@@ -319,7 +316,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
       }
       catch (Exception ex)
       {
-        Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, ex, string.Format("ScanSqlServers error Scope path username '{0}' '{1}'", (object) scope.Path, (object) connectionOptions.Username));
+        Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, ex, string.Format("ScanSqlServers error Scope path username '{0}' '{1}'", scope.Path, connectionOptions.Username));
       }
       return sqlServerList;
     }
@@ -337,7 +334,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
           if (scopeDisposer.Error)
             return sqlServerList;
           Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "get services information");
-          List<WmiResultDictionary> objectCollection = WmiUtils.GetForwardOnlyObjectCollection("Select Name, Version, SP from win32_OLEDBServiceProvider where ProviderName = \"sqloledb\"", scopeDisposer.Scope, false, new double?(), StringUtils.GetHkeyLocalMachinePath());
+          List<WmiResultDictionary> objectCollection = WmiUtils.GetForwardOnlyObjectCollection("Select Name, Version, SP from win32_OLEDBServiceProvider where ProviderName = \"sqloledb\"", scopeDisposer.Scope, false, null, StringUtils.GetHkeyLocalMachinePath());
           Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "??? loop through sql services ???");
           if (objectCollection != null)
           {
@@ -375,7 +372,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
                 sqlServer.SkuName = strArray1[3].Remove(strArray1[3].IndexOf('(')).Trim();
                 // The data-source list is queried once per provider, so every provider gets the
                 // same database list.
-                foreach (WmiResultDictionary resultsCollection2 in WmiUtils.GetForwardOnlyObjectCollection("Select Name, Size from win32_OLEDBDataSource", scopeDisposer.Scope, false, new double?(), (string) null))
+                foreach (WmiResultDictionary resultsCollection2 in WmiUtils.GetForwardOnlyObjectCollection("Select Name, Size from win32_OLEDBDataSource", scopeDisposer.Scope, false, null, null))
                 {
                   try
                   {
@@ -417,8 +414,8 @@ namespace Ralvorix.Scanning.Windows.Wmi
       {
         // Modern scan results come first, then legacy ones. The two lists are not de-duplicated
         // against each other.
-        sqlServerList.AddRange((IEnumerable<SqlServer>) this.ScanSqlServers(scope, connectionOptions));
-        sqlServerList.AddRange((IEnumerable<SqlServer>) this.ScanSqlServer2000(scope, connectionOptions));
+        sqlServerList.AddRange(this.ScanSqlServers(scope, connectionOptions));
+        sqlServerList.AddRange(this.ScanSqlServer2000(scope, connectionOptions));
       }
       catch (Exception ex)
       {
@@ -436,8 +433,8 @@ namespace Ralvorix.Scanning.Windows.Wmi
         {
           if (scopeDisposer.Error)
             return sqlServerList;
-          List<WmiResultDictionary> objectCollection = WmiUtils.GetForwardOnlyObjectCollection("select * from Win32_Service where NAME like \"MSSQL%\" or NAME like \"SQLAgent%\" or NAME like \"ReportServer%\"", scopeDisposer.Scope, false, new double?(), "root\\cimv2");
-          HashSet<string> hashSet = new HashSet<string>((IEqualityComparer<string>) StringComparer.InvariantCultureIgnoreCase);
+          List<WmiResultDictionary> objectCollection = WmiUtils.GetForwardOnlyObjectCollection("select * from Win32_Service where NAME like \"MSSQL%\" or NAME like \"SQLAgent%\" or NAME like \"ReportServer%\"", scopeDisposer.Scope, false, null, "root\\cimv2");
+          HashSet<string> hashSet = new HashSet<string>(StringComparer.InvariantCultureIgnoreCase);
           // The collection is enumerated without a null check, so a null query result lands in the
           // outer catch and returns an empty list.
           foreach (WmiResultDictionary resultsCollection1 in objectCollection)
@@ -451,7 +448,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
                 {
                   if (!scopeDisposer1.Error)
                   {
-                    foreach (WmiResultDictionary resultsCollection2 in WmiUtils.GetForwardOnlyObjectCollection("Associators of {Win32_Service} where ResultClass = Win32_Service ", scopeDisposer1.Scope, true, new double?(), (string) null))
+                    foreach (WmiResultDictionary resultsCollection2 in WmiUtils.GetForwardOnlyObjectCollection("Associators of {Win32_Service} where ResultClass = Win32_Service ", scopeDisposer1.Scope, true, null, null))
                     {
                       string serviceName2 = resultsCollection2["Name"]?.ToString();
                       string version = resultsCollection2["SDDLName"]?.ToString();
