@@ -85,9 +85,9 @@ namespace Ralvorix.Service.Utilities.Jobs
           timer.Elapsed += new ElapsedEventHandler((sender, args) => this.StartJobDefinition(jobDefinition, sender as Timer));
           // First-run delay. For example, InitialDelay 5 s with Interval 60 s gives 65000 ms
           // without TriggerOnStartup and 5000 ms with it.
-          int num = (int) (jobDefinition.InitialDelay.TotalMilliseconds + (jobDefinition.TriggerOnStartup ? 0.0 : jobDefinition.Interval.TotalMilliseconds));
+          int firstRunDelayMs = (int) (jobDefinition.InitialDelay.TotalMilliseconds + (jobDefinition.TriggerOnStartup ? 0.0 : jobDefinition.Interval.TotalMilliseconds));
           Task jobTask = (Task) null;
-          switch (num)
+          switch (firstRunDelayMs)
           {
             // No delay: the timer starts and one immediate run is queued.
             case 0:
@@ -99,7 +99,7 @@ namespace Ralvorix.Service.Utilities.Jobs
               {
                 // The timer starts only after the delay, so its first tick comes one Interval
                 // after this run begins.
-                await Task.Delay(num);
+                await Task.Delay(firstRunDelayMs);
                 timer.Start();
                 this.StartJobDefinition(jobDefinition, timer);
               }), this.cancel.Token, TaskCreationOptions.AttachedToParent, TaskScheduler.Default);
@@ -208,15 +208,15 @@ namespace Ralvorix.Service.Utilities.Jobs
               else
               {
                 holder.TimerForThisJob.Stop();
-                JobExecutionResultEventArgs e1 = new JobExecutionResultEventArgs()
+                JobExecutionResultEventArgs jobExecutionResultEventArgs = new JobExecutionResultEventArgs()
                 {
                   ReturnStatus = JobReturnStatus.Continue
                 };
                 // Runs the target immediately with its timer held. Its result is then applied to
                 // the target and its timer.
-                holder.ThisJobDefinition.OnExecute((object) holder.TimerForThisJob, e1);
-                this.CheckStatusAndExecute(holder.ThisJobDefinition, e1, holder.TimerForThisJob);
-                if (!holder.ThisJobDefinition.IsDisposed && (e1.ReturnStatus & JobReturnStatus.Pause) != JobReturnStatus.Pause)
+                holder.ThisJobDefinition.OnExecute((object) holder.TimerForThisJob, jobExecutionResultEventArgs);
+                this.CheckStatusAndExecute(holder.ThisJobDefinition, jobExecutionResultEventArgs, holder.TimerForThisJob);
+                if (!holder.ThisJobDefinition.IsDisposed && (jobExecutionResultEventArgs.ReturnStatus & JobReturnStatus.Pause) != JobReturnStatus.Pause)
                   holder.TimerForThisJob.Start();
               }
             }
