@@ -108,7 +108,7 @@ namespace Ralvorix.Service.Utilities.Jobs
     public void Dispose()
     {
       this.Dispose(true);
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
 
     public abstract void Execute(JobExecutionResultEventArgs e);

@@ -55,7 +55,7 @@ namespace Ralvorix.Service.Utilities.Jobs
           {
             ThisJobDefinition = jobDefinition
           });
-                Task<Task> job = Task.Factory.StartNew((Func<Task>) (async () =>
+                Task<Task> job = Task.Factory.StartNew(async () =>
           {
             if (jobDefinition.InitialDelay != TimeSpan.Zero)
             {
@@ -64,8 +64,8 @@ namespace Ralvorix.Service.Utilities.Jobs
               await Task.Delay((int) jobDefinition.InitialDelay.TotalMilliseconds);
                             JobRunner.CentralLog("Initial delay finished for " + jobDefinition.JobName + ", starting the job...");
             }
-            this.StartJobDefinition(jobDefinition, (Timer) null);
-          }), this.cancel.Token, TaskCreationOptions.AttachedToParent, TaskScheduler.Default);
+            this.StartJobDefinition(jobDefinition, null);
+          }, this.cancel.Token, TaskCreationOptions.AttachedToParent, TaskScheduler.Default);
           // Outer Task.Factory.StartNew with an async lambda yields Task<Task>; disposing waits
           // for the inner task, i.e. the delay plus the run.
           job.ContinueWith((Action<Task<Task>>) (t => job.Result.ContinueWith((Action<Task>) (x => jobDefinition.Dispose()))));
@@ -86,30 +86,30 @@ namespace Ralvorix.Service.Utilities.Jobs
           // First-run delay. For example, InitialDelay 5 s with Interval 60 s gives 65000 ms
           // without TriggerOnStartup and 5000 ms with it.
           int firstRunDelayMs = (int) (jobDefinition.InitialDelay.TotalMilliseconds + (jobDefinition.TriggerOnStartup ? 0.0 : jobDefinition.Interval.TotalMilliseconds));
-          Task jobTask = (Task) null;
+          Task jobTask = null;
           switch (firstRunDelayMs)
           {
             // No delay: the timer starts and one immediate run is queued.
             case 0:
               timer.Start();
-              jobTask = Task.Factory.StartNew((Action) (() => this.StartJobDefinition(jobDefinition, timer)), this.cancel.Token, TaskCreationOptions.AttachedToParent, TaskScheduler.Default);
+              jobTask = Task.Factory.StartNew(() => this.StartJobDefinition(jobDefinition, timer), this.cancel.Token, TaskCreationOptions.AttachedToParent, TaskScheduler.Default);
               break;
             default:
-              jobTask = Task.Factory.StartNew((Func<Task>) (async () =>
+              jobTask = Task.Factory.StartNew(async () =>
               {
                 // The timer starts only after the delay, so its first tick comes one Interval
                 // after this run begins.
                 await Task.Delay(firstRunDelayMs);
                 timer.Start();
                 this.StartJobDefinition(jobDefinition, timer);
-              }), this.cancel.Token, TaskCreationOptions.AttachedToParent, TaskScheduler.Default);
+              }, this.cancel.Token, TaskCreationOptions.AttachedToParent, TaskScheduler.Default);
               break;
           }
-          jobTask.ContinueWith((Action<Task>) (t =>
+          jobTask.ContinueWith(t =>
           {
             if (t.IsFaulted)
               Logger.LogSection(LogSection.JobRunner, LogLevel.Error, t.Exception, "Cannot start the job: " + jobDefinition.JobName);
-          }));
+          });
         }
       }
       catch (Exception ex)
@@ -126,7 +126,7 @@ namespace Ralvorix.Service.Utilities.Jobs
       {
         ReturnStatus = JobReturnStatus.Continue
       };
-      job.OnExecute((object) timer, e);
+      job.OnExecute(timer, e);
       this.CheckStatusAndExecute(job, e, timer);
     }
 
@@ -170,7 +170,7 @@ namespace Ralvorix.Service.Utilities.Jobs
                 {
                   ReturnStatus = JobReturnStatus.Continue
                 };
-                holder.ThisJobDefinition.OnExecute((object) holder.TimerForThisJob, jobExecutionResultEventArgs);
+                holder.ThisJobDefinition.OnExecute(holder.TimerForThisJob, jobExecutionResultEventArgs);
                 this.CheckStatusAndExecute(holder.ThisJobDefinition, jobExecutionResultEventArgs, holder.TimerForThisJob);
               }
               else
@@ -214,7 +214,7 @@ namespace Ralvorix.Service.Utilities.Jobs
                 };
                 // Runs the target immediately with its timer held. Its result is then applied to
                 // the target and its timer.
-                holder.ThisJobDefinition.OnExecute((object) holder.TimerForThisJob, jobExecutionResultEventArgs);
+                holder.ThisJobDefinition.OnExecute(holder.TimerForThisJob, jobExecutionResultEventArgs);
                 this.CheckStatusAndExecute(holder.ThisJobDefinition, jobExecutionResultEventArgs, holder.TimerForThisJob);
                 if (!holder.ThisJobDefinition.IsDisposed && (jobExecutionResultEventArgs.ReturnStatus & JobReturnStatus.Pause) != JobReturnStatus.Pause)
                   holder.TimerForThisJob.Start();
@@ -273,7 +273,7 @@ namespace Ralvorix.Service.Utilities.Jobs
     public void Dispose()
     {
       this.Dispose(true);
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
 
     private sealed class Holder
