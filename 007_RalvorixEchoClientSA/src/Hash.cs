@@ -9,23 +9,23 @@ namespace Ralvorix.Echo.Client.SA
     {
         public static string GetSHA1(string text)
         {
-            string text2 = string.Empty;
-            using (SHA1CryptoServiceProvider sHA1CryptoServiceProvider = new SHA1CryptoServiceProvider())
+            string hash = string.Empty;
+            using (SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider())
             {
                 try
                 {
                     byte[] bytes = System.Text.Encoding.ASCII.GetBytes(text);
-                    byte[] array = sHA1CryptoServiceProvider.ComputeHash(bytes);
-                    byte[] array2 = array;
+                    byte[] hashBytes = sha1.ComputeHash(bytes);
+                    byte[] array2 = hashBytes;
                     foreach (byte b in array2)
                     {
-                        text2 += b.ToString("x2");
+                        hash += b.ToString("x2");
                     }
-                    return text2;
+                    return hash;
                 }
                 catch
                 {
-                    return text2;
+                    return hash;
                 }
             }
         }
@@ -33,12 +33,12 @@ namespace Ralvorix.Echo.Client.SA
         public static string GenerateHash(string filePath)
         {
             string text = string.Empty;
-            using (SHA1CryptoServiceProvider sHA1CryptoServiceProvider = new SHA1CryptoServiceProvider())
+            using (SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider())
             {
                 try
                 {
                     byte[] value = File.ReadAllBytes(filePath);
-                    return BitConverter.ToString(sHA1CryptoServiceProvider.ComputeHash(value));
+                    return BitConverter.ToString(sha1.ComputeHash(value));
                 }
                 catch (Exception exception)
                 {
@@ -54,11 +54,11 @@ namespace Ralvorix.Echo.Client.SA
             {
                 return false;
             }
-            using (SHA1CryptoServiceProvider sHA1CryptoServiceProvider = new SHA1CryptoServiceProvider())
+            using (SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider())
             {
                 try
                 {
-                    return BitConverter.ToString(sHA1CryptoServiceProvider.ComputeHash(dataStream)).Equals(hash);
+                    return BitConverter.ToString(sha1.ComputeHash(dataStream)).Equals(hash);
                 }
                 catch (Exception)
                 {
