@@ -16,8 +16,7 @@ namespace Ralvorix.Echo.Client.SA
                 {
                     byte[] bytes = System.Text.Encoding.ASCII.GetBytes(text);
                     byte[] hashBytes = sha1.ComputeHash(bytes);
-                    byte[] array2 = hashBytes;
-                    foreach (byte b in array2)
+                    foreach (byte b in hashBytes)
                     {
                         hash += b.ToString("x2");
                     }
