@@ -12,12 +12,11 @@ public static class ExceptionExtension
 		{
 			text = string.Empty;
 		}
-		string text2 = text;
 		if (!string.IsNullOrEmpty(message))
 		{
-			return message + Environment.NewLine + text2;
+			return message + Environment.NewLine + text;
 		}
-		return text2;
+		return text;
 	}
 
 	public static Exception GetInnermostException(this Exception e)
