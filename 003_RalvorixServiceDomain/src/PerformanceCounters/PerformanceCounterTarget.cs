@@ -15,7 +15,7 @@ namespace Ralvorix.Service.Domain.PerformanceCounters
 		{
 			// Starts at tick zero, not null, so a target that has never been updated sorts before
 			// any real date.
-			LastUpdate                       = new DateTime?(new DateTime(0L));
+			LastUpdate                       = new DateTime(0L);
 			PerformanceCounterTargetAssets   = new List<PerformanceCounterTargetAsset>();
 			PerformanceCounterTargetScans    = new List<PerformanceCounterTargetScan>();
 		}
