@@ -19,8 +19,6 @@ namespace Ralvorix.Scanning.Windows.MsStore
     {
         Found,
 
-        Success = Found,
-
         NotFound,
 
         Error,
