@@ -1,4 +1,4 @@
-// Try (issue 10): the agent's Mac branch on this machine, over the macOS stand-in (system_profiler
+// Try: the agent's Mac branch on this machine, over the macOS stand-in (system_profiler
 // in this folder, first on PATH). Runs what EchoClient runs on a Mac, MacInventoryComputer.ScanComputer
 // over a ShellDataSource, prints the serialized scan and then which sections carry values. Run
 // from the agent's output folder with Mono's csharp; see README.

@@ -1,4 +1,4 @@
-// Try (issue 9): the agent's Windows branch on this machine. Fills Mono's registry and certificate
+// Try: the agent's Windows branch on this machine. Fills Mono's registry and certificate
 // store with the registry side of the described machine, then does what InventoryFactory does on
 // Windows (ComputerScanReader, WindowsInventoryComputer with ScanRunner's scanners) and writes the
 // serialized scan. Run from the agent's output folder with Mono's csharp; see README.
