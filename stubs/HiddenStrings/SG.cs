@@ -1,4 +1,4 @@
-// Stand-in for the string helper that 003 calls as SG.t(id) (SystemConfig.cs, using ILScanner).
+// Stand-in for the string helper that Ralvorix.Service.Domain calls as SG.t(id) (SystemConfig.cs, using ILScanner).
 // It decodes nothing: it returns a marker naming the id.
 namespace ILScanner
 {

@@ -1,4 +1,4 @@
-// Stand-in for the obfuscator's string helper that 008 calls as StringTable.Get(id) and
+// Stand-in for the obfuscator's string helper that Ralvorix.Service.Utilities calls as StringTable.Get(id) and
 // StringTable.agj(id) (hidden strings in BaseClasses/Monitor, BaseClasses/ScanThread,
 // BooleanExtensions, Zipping/ZippingUtils). It decodes nothing: each call returns a marker
 // naming the id.

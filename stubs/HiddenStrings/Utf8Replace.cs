@@ -1,4 +1,4 @@
-// Stand-in for the obfuscator's encoded string tables that 009 Mac/MacCommands.cs,
+// Stand-in for the obfuscator's encoded string tables that Ralvorix.Scanning Mac/MacCommands.cs,
 // Mac/MacOsFirewallScanning.cs and Mac/MacParser.cs read as Utf8Replace.EncodedStrings.Exx and
 // Utf8ReplaceDeprecated.EncodedStrings.Exx. It decodes nothing: each field is a marker naming it.
 public static class Utf8Replace

@@ -1,4 +1,4 @@
-// Stand-in for the obfuscator's string helper bb that 009 Linux/Parsers/ProcessorParser.cs calls.
+// Stand-in for the obfuscator's string helper bb that Ralvorix.Scanning Linux/Parsers/ProcessorParser.cs calls.
 // It decodes nothing: each call returns a marker naming the id, so the parser runs but finds
 // none of the keys those strings name.
 public static class bb

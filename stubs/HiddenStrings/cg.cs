@@ -1,4 +1,4 @@
-// Stand-in for the obfuscator's string helper that 005/008 call as cg.acc(id) (hidden strings in
+// Stand-in for the obfuscator's string helper that Ralvorix.Service.Utilities call as cg.acc(id) (hidden strings in
 // X500/DistinguishedName). It decodes nothing: each call returns a marker naming the id.
 public static class cg
 {

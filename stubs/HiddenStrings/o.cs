@@ -1,4 +1,4 @@
-// Stand-in for the string helper that 003 calls as o.bx(id) (Scanning/ScanningAsset.cs,
+// Stand-in for the string helper that Ralvorix.Service.Domain calls as o.bx(id) (Scanning/ScanningAsset.cs,
 // ScanningTargets/AdUserPathScanningTarget.cs, ScanningTargets/BaseEventLogScanningTarget.cs).
 // It decodes nothing: it returns a marker naming the id.
 namespace Ralvorix.Service.Domain.Unopinionated

@@ -1,4 +1,4 @@
-// Stand-in for the agent's server: the direct endpoint that 007's HttpCommunication posts to. The
+// Stand-in for the agent's server: the direct endpoint that Ralvorix.Echo.Client.SA's HttpCommunication posts to. The
 // request and the answer are multipart bodies of the same form, read by HttpMultipartParser.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the agent's server: the relay's WCF service, as 007's WcfAssetServiceAgent calls it.
+// Stand-in for the agent's server: the relay's WCF service, as Ralvorix.Echo.Client.SA's WcfAssetServiceAgent calls it.
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
