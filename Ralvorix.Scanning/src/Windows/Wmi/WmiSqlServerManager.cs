@@ -210,27 +210,27 @@ namespace Ralvorix.Scanning.Windows.Wmi
                         Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "create new SqlServer (Domain)");
                         newSqlServer.Version = SimpleUtils.GetValueOrNull<string>(serviceData, "ProductVersion");
                         newSqlServer.DataPath = SimpleUtils.GetValueOrNull<string>(serviceData, "SQLDataRoot");
-                        int? nullable;
+                        int? servicePackLevel;
                         if (SimpleUtils.GetValueOrNull<string>(serviceData, "SPLEVEL") != null)
-                          nullable = new int?(int.Parse(SimpleUtils.GetValueOrNull<string>(serviceData, "SPLEVEL")));
+                          servicePackLevel = int.Parse(SimpleUtils.GetValueOrNull<string>(serviceData, "SPLEVEL"));
                         else
-                          nullable = new int?();
-                        newSqlServer.SpLevel = nullable;
+                          servicePackLevel = null;
+                        newSqlServer.SpLevel = servicePackLevel;
                         newSqlServer.InstallPath = SimpleUtils.GetValueOrNull<string>(serviceData, "InstallPath");
-                        int? nullable1;
+                        int? language;
                         if (SimpleUtils.GetValueOrNull<string>(serviceData, "Language") != null)
-                          nullable1 = new int?(int.Parse(SimpleUtils.GetValueOrNull<string>(serviceData, "Language")));
+                          language = int.Parse(SimpleUtils.GetValueOrNull<string>(serviceData, "Language"));
                         else
-                          nullable1 = new int?();
-                        newSqlServer.Language = nullable1;
+                          language = null;
+                        newSqlServer.Language = language;
                         newSqlServer.FileVersion = SimpleUtils.GetValueOrNull<string>(serviceData, "FileVersion");
                         newSqlServer.SkuName = SimpleUtils.GetValueOrNull<string>(serviceData, "SKUNAME");
                         // This block reads the separate WOW64 property.
                         int? wow64Value;
                         if (SimpleUtils.GetValueOrNull<string>(serviceData, "WOW64") != null)
-                          wow64Value = new int?(int.Parse(SimpleUtils.GetValueOrNull<string>(serviceData, "WOW64")));
+                          wow64Value = int.Parse(SimpleUtils.GetValueOrNull<string>(serviceData, "WOW64"));
                         else
-                          wow64Value = new int?();
+                          wow64Value = null;
                         newSqlServer.IsWow64 = wow64Value;
                         newSqlServer.IsClustered = SimpleUtils.GetValueOrNull<string>(serviceData, "IsClustered") != null && int.Parse(SimpleUtils.GetValueOrNull<string>(serviceData, "IsClustered")) == 1;
                         newSqlServer.InstanceId = SimpleUtils.GetValueOrNull<string>(serviceData, "InstanceID");
@@ -258,7 +258,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
                           {
                             string spLevelForSqlServer2016 = SqlUtils.GenerateSpLevelForSqlServer2016(newSqlServer.Version);
                             if (!string.IsNullOrEmpty(spLevelForSqlServer2016))
-                              newSqlServer.SpLevel = new int?(int.Parse(spLevelForSqlServer2016));
+                              newSqlServer.SpLevel = int.Parse(spLevelForSqlServer2016);
                           }
                         }
                         string serviceNameWithoutDollar = relatedServiceName.Replace("$", string.Empty);
@@ -285,11 +285,11 @@ namespace Ralvorix.Scanning.Windows.Wmi
                           // The current log file size is stored in DataFilesSizeKb, next to the
                           // total and used log sizes. Values above long.MaxValue wrap negative in
                           // this unchecked cast.
-                          sqlServerDatabase1.DataFilesSizeKb = logFileSize.HasValue ? new long?((long) logFileSize.GetValueOrDefault()) : new long?();
+                          sqlServerDatabase1.DataFilesSizeKb = (long?) logFileSize;
                           logFileSize = resultsCollection2.Get<ulong?>("LogFileTotalSize");
-                          sqlServerDatabase1.LogFilesSizeKb = logFileSize.HasValue ? new long?((long) logFileSize.GetValueOrDefault()) : new long?();
+                          sqlServerDatabase1.LogFilesSizeKb = (long?) logFileSize;
                           logFileSize = resultsCollection2.Get<ulong?>("LogFileUsedSize");
-                          sqlServerDatabase1.LogFilesUsedSizeKb = logFileSize.HasValue ? new long?((long) logFileSize.GetValueOrDefault()) : new long?();
+                          sqlServerDatabase1.LogFilesUsedSizeKb = (long?) logFileSize;
                           newSqlServer.Databases.Add(sqlServerDatabase1);
                         }
                         sqlServerList.Add(newSqlServer);
@@ -366,7 +366,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
                 {
                   spLevel = 0;
                 }
-                sqlServer.SpLevel = new int?(spLevel);
+                sqlServer.SpLevel = spLevel;
                 // This throws if line 3 is missing or has no "(", which drops the whole provider
                 // entry through the silent catch.
                 sqlServer.SkuName = strArray1[3].Remove(strArray1[3].IndexOf('(')).Trim();
@@ -379,7 +379,7 @@ namespace Ralvorix.Scanning.Windows.Wmi
                     SqlServerDatabase serverDatabase = new SqlServerDatabase()
                     {
                       Name = resultsCollection2["Name"].ToString(),
-                      DataFilesSizeKb = new long?(long.Parse(resultsCollection2["Size"].ToString()) * 1024L)
+                      DataFilesSizeKb = long.Parse(resultsCollection2["Size"].ToString()) * 1024L
                     };
                     sqlServer.Databases.Add(serverDatabase);
                   }
