@@ -82,7 +82,7 @@ namespace Ralvorix.Service.Utilities.Jobs
             ThisJobDefinition = jobDefinition,
             TimerForThisJob = timer
           });
-          timer.Elapsed += new ElapsedEventHandler((sender, args) => this.StartJobDefinition(jobDefinition, sender as Timer));
+          timer.Elapsed += (sender, args) => this.StartJobDefinition(jobDefinition, sender as Timer);
           // First-run delay. For example, InitialDelay 5 s with Interval 60 s gives 65000 ms
           // without TriggerOnStartup and 5000 ms with it.
           int firstRunDelayMs = (int) (jobDefinition.InitialDelay.TotalMilliseconds + (jobDefinition.TriggerOnStartup ? 0.0 : jobDefinition.Interval.TotalMilliseconds));
