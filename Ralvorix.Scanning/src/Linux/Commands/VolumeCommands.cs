@@ -177,11 +177,10 @@ namespace Ralvorix.Scanning.Linux.Commands
 				Linux.Discovery_LinuxCommands_VolumeCommands_GetVolumeNamesWithHalFindByProperty_called_, LoggingType.Remote);
 			try
 			{
-				// Reads mount points (field 2 of /etc/mtab), joins them with spaces and hands the
-				// single line to xargs -I, so {} in the grep pattern is replaced by the whole
-				// space-joined list, and lshal runs once for it.
+				// Reads mount points (field 2 of /etc/mtab) and hands them to xargs -I one a line, so
+				// {} in the grep pattern is replaced by each mount point in turn.
 				string hallFindByPropertyCommand =
-					@"cat /etc/mtab | cut -d ' ' -f2 | tr '\n' ' ' | xargs -I {} sh -c ""lshal -m -Tr | grep -e '.*99.*{}.*'"" | grep org | sed 's|.*\(org.*\)|\1|' | awk '{print $1}'";
+					@"cat /etc/mtab | cut -d ' ' -f2 | xargs -I {} sh -c ""lshal -m -Tr | grep -e '.*99.*{}.*'"" | grep org | sed 's|.*\(org.*\)|\1|' | awk '{print $1}'";
 				string result = CommandHelper.CleanCommandResult(dataSource.RunCommand(hallFindByPropertyCommand, false).Output);
 
 				CommandHelper.ValidateResult(result);
