@@ -22,9 +22,9 @@ namespace Ralvorix.Scanning.Windows.Wmi
         public static readonly string SecurityCenter2 = @"root\SecurityCenter2";
         
         /// <summary>
-        /// Resolves to root\CIMV2\Microsoft\TPM.
+        /// Resolves to root\CIMV2\Security\MicrosoftTPM.
         /// </summary>
-        public static readonly string MicrosoftTPM = CimV2 + @"\Microsoft\TPM";
+        public static readonly string MicrosoftTPM = CimV2 + @"\Security\MicrosoftTPM";
         
         public static readonly string MicrosoftVolumeEncryption = CimV2 + @"\Security\MicrosoftVolumeEncryption";
 
