@@ -21,10 +21,8 @@ namespace Ralvorix.Service.Domain.Helpdesk
         public User(DataRow row)
         {
             _email = SimpleUtils.FixDbNull<string>(row["UserEmail"]);
-            // Name is read from UserName and UserName from UserFullname, so the properties do not
-            // share their column names.
-            _name = SimpleUtils.FixDbNull<string>(row["UserName"]);
-            _username = SimpleUtils.FixDbNull<string>(row["UserFullname"]);
+            _name = SimpleUtils.FixDbNull<string>(row["UserFullname"]);
+            _username = SimpleUtils.FixDbNull<string>(row["UserName"]);
             _userDomain = SimpleUtils.FixDbNull<string>(row["UserDomain"]);
             _id = SimpleUtils.FixDbNullInt(row["UserID"]);
         }
