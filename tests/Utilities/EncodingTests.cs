@@ -7,6 +7,7 @@ using Ralvorix.Service.Utilities.Compression;
 using Ralvorix.Service.Utilities.Encryption;
 using Ralvorix.Service.Utilities.Hashing;
 using Ralvorix.Service.Utilities.Strings;
+using Ralvorix.Service.Utilities.Xml;
 using Ralvorix.Service.Utilities.Zipping;
 using Xunit;
 
@@ -65,6 +66,13 @@ namespace Ralvorix.Tests.Utilities
         public void Sha1GivesTheStandardDigest()
         {
             Assert.Equal("a9993e364706816aba3e25717850c26c9cd0d89d", Sha1Hasher.GetSHA1("abc"));
+        }
+
+        [Fact]
+        public void CleaningXmlTextDropsOnlyInvalidCharacters()
+        {
+            Assert.Equal("<error>Invalid query: select * from Win32_Foo</error>",
+                XmlUtils.CleanInvalidXmlChars("<error>Invalid query:\u0001 select * from Win32_Foo\uffff</error>"));
         }
 
         [Fact]

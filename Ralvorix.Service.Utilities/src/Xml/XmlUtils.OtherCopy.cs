@@ -141,11 +141,6 @@ namespace Ralvorix.Service.Utilities.Xml
         public static string CleanInvalidXmlChars(string text)
         {
             // We got some WMI returning a non-compliant xml string. So first we need to clean this mess.
-            var position = text.IndexOf("{", StringComparison.Ordinal) + 1;
-            // Keeps the text only as far as 13 characters after the first "{". With no "{", that
-            // is the first 14 characters.
-            text = text.Left(position + 13);
-
             // From xml spec valid chars:
             // #x9 | #xA | #xD | [#x20-#xD7FF] | [#xE000-#xFFFD] | [#x10000-#x10FFFF]
             // any Unicode character, excluding the surrogate blocks, FFFE, and FFFF.

@@ -134,9 +134,6 @@ public static class XmlUtils
 
     public static string CleanInvalidXmlChars(string text)
     {
-        // When "Branch =\"" is absent, num is 0 and the text is cut to its first 13 characters.
-        var num = text.IndexOf("Branch =\"", StringComparison.Ordinal) + 1;
-        text = text.Left(num + 13);
         for (var index = 0; index <= 31; ++index)
             if (index != 9 && index != 10 && index != 13)
                 text = text.Replace(((char)index).ToString(CultureInfo.InvariantCulture), string.Empty);
