@@ -393,11 +393,10 @@ namespace Ralvorix.FeatureToggles
             // falls back to the toggle's default.
             if (ConfigurationManager.GetSection("featureToggles") is System.Collections.Specialized.NameValueCollection section)
             {
-                // "enableAllFeatureToggles" takes precedence over the per-toggle key whenever it
-                // is present. It forces every toggle the same way, so enableAllFeatureToggles="0"
-                // switches every toggle off, including those that default to on.
-                string value = section["enableAllFeatureToggles"]
-                               ?? section[key];
+                // "enableAllFeatureToggles" set to 1 switches every toggle on; any other value
+                // leaves each toggle to its own key.
+                string enableAll = section["enableAllFeatureToggles"];
+                string value = int.TryParse(enableAll, out int all) && all == 1 ? enableAll : section[key];
 
                 if (!string.IsNullOrEmpty(value))
                 {

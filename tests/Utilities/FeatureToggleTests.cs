@@ -9,7 +9,7 @@ namespace Ralvorix.Tests.Utilities
         [Theory]
         [InlineData("", false, true)]
         [InlineData("<add key=\"ScanQueueStuck-Restart\" value=\"1\"/><add key=\"MsGraph-AzureAD\" value=\"0\"/>", true, false)]
-        [InlineData("<add key=\"enableAllFeatureToggles\" value=\"0\"/><add key=\"ScanQueueStuck-Restart\" value=\"1\"/>", false, false)]
+        [InlineData("<add key=\"enableAllFeatureToggles\" value=\"0\"/><add key=\"ScanQueueStuck-Restart\" value=\"1\"/>", true, true)]
         [InlineData("<add key=\"enableAllFeatureToggles\" value=\"1\"/>", true, true)]
         public void ConfigSectionTurnsTogglesOnAndOff(string toggles, bool restart, bool msGraph)
         {
