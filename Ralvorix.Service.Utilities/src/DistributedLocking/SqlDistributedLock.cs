@@ -25,6 +25,7 @@ public class SqlDistributedLock : IDistributedLock
         try
         {
             using var scope = new System.Transactions.TransactionScope( System.Transactions.TransactionScopeOption.Suppress );
+            _connection?.Dispose();
             _connection = new SqlConnection( _connectionString );
             _connection.Open();
 
