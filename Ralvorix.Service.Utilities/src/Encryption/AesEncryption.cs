@@ -61,7 +61,8 @@ public sealed class AesEncryption : PasswordEncoder
         }
         catch ( Exception )
         {
-            // Catch it                
+            // DecodePassword retries without padding, and its callers try other keys
+            throw;
         }
 
         return strOut;
