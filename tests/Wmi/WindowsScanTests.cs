@@ -157,5 +157,26 @@ namespace Ralvorix.Tests.Wmi
             Registry.LocalMachine.DeleteSubKeyTree(driverKey);
             Assert.Equal("10.0.19041.1", Value(result, Section.PRINTERDRIVER, "DriverVersion"));
         }
+
+        [Fact]
+        public void AdvancedSqlServiceSettingsAreKeyedByTheirPropertyNames()
+        {
+            StandInMachine.Clear();
+            StandInMachine.AddInstance(@"root\Microsoft\SqlServer\MSSQLSERVER", "ServerSettingsGeneralFlag", new Dictionary<string, object>
+            {
+                ["ServiceName"] = "MSSQLSERVER", ["PropertyName"] = "InstanceID", ["SecurityMask"] = 0u, ["SDDLName"] = "MSSQL15.MSSQLSERVER", ["AdvToString"] = null
+            });
+            StandInMachine.AddInstance(@"root\Microsoft\SqlServer\MSSQLSERVER", "ServerSettingsGeneralFlag", new Dictionary<string, object>
+            {
+                ["ServiceName"] = "MSSQLSERVER", ["PropertyName"] = "SPLEVEL", ["SecurityMask"] = 1u, ["SDDLName"] = null, ["AdvToString"] = 2u
+            });
+
+            // The scope already names the instance's namespace: the stand-in's scope change leaves paths as they are.
+            var scope = new ManagementScope(@"\\localhost\root\Microsoft\SqlServer\MSSQLSERVER");
+            var data = new WmiSqlServerManager().GetAdvancedSqlServiceData("MSSQLSERVER", "MSSQLSERVER", scope, new ConnectionOptions());
+
+            Assert.Equal("MSSQL15.MSSQLSERVER", data["InstanceID"]);
+            Assert.Equal("2", data["SPLEVEL"]);
+        }
     }
 }

@@ -114,14 +114,14 @@ namespace Ralvorix.Scanning.Windows.Wmi
           return dictionary;
         // Results are filtered to the one related service; the name is escaped before it goes into
         // the WQL literal.
-        foreach (WmiResultDictionary resultsCollection in WmiUtils.GetForwardOnlyObjectCollection("Select SDDLName, AdvToString, SecurityMask from ServerSettingsGeneralFlag where ServiceName = '" + WmiUtils.EscapeWqlString(serviceName) + "'", scopeDisposer.Scope, false, null, null))
+        foreach (WmiResultDictionary resultsCollection in WmiUtils.GetForwardOnlyObjectCollection("Select PropertyName, SDDLName, AdvToString, SecurityMask from ServerSettingsGeneralFlag where ServiceName = '" + WmiUtils.EscapeWqlString(serviceName) + "'", scopeDisposer.Scope, false, null, null))
         {
           // A non-zero SecurityMask selects AdvToString as the value and zero selects SDDLName.
           // int.Parse throws on a missing or non-numeric mask, which aborts the whole method.
           string str = int.Parse(resultsCollection["SecurityMask"].ToString()) != 0 ? resultsCollection["AdvToString"].ToString() : resultsCollection["SDDLName"].ToString();
-          // The key is read from ServiceName, which the select list does not request; the
-          // dictionary is case-insensitive, so keys such as "InstanceID" match regardless of case.
-          string key = resultsCollection["ServiceName"].ToString();
+          // The key is the setting's PropertyName; the dictionary is case-insensitive, so keys
+          // such as "InstanceID" match regardless of case.
+          string key = resultsCollection["PropertyName"].ToString();
           dictionary[key] = str;
         }
         return dictionary;
