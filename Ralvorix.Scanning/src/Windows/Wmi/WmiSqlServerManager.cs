@@ -281,12 +281,11 @@ namespace Ralvorix.Scanning.Windows.Wmi
                           Logger.LogSection(LogSection.LocalIpPart3, LogLevel.AllWinrmScanning, "           add databasename: " + (string) resultsCollection2["Name"] + "' to list");
                           SqlServerDatabase sqlServerDatabase1 = new SqlServerDatabase();
                           sqlServerDatabase1.Name = (string) resultsCollection2["Name"];
-                          ulong? logFileSize = resultsCollection2.Get<ulong?>("LogFileCurrentSize");
-                          // The current log file size is stored in DataFilesSizeKb, next to the
-                          // total and used log sizes. Values above long.MaxValue wrap negative in
-                          // this unchecked cast.
-                          sqlServerDatabase1.DataFilesSizeKb = (long?) logFileSize;
-                          logFileSize = resultsCollection2.Get<ulong?>("LogFileTotalSize");
+                          // DataFilesSizeKb takes the data files size, null when the row has none;
+                          // the log sizes come next. Values above long.MaxValue wrap negative in
+                          // these unchecked casts.
+                          sqlServerDatabase1.DataFilesSizeKb = (long?) resultsCollection2.Get<ulong?>("DataFilesSizeKB");
+                          ulong? logFileSize = resultsCollection2.Get<ulong?>("LogFileTotalSize");
                           sqlServerDatabase1.LogFilesSizeKb = (long?) logFileSize;
                           logFileSize = resultsCollection2.Get<ulong?>("LogFileUsedSize");
                           sqlServerDatabase1.LogFilesUsedSizeKb = (long?) logFileSize;
