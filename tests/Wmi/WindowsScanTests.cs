@@ -13,6 +13,7 @@ using Ralvorix.Scanning.Windows.CertificateScanning;
 using Ralvorix.Scanning.Windows.DriverScanning;
 using Ralvorix.Scanning.Windows.FirewallScanning;
 using Ralvorix.Scanning.Windows.MsStore;
+using Ralvorix.Scanning.Windows.UserScanning;
 using Ralvorix.Scanning.Windows.Wmi;
 using Ralvorix.Service.Domain;
 using Ralvorix.Service.Domain.Enums;
@@ -177,6 +178,40 @@ namespace Ralvorix.Tests.Wmi
 
             Assert.Equal("MSSQL15.MSSQLSERVER", data["InstanceID"]);
             Assert.Equal("2", data["SPLEVEL"]);
+        }
+
+        [Fact]
+        public void ALogonEventIsReadFromItsMessageSections()
+        {
+            StandInMachine.Clear();
+            StandInMachine.AddInstance(@"root\cimv2", "Win32_NTLogEvent", new Dictionary<string, object>
+            {
+                ["LogFile"] = "Security", ["EventIdentifier"] = 4624u, ["TimeGenerated"] = "20240311081502.000000-000",
+                ["Message"] = "An account was successfully logged on.\r\n\r\nSubject:\r\n\tSecurity ID:\t\tS-1-5-18\r\n\tAccount Name:\t\tWS042$\r\n" +
+                              "\tAccount Domain:\t\tCONTOSO\r\n\tLogon ID:\t\t0x3E7\r\n\r\nLogon Information:\r\n\tLogon Type:\t\t2\r\n" +
+                              "\tRestricted Admin Mode:\t-\r\n\tVirtual Account:\t\t%%1843\r\n\tElevated Token:\t\t%%1842\r\n\r\n" +
+                              "Impersonation Level:\t\t%%1833\r\n\r\nNew Logon:\r\n\tSecurity ID:\t\tS-1-5-21-3623811015-3361044348-30300820-1013\r\n" +
+                              "\tAccount Name:\t\tanna\r\n\tAccount Domain:\t\tCONTOSO\r\n\tLogon ID:\t\t0x1F4A2C\r\n\tLinked Logon ID:\t\t0x1F4A5B\r\n" +
+                              "\tNetwork Account Name:\t-\r\n\tNetwork Account Domain:\t-\r\n\tLogon GUID:\t\t{5f0e4b2a-7c3d-4e8f-9a1b-2c3d4e5f6a7b}\r\n\r\n" +
+                              "Process Information:\r\n\tProcess ID:\t\t0x2c8\r\n\tProcess Name:\t\tC:\\Windows\\System32\\svchost.exe\r\n\r\n" +
+                              "Network Information:\r\n\tWorkstation Name:\tWS042\r\n\tSource Network Address:\t127.0.0.1\r\n\tSource Port:\t\t0\r\n\r\n" +
+                              "Detailed Authentication Information:\r\n\tLogon Process:\t\tUser32 \r\n\tAuthentication Package:\tNegotiate\r\n" +
+                              "\tTransited Services:\t-\r\n\tPackage Name (NTLM only):\t-\r\n\tKey Length:\t\t0\r\n\r\n" +
+                              "This event is generated when a logon session is created. It is generated on the computer that was accessed."
+            });
+
+            var login = Assert.Single(new UserScanner().GetUserLoginEventLogsInternal(new ManagementScope(@"\\.\root\cimv2")));
+
+            Assert.Equal("WS042$", login.Subject.AccountName);
+            Assert.Equal("0x3E7", login.Subject.LogonId);
+            Assert.Equal(2, login.LoginInformation.LogonType);
+            Assert.True(login.LoginInformation.ElevatedToken);
+            Assert.Equal("%%1833", login.ImpersonationLevel);
+            Assert.Equal("anna", login.NewLogon.NewLogonAccountName);
+            Assert.Equal("0x1F4A5B", login.NewLogon.NewLogonLinkedLogonId);
+            Assert.Equal(@"C:\Windows\System32\svchost.exe", login.ProcessInformation.ProcessName);
+            Assert.Equal("127.0.0.1", login.NetworkInformation.SourceNetworkAddress);
+            Assert.Equal("Negotiate", login.DetailedAuthenticationInformation.AuthenticationPackage);
         }
     }
 }

@@ -290,23 +290,13 @@ namespace Ralvorix.Scanning.Windows.UserScanning
         {
             var message = managementObject["Message"]?.ToString();
 
-            // Each field is taken from the event text by a lookbehind on "<label>: " followed by
-            // one whitespace character. The capture runs to the end of that line, because "." does
-            // not match a newline. The label is the nameof of a property, so renaming that
-            // property changes the text being searched for. A failed match gives an empty string,
-            // never null.
-            var logonSessionId = message is null ? null : Regex.Match(message, $@"(?<={nameof(LoginEventLogSubject.LogonId)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value;
-            // Only the rest of the matching line is kept here. The MapTo… helper that receives it
-            // runs its own label searches inside that captured text only, not inside the whole
-            // message.
-            var elevatedToken = message is null ? null : Regex.Match(message, $@"(?<={nameof(LoginEventLogLoginInformation.ElevatedToken)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value;
-            var securityId = message is null ? null : Regex.Match(message, $@"(?<={nameof(LoginEventLogSubject.SecurityId)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value;
-            var processName = message is null ? null : Regex.Match(message, $@"(?<={nameof(LoginEventLogProcessInformation.ProcessName)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value;
-            var accountDomain = message is null ? null : Regex.Match(message, $@"(?<={nameof(LoginEventLogNewLogon.NewLogonAccountDomain)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value;
-            var packageName = message is null ? null : Regex.Match(message, $@"(?<={nameof(LoginEventLogDetailedAuthenticationInformation.PackageName)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value;
-            var impersonationLevel = message is null ? null : Regex.Match(message, $@"(?<={nameof(LoginEventLog.ImpersonationLevel)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value;
-
-
+            // Each field is taken from the event text by a lookbehind on its label as the message
+            // spells it ("Logon ID:") and one whitespace character; the capture runs to the end of
+            // that line and is trimmed. The Subject and New Logon sections share their labels, so
+            // the subject's fields, which come first, are read from the whole message and the new
+            // logon's from the text after "New Logon:". A failed match gives an empty string.
+            var newLogon = message is null ? null : Regex.Match(message, @"(?<=New Logon:)[\s\S]*", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value;
+            var impersonationLevel = message is null ? null : Regex.Match(message, @"(?<=Impersonation Level:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value.Trim();
 
             // A null message gives null for every sub-object, because each MapTo… helper returns
             // null on null input. Date is read separately from TimeGenerated. A missing
@@ -314,14 +304,14 @@ namespace Ralvorix.Scanning.Windows.UserScanning
             return new LoginEventLog
             {
                 ImpersonationLevel = impersonationLevel,
-                Subject = MapToLoginEventLogSubject(logonSessionId),
+                Subject = MapToLoginEventLogSubject(message),
                 /*Return information about the type of logon and Local System Administrators group membership.*/
-                LoginInformation = MapToLoginEventLogLoginInformation(elevatedToken),
+                LoginInformation = MapToLoginEventLogLoginInformation(message),
                 /*Stores information about the session created by the logon event.*/
-                NewLogon = MapToLoginEventLogNewLogon(securityId),
-                ProcessInformation = MapToLoginEventLogProcessInformation(processName),
-                NetworkInformation = MapToLoginEventLogNetworkInformation(accountDomain),
-                DetailedAuthenticationInformation = MapToLoginEventLogDetailedAuthenticationInformation(packageName),
+                NewLogon = MapToLoginEventLogNewLogon(newLogon),
+                ProcessInformation = MapToLoginEventLogProcessInformation(message),
+                NetworkInformation = MapToLoginEventLogNetworkInformation(message),
+                DetailedAuthenticationInformation = MapToLoginEventLogDetailedAuthenticationInformation(message),
                 Date = ManagementDateTimeConverter.ToDateTime(managementObject["TimeGenerated"].ToString())
             };
         }
@@ -375,11 +365,11 @@ namespace Ralvorix.Scanning.Windows.UserScanning
 
             return new LoginEventLogDetailedAuthenticationInformation
             {
-                AuthenticationPackage = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogDetailedAuthenticationInformation.AuthenticationPackage)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                KeyLength = int.TryParse(Regex.Match(message, $@"(?<={nameof(LoginEventLogDetailedAuthenticationInformation.KeyLength)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value, out var keyLengthResult) ? keyLengthResult : (int?) null,
-                LogonProcess = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogDetailedAuthenticationInformation.LogonProcess)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                PackageName = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogDetailedAuthenticationInformation.PackageName)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                TransitedServices = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogDetailedAuthenticationInformation.TransitedServices)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                AuthenticationPackage = EmptyStringToNull(Regex.Match(message, @"(?<=Authentication Package:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                KeyLength = int.TryParse(Regex.Match(message, @"(?<=Key Length:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value, out var keyLengthResult) ? keyLengthResult : (int?) null,
+                LogonProcess = EmptyStringToNull(Regex.Match(message, @"(?<=Logon Process:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                PackageName = EmptyStringToNull(Regex.Match(message, @"(?<=Package Name \(NTLM only\):\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                TransitedServices = EmptyStringToNull(Regex.Match(message, @"(?<=Transited Services:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
             };
         }
 
@@ -392,9 +382,9 @@ namespace Ralvorix.Scanning.Windows.UserScanning
 
             return new LoginEventLogNetworkInformation
             {
-                SourceNetworkAddress = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogNetworkInformation.SourceNetworkAddress)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                SourcePort = int.TryParse(Regex.Match(message, $@"(?<={nameof(LoginEventLogNetworkInformation.SourcePort)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value, out var sourcePortResult) ? sourcePortResult : (int?) null,
-                WorkstationName = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogNetworkInformation.WorkstationName)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value)
+                SourceNetworkAddress = EmptyStringToNull(Regex.Match(message, @"(?<=Source Network Address:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                SourcePort = int.TryParse(Regex.Match(message, @"(?<=Source Port:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value, out var sourcePortResult) ? sourcePortResult : (int?) null,
+                WorkstationName = EmptyStringToNull(Regex.Match(message, @"(?<=Workstation Name:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value)
             };
         }
 
@@ -407,8 +397,8 @@ namespace Ralvorix.Scanning.Windows.UserScanning
 
             return new LoginEventLogProcessInformation
             {
-                ProcessId = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogProcessInformation.ProcessId)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                ProcessName = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogProcessInformation.ProcessName)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value)
+                ProcessId = EmptyStringToNull(Regex.Match(message, @"(?<=Process ID:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                ProcessName = EmptyStringToNull(Regex.Match(message, @"(?<=Process Name:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value)
             };
         }
 
@@ -421,14 +411,14 @@ namespace Ralvorix.Scanning.Windows.UserScanning
 
             return new LoginEventLogNewLogon
             {
-                NewLogonAccountDomain = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogNewLogon.NewLogonAccountDomain)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                NewLogonAccountName = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogNewLogon.NewLogonAccountName)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                NewLogonGuid = Guid.TryParse(Regex.Match(message, $@"(?<={nameof(LoginEventLogNewLogon.NewLogonGuid)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value.Trim(new char[] { '\n' }), out var newLogonGuidResult) ? newLogonGuidResult : (Guid?) null,
-                NewLogonLinkedLogonId = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogSubject.LogonId)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                NewLogonLogonId = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogNewLogon.NewLogonLogonId)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                NewLogonNetworkAccountDomain = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogNewLogon.NewLogonNetworkAccountDomain)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                NewLogonNetworkAccountName = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogNewLogon.NewLogonNetworkAccountName)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                NewLogonSecurityId = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogNewLogon.NewLogonSecurityId)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value)
+                NewLogonAccountDomain = EmptyStringToNull(Regex.Match(message, @"(?<=Account Domain:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                NewLogonAccountName = EmptyStringToNull(Regex.Match(message, @"(?<=Account Name:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                NewLogonGuid = Guid.TryParse(Regex.Match(message, @"(?<=Logon GUID:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value.Trim(new char[] { '\n' }), out var newLogonGuidResult) ? newLogonGuidResult : (Guid?) null,
+                NewLogonLinkedLogonId = EmptyStringToNull(Regex.Match(message, @"(?<=Linked Logon ID:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                NewLogonLogonId = EmptyStringToNull(Regex.Match(message, @"(?<=Logon ID:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                NewLogonNetworkAccountDomain = EmptyStringToNull(Regex.Match(message, @"(?<=Network Account Domain:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                NewLogonNetworkAccountName = EmptyStringToNull(Regex.Match(message, @"(?<=Network Account Name:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                NewLogonSecurityId = EmptyStringToNull(Regex.Match(message, @"(?<=Security ID:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value)
             };
         }
 
@@ -441,10 +431,10 @@ namespace Ralvorix.Scanning.Windows.UserScanning
 
             return new LoginEventLogLoginInformation
             {
-                ElevatedToken = EmptyStringToBoolNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogLoginInformation.ElevatedToken)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                LogonType = int.TryParse(Regex.Match(message, $@"(?<={nameof(LoginEventLogLoginInformation.LogonType)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value, out var logonTypeResult) ? logonTypeResult : (int?) null,
-                RestrictedAdminMode = EmptyStringToBoolNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogLoginInformation.RestrictedAdminMode)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                VirtualAccount = EmptyStringToBoolNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogLoginInformation.VirtualAccount)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                ElevatedToken = EmptyStringToBoolNull(Regex.Match(message, @"(?<=Elevated Token:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                LogonType = int.TryParse(Regex.Match(message, @"(?<=Logon Type:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value, out var logonTypeResult) ? logonTypeResult : (int?) null,
+                RestrictedAdminMode = EmptyStringToBoolNull(Regex.Match(message, @"(?<=Restricted Admin Mode:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                VirtualAccount = EmptyStringToBoolNull(Regex.Match(message, @"(?<=Virtual Account:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
             };
         }
 
@@ -457,19 +447,19 @@ namespace Ralvorix.Scanning.Windows.UserScanning
 
             return new LoginEventLogSubject
             {
-                SecurityId = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogNewLogon.NewLogonSecurityId)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                LogonId = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogNewLogon.NewLogonLogonId)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                AccountDomain = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogNewLogon.NewLogonAccountDomain)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
-                AccountName = EmptyStringToNull(Regex.Match(message, $@"(?<={nameof(LoginEventLogNewLogon.NewLogonAccountName)}:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                SecurityId = EmptyStringToNull(Regex.Match(message, @"(?<=Security ID:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                LogonId = EmptyStringToNull(Regex.Match(message, @"(?<=Logon ID:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                AccountDomain = EmptyStringToNull(Regex.Match(message, @"(?<=Account Domain:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
+                AccountName = EmptyStringToNull(Regex.Match(message, @"(?<=Account Name:\s)(.*)", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(200)).Groups[0].Value),
             };
         }
 
         private static bool? EmptyStringToBoolNull(string value)
         {
-            // The value must not be null, or ToLowerInvariant throws. Callers only pass
-            // Groups[0].Value, which is never null. "%%1842" maps to true, "%%1843" to false, and
-            // anything else, including an empty string, to null.
-            switch (value.ToLowerInvariant())
+            // The value must not be null, or Trim throws. Callers only pass Groups[0].Value,
+            // which is never null. "%%1842" maps to true, "%%1843" to false, and anything else,
+            // including an empty string, to null; surrounding whitespace is ignored.
+            switch (value.Trim().ToLowerInvariant())
             {
                 case "%%1842":
                     return true;
@@ -484,13 +474,13 @@ namespace Ralvorix.Scanning.Windows.UserScanning
         {
             // Trim runs before the whitespace check, so null input would throw. Callers only pass
             // match values, which are never null. A lone "-", such as " - ", is treated as absent,
-            // the same as empty text.
+            // the same as empty text; other values come back trimmed.
             if (value.Trim() == "-" || string.IsNullOrWhiteSpace(value))
             {
                 return null;
             }
 
-            return value;
+            return value.Trim();
         }
 
         /// <summary>
