@@ -48,6 +48,12 @@ namespace Ralvorix.Tests.Scanning
         }
 
         [Fact]
+        public void UptimeOutputGivesSecondsSinceBoot()
+        {
+            Assert.Equal(442920, new SystemParser().ParseUptimeFromUptime(" 10:15:03 up 5 days,  3:02,  2 users,  load average: 0.00, 0.01, 0.05"));
+        }
+
+        [Fact]
         public void DfAndLsblkGiveFilesystemsAndDisks()
         {
             var parser = new HardDiskParser();

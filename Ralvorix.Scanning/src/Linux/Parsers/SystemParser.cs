@@ -562,16 +562,16 @@ namespace Ralvorix.Scanning.Linux.Parsers
                 string uptimeString = commandResult;
 
                 int positionSpace = uptimeString.IndexOf(" up", StringComparison.Ordinal);
-                int positionColon = uptimeString.IndexOf(":", StringComparison.Ordinal);
+                int positionUsers = uptimeString.IndexOf("user", StringComparison.Ordinal);
 
                 // The text is cut from 3 characters past " up" (just past "up") to 4 characters
-                // before the first ':'. For example, with " up" at 8 and ':' at 40, characters 11
-                // to 35 are kept, minus trailing commas and spaces. The cut end must lie past the
-                // start, or 0 is returned.
-                if ((positionSpace >= 0) && (positionColon >= 4) &&
-                    (positionColon - 4 > positionSpace + 3))
+                // before "user", which drops the user count, so " 10:15:03 up 5 days,  3:02,  2
+                // users, ..." keeps "5 days,  3:02" once trailing commas and spaces are trimmed.
+                // The cut end must lie past the start, or 0 is returned.
+                if ((positionSpace >= 0) && (positionUsers >= 4) &&
+                    (positionUsers - 4 > positionSpace + 3))
                 {
-                    uptimeString = uptimeString.Remove(positionColon - 4).TrimEnd(',', ' ');
+                    uptimeString = uptimeString.Remove(positionUsers - 4).TrimEnd(',', ' ');
                     uptimeString = uptimeString.Substring(positionSpace + 3).TrimStart(' ');
 
                     return UptimeConverter.ConvertUptime(uptimeString);
