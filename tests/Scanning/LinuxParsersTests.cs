@@ -82,6 +82,13 @@ namespace Ralvorix.Tests.Scanning
         }
 
         [Fact]
+        public void LastlogKeepsAnIpv6Source()
+        {
+            var logon = Assert.Single(new UserLogonParser().ParseLinuxUserLogonsCommand("Username         Port     From                                       Latest\nbob              pts/1    2001:db8:0:1::20                          Wed Jan  3 09:00:00 +0000 2024\n"));
+            Assert.Equal("2001:db8:0:1::20", logon.IpAddress);
+        }
+
+        [Fact]
         public void IpGivesInterfacesWithAddressesAndGateway()
         {
             var parser = new NetworkDetectionParser();

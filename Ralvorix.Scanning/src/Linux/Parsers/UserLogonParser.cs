@@ -109,14 +109,14 @@ namespace Ralvorix.Scanning.Linux.Parsers
             return str.Substring(start, end - start).Trim();
         }
 
-        // defining for example IPv6 as anything that has 3 colons and all characters is wrong at posibility principle
-        // example: [fe80::89c:accf:fac2:3333 %docker0]
+        // Text with a colon is taken as IPv6, e.g. "2001:db8:0:1::20" or "fe80::89c:accf:fac2:3333%docker0";
+        // IPAddress.TryParse has the last word.
         
         private static string GetInterestingText(string str)
         {
             // Anything after '%' is an interface zone and is dropped before the address is tested.
             var ipData = str.Split('%')[0];
-            var isIpv6 = ipData.Count(c => c == ':') == 3 && ipData.All(c => c.IsHexDigit() || c == '.' || c == ':' || c == '[' || c == ']');
+            var isIpv6 = ipData.Contains(':') && ipData.All(c => c.IsHexDigit() || c == '.' || c == ':' || c == '[' || c == ']');
             var isIpv4 = !ipData.Contains(':') && ipData.All(c => c.IsHexDigit() || c == '.');
             // The character checks run first, and IPAddress.TryParse then confirms the result; 45
             // is the length cap applied to the text.
