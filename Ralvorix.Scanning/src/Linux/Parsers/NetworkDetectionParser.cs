@@ -281,17 +281,15 @@ public class NetworkDetectionParser : INetworkDetectionParser
         var networkDetections = new List<LinuxNetworkDetection>();
         try
         {
-            // Without the Multiline option, '^' anchors only at the very start of the text. So at
-            // most one leading "N: " prefix is removed.
-            commandResult = Regex.Replace(commandResult, "^\\d{1,3}: ", string.Empty, RegexOptions.None,
+            // A leading "N: " prefix is removed from every line.
+            commandResult = Regex.Replace(commandResult, "^\\d{1,3}: ", string.Empty, RegexOptions.Multiline,
                 TimeSpan.FromMilliseconds(200));
             // Trailing whitespace after a colon at line end is dropped, so "key:" lines end
             // cleanly for FindValue.
             commandResult = Regex.Replace(commandResult, @":\s*\n", ":\n", RegexOptions.None,
                 TimeSpan.FromMilliseconds(200));
-            // The lookahead split keeps each "name:" header at the start of its own chunk. Like
-            // the Replace above, '^' here only matches at the start of the string.
-            var networkInterfaces = Regex.Split(commandResult, "(?=^[^\\s]+:)", RegexOptions.None,
+            // The lookahead split keeps each "name:" header at the start of its own chunk.
+            var networkInterfaces = Regex.Split(commandResult, "(?=^[^\\s]+:)", RegexOptions.Multiline,
                 TimeSpan.FromMilliseconds(200)).ToList();
             networkInterfaces.RemoveAll(string.IsNullOrWhiteSpace);
 
