@@ -101,6 +101,13 @@ namespace Ralvorix.Tests.Scanning
         }
 
         [Fact]
+        public void IfconfigGivesOneRecordPerInterface()
+        {
+            var interfaces = new NetworkDetectionParser().ParseIfconfigNetworkInterface(LinuxOutputs.IfconfigA);
+            Assert.Equal(new[] { "eth0", "lo" }, interfaces.Select(i => i.Name));
+        }
+
+        [Fact]
         public void DpkgAndRpmGivePackages()
         {
             var parser = new SoftwareParser(new DummyDateTimeService());

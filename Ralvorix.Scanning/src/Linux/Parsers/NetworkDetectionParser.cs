@@ -431,7 +431,7 @@ public class NetworkDetectionParser : INetworkDetectionParser
         var networkDetections = new List<LinuxNetworkDetection>();
         try
         {
-            var networkInterfaces = Regex.Split(commandResult, "(?=^[^\\s]+:)", RegexOptions.None,
+            var networkInterfaces = Regex.Split(commandResult, "(?=^[^\\s]+:)", RegexOptions.Multiline,
                 TimeSpan.FromMilliseconds(200)).ToList();
             networkInterfaces.Remove(string.Empty);
 
