@@ -324,10 +324,10 @@ public class NetworkDetectionParser : INetworkDetectionParser
                     element = element.Contains(' ') ? element.Remove(element.IndexOf(' ')) : element;
                     networkDetection.Mac = _converter.Convert(element);
 
-                    element = commands.FindValue("HWaddr", ':');
+                    element = commands.FindValue("inet addr", ':');
                     networkDetection.Ip4 = element.Contains(' ') ? element.Remove(element.IndexOf(' ')) : element;
 
-                    // When the first lookup yields no IPv4, every "inet " occurrence is read by
+                    // When there is no "inet addr:" value, every "inet " occurrence is read by
                     // index i until one comes back empty. This builds parallel space-joined
                     // address, broadcast and mask lists.
                     if (string.IsNullOrWhiteSpace(networkDetection.Ip4))
