@@ -108,6 +108,14 @@ namespace Ralvorix.Tests.Scanning
         }
 
         [Fact]
+        public void OldStyleIfconfigGivesOneRecordPerInterfaceWithItsFields()
+        {
+            var interfaces = new NetworkDetectionParser().ParseIfconfigNetworkInterface(LinuxOutputs.IfconfigAOld);
+            Assert.Equal(new[] { "eth0", "lo" }, interfaces.Select(i => i.Name));
+            Assert.Equal(("192.168.1.5", "192.168.1.255", "255.255.255.0"), (interfaces[0].Ip4, interfaces[0].Broadcast, interfaces[0].Mask));
+        }
+
+        [Fact]
         public void DpkgAndRpmGivePackages()
         {
             var parser = new SoftwareParser(new DummyDateTimeService());

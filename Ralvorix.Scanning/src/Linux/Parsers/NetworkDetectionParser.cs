@@ -423,15 +423,16 @@ public class NetworkDetectionParser : INetworkDetectionParser
     }
 
     /// <summary>
-    /// The same lookahead split as above. Only one empty chunk is removed, and every remaining
-    /// chunk yields a record, even one with no fields set.
+    /// Splits before every line that does not start with whitespace, so each interface header,
+    /// "eth0: flags=..." or "eth0      Link encap:...", begins its own chunk. Only one empty chunk
+    /// is removed, and every remaining chunk yields a record, even one with no fields set.
     /// </summary>
     private List<LinuxNetworkDetection> ParseIfconfigNetworkInterfaceDefaultOutput(string commandResult)
     {
         var networkDetections = new List<LinuxNetworkDetection>();
         try
         {
-            var networkInterfaces = Regex.Split(commandResult, "(?=^[^\\s]+:)", RegexOptions.Multiline,
+            var networkInterfaces = Regex.Split(commandResult, "(?=^\\S)", RegexOptions.Multiline,
                 TimeSpan.FromMilliseconds(200)).ToList();
             networkInterfaces.Remove(string.Empty);
 
@@ -459,9 +460,9 @@ public class NetworkDetectionParser : INetworkDetectionParser
         var networkDetection = new LinuxNetworkDetection();
         if (networkInterface.Contains(' '))
         {
-            // The name is the text before the first colon, trimmed. Chunks with no space keep a
+            // The name is the text before the first colon or space. Chunks with no space keep a
             // null Name.
-            networkDetection.Name = networkInterface.Substring(0, networkInterface.IndexOf(":", StringComparison.Ordinal)).Trim();
+            networkDetection.Name = networkInterface.Substring(0, networkInterface.IndexOfAny(new[] { ':', ' ' })).Trim();
         }
 
         if (networkInterface.Contains("HWaddr"))
