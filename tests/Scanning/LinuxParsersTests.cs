@@ -113,6 +113,7 @@ namespace Ralvorix.Tests.Scanning
             var interfaces = new NetworkDetectionParser().ParseIfconfigNetworkInterface(LinuxOutputs.IfconfigAOld);
             Assert.Equal(new[] { "eth0", "lo" }, interfaces.Select(i => i.Name));
             Assert.Equal(("192.168.1.5", "192.168.1.255", "255.255.255.0"), (interfaces[0].Ip4, interfaces[0].Broadcast, interfaces[0].Mask));
+            Assert.Equal(("Ethernet", "00:0C:29:3A:1B:2C"), (interfaces[0].LinkEncap, interfaces[0].Mac));
         }
 
         [Fact]

@@ -465,15 +465,15 @@ public class NetworkDetectionParser : INetworkDetectionParser
             networkDetection.Name = networkInterface.Substring(0, networkInterface.IndexOfAny(new[] { ':', ' ' })).Trim();
         }
 
-        if (networkInterface.Contains("HWaddr"))
+        if (networkInterface.Contains("Link encap:"))
         {
-            string result = networkInterface.Substring(networkInterface.IndexOf("HWaddr", StringComparison.Ordinal) + 11);
+            string result = networkInterface.Substring(networkInterface.IndexOf("Link encap:", StringComparison.Ordinal) + 11);
             networkDetection.LinkEncap = result.Remove(result.IndexOf(' '));
         }
 
-        if (networkInterface.Contains("inet addr:"))
+        if (networkInterface.Contains("HWaddr"))
         {
-            string result = networkInterface.Substring(networkInterface.IndexOf("inet addr:", StringComparison.Ordinal) + 7);
+            string result = networkInterface.Substring(networkInterface.IndexOf("HWaddr", StringComparison.Ordinal) + 7);
             networkDetection.Mac = _converter.Convert(result.Remove(result.IndexOf('\n')).ToUpperInvariant());
         }
 
