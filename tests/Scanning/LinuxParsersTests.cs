@@ -96,6 +96,7 @@ namespace Ralvorix.Tests.Scanning
             Assert.Equal(new[] { "lo", "eth0" }, interfaces.Select(i => i.Name));
             var eth0 = interfaces[1];
             Assert.Equal(("52:54:00:12:34:56", "192.168.1.50", "fe80::5054:ff:fe12:3456", 1500), (eth0.Mac, eth0.Ip4, eth0.Ip6, eth0.Mtu));
+            Assert.Equal("global", eth0.Scope);
             Assert.True(parser.ParseAndMapDefaultGatewayFromIpRoute(LinuxOutputs.IpRoute, interfaces));
             Assert.Equal("192.168.1.1", eth0.Gateway);
         }

@@ -743,7 +743,7 @@ public class NetworkDetectionParser : INetworkDetectionParser
         string parsed = null;
         switch (scope?.ToLowerInvariant())
         {
-            case "web":
+            case "global":
                 parsed = "global";
                 break;
             case "host":
