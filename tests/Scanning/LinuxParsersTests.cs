@@ -99,6 +99,9 @@ namespace Ralvorix.Tests.Scanning
             Assert.Equal("global", eth0.Scope);
             Assert.True(parser.ParseAndMapDefaultGatewayFromIpRoute(LinuxOutputs.IpRoute, interfaces));
             Assert.Equal("192.168.1.1", eth0.Gateway);
+            var fromNetstat = parser.ParseIpNetworkInterfaces(LinuxOutputs.IpA);
+            Assert.True(parser.ParseAndMapDefaultGatewayFromNetstatRn("default 192.168.1.1 UG eth0", fromNetstat));
+            Assert.Equal("192.168.1.1", fromNetstat[1].Gateway);
         }
 
         [Fact]

@@ -813,7 +813,7 @@ public class NetworkDetectionParser : INetworkDetectionParser
 
     /// <summary>
     /// Expects one trimmed line. The "gateway iface" layout is tried first, then the four-column
-    /// one, and both take the gateway from column 0. The first matching record is updated.
+    /// one, which takes the gateway from column 1. The first matching record is updated.
     /// </summary>
     public bool ParseAndMapDefaultGatewayFromNetstatRn(string commandResult, List<LinuxNetworkDetection> networkDetections)
     {
@@ -834,12 +834,12 @@ public class NetworkDetectionParser : INetworkDetectionParser
         }
 
         // column format is "desination gateway flags iface"
-        if (columns.Length >= 3)
+        if (columns.Length >= 4)
         {
-            var deviceNetworkDetection = networkDetections.FirstOrDefault(n => n.Name == columns[2]);
+            var deviceNetworkDetection = networkDetections.FirstOrDefault(n => n.Name == columns[3]);
             if (deviceNetworkDetection != null)
             {
-                deviceNetworkDetection.Gateway = columns[0];
+                deviceNetworkDetection.Gateway = columns[1];
                 return true;
             }
         }
