@@ -47,6 +47,13 @@ namespace Ralvorix.Tests.Utilities
         }
 
         [Fact]
+        public void UpperFirstCapitalisesOnlyTheFirstLetterAndKeepsAnEmptyString()
+        {
+            Assert.Equal("Hello", "hELLO".UpperFirst());
+            Assert.Equal("", "".UpperFirst());
+        }
+
+        [Fact]
         public void PlistNamesBecomeLaunchDaemonPaths()
         {
             var plist = new PlistHelper();

@@ -36,6 +36,11 @@ namespace Ralvorix.Service.Utilities.Strings
 
         public static string UpperFirst(this string value)
         {
+            if (value.Length == 0)
+            {
+                return value;
+            }
+
             return value.ToLower().Remove(0, 1).Insert(0, value.Substring(0, 1).ToUpper());
         }
 

@@ -61,7 +61,11 @@ public static class StringExtensions
     /// <returns></returns>
     public static string UpperFirst(this string value)
     {
-        // An empty string throws here because Substring(0, 1) needs at least one character.
+        if (value.Length == 0)
+        {
+            return value;
+        }
+
         var firstChar = value.Substring(0, 1);
         // Everything after the first character is lowered, so "hELLO" becomes "Hello".
         return value.ToLower().Remove(0, 1).Insert(0, firstChar.ToUpper());
