@@ -215,7 +215,7 @@ namespace Ralvorix.Service.Utilities.Credentials
         public void DisposeLapsCredentials()
         {
             // Works on a copy, so disposal happens outside the lock.
-            foreach (var cred in Get(CredentialFamily.Windows).Where(x => x.Type == CredentialType.Password))
+            foreach (var cred in Get(CredentialFamily.Windows).Where(x => x.IsCreatedViaLaps))
             {
                 cred.Dispose();
             }
